@@ -1,0 +1,11 @@
+using Prism.Events;
+
+namespace Belrador.IMS.Events
+{
+    /// <summary>
+    /// Prism event for the X moving state.
+    /// </summary>
+    public class IsXMovingEvent : PubSubEvent<IsMovingEventArgs>
+    {
+    }
+}

@@ -1,0 +1,34 @@
+using System;
+using System.Windows.Data;
+using System.Globalization;
+
+namespace Belrador.Common.Converters
+{
+	public class YearConverter : IValueConverter
+	{
+		public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+		{
+			var ret = NullYearToCurrentYear(value);
+			return ret;
+		}
+
+		public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+		{
+			var ret = NullYearToCurrentYear(value);
+			return ret;
+		}
+
+		/// <summary>
+		/// Used in both directions: null becomes the current year from the local clock, and any
+		/// other value is returned unchanged.
+		/// </summary>
+		private object NullYearToCurrentYear(object value)
+		{
+			if (value == null)
+			{
+				value = DateTime.Now.Year;
+			}
+			return value;
+		}
+	}
+}

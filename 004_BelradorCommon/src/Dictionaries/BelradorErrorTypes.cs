@@ -1,0 +1,17 @@
+using Belrador.MVVM.Dictionaries;
+
+namespace Belrador.Common.Dictionaries
+{
+    /// <summary>
+    /// The first member is 0, so a default or unset value reads as Unspecified.
+    /// </summary>
+    public enum BelradorErrorTypes
+    {
+        Unspecified,
+        HeaterSetpoint,
+        ValueOutOfRange,
+        Communication,
+        Configuration,
+        Step
+    }
+}

@@ -1,0 +1,9 @@
+using Belrador.Common.Instruments.Oven.Infrastructure.Events.Base;
+using Prism.Events;
+
+namespace Belrador.Common.Instruments.Oven.Infrastructure.Events
+    {
+    public class OvenCommunicationEvent : PubSubEvent<OvenCommunicationEventArgs>
+        {
+        }
+    }

@@ -1,0 +1,38 @@
+namespace Belrador.Common.Support.Scientific
+{
+    using System;
+
+    public static class Precision
+    {
+        public const float FLOAT_EPSILON = 5.9604644775e-8f;
+
+        public const double DOUBLE_EPSILON = 1.1102230246251565E-16;
+
+        public static bool AlmostEquals(this double a, double b, double epsilon = DOUBLE_EPSILON)
+        {
+            // The exact test handles equal infinities, whose difference is NaN and would otherwise
+            // fail.
+            if (a == b)
+            {
+                return true;
+            }
+            else
+            {
+                // The tolerance is absolute, not scaled by the magnitude of the values.
+                return Math.Abs(a - b) < epsilon;
+            }
+        }
+
+        public static bool AlmostEquals(this float a, float b, float epsilon = FLOAT_EPSILON)
+        {
+            if (a == b)
+            {
+                return true;
+            }
+            else
+            {
+                return Math.Abs(a - b) < epsilon;
+            }
+        }
+    }
+}
