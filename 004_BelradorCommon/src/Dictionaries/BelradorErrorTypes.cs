@@ -1,5 +1,3 @@
-using Belrador.MVVM.Dictionaries;
-
 namespace Belrador.Common.Dictionaries
 {
     /// <summary>

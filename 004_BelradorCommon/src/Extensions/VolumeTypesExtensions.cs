@@ -12,12 +12,15 @@ namespace Belrador.Common.Extensions
         {
             switch (volume)
             {
+                case VolumeTypes.CCM05L: { return "0.5 Liter"; }
                 case VolumeTypes.Canister450mL: { return "450 mL"; }
                 case VolumeTypes.Canister600mL: { return "600 mL"; }
                 case VolumeTypes.Canister1L: { return "1 Liter"; }
                 case VolumeTypes.Canister1_4L: { return "1.4 Liter"; }
                 case VolumeTypes.Canister2_7L: { return "2.7 Liter"; }
                 case VolumeTypes.Canister3_2L: { return "3.2 Liter"; }
+                case VolumeTypes.NinetySix:
+                case VolumeTypes.mls6:
                 case VolumeTypes.Canister6L: { return "6 Liter"; }
                 case VolumeTypes.Canister15L: { return "15 Liter"; }
                 case VolumeTypes.Custom: { return "Custom"; }
@@ -52,12 +55,15 @@ namespace Belrador.Common.Extensions
         {
             switch (volume)
             {
+                case VolumeTypes.CCM05L: { return 500; }
                 case VolumeTypes.Canister450mL: { return 450; }
                 case VolumeTypes.Canister600mL: { return 600; }
                 case VolumeTypes.Canister1L: { return 1000; }
                 case VolumeTypes.Canister1_4L: { return 1400; }
                 case VolumeTypes.Canister2_7L: { return 2700; }
                 case VolumeTypes.Canister3_2L: { return 3200; }
+                case VolumeTypes.NinetySix:
+                case VolumeTypes.mls6:
                 case VolumeTypes.Canister6L: { return 6000; }
                 case VolumeTypes.Canister15L: { return 15000; }
                 default: { return 0; }
@@ -75,6 +81,7 @@ namespace Belrador.Common.Extensions
         {
             switch (volume)
             {
+                case VolumeTypes.CCM05L: { return 500; }
                 case VolumeTypes.Canister450mL: { return 450; }
                 case VolumeTypes.Canister600mL: { return 600; }
                 case VolumeTypes.Canister1L: { return 1000; }
@@ -85,6 +92,8 @@ namespace Belrador.Common.Extensions
                         if (useActual3200Volume) return 2890;
                         return 3000;
                     }
+                case VolumeTypes.NinetySix:
+                case VolumeTypes.mls6:
                 case VolumeTypes.Canister6L: { return 6000; }
                 case VolumeTypes.Canister15L: { return 15000; }
                 default: { return 0; }

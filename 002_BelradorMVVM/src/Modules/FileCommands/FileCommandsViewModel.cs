@@ -1,7 +1,6 @@
 using Belrador.MVVM.Commands;
 using Belrador.MVVM.Messaging;
 using Belrador.MVVM.ViewModels.Base;
-using Prism.Commands;
 using Prism.Events;
 using Belrador.MVVM.Modules.CommandInjection.ViewModels;
 

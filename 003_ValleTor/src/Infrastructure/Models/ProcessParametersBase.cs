@@ -1,6 +1,5 @@
 using ValleTor.Enums;
 using ValleTor.Models.Configuration;
-using ValleTor.Interfaces;
 
 namespace ValleTor.Infrastructure.Models
 {

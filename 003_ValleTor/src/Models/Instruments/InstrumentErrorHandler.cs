@@ -65,7 +65,7 @@ namespace ValleTor.Models.Instruments
             // Lost communication outranks the pressure error. When both are set, only the
             // communication message is returned.
             if (IsInstrumentError == false) return string.Empty;
-            if (IsNotCommunicatingError) return ErrorDictionary.GetErrorMessage(BelradorErrorTypes.NotCommunicatingMain);
+            if (IsNotCommunicatingError) return ErrorDictionary.GetErrorMessage(BelradorErrorTypes.Communication);
             if (IsMaxPsiaExceededError) return ErrorDictionary.GetErrorMessage(E4700ErrorTypes.MethodMaxPsiaExceeded);
             return string.Empty;
         }

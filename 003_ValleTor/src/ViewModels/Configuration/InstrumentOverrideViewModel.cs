@@ -1,5 +1,4 @@
 using ValleTor.Models.Configuration;
-using ValleTor.Resources;
 using Belrador.MVVM.ViewModels;
 using Belrador.MVVM.ViewModels.Base;
 using Prism.Mvvm;

@@ -3,7 +3,6 @@ using Belrador.MVVM.Commands;
 using System;
 using System.ComponentModel;
 using System.Linq;
-using Prism.Commands;
 using Prism.Mvvm;
 using System.Xml.Serialization;
 

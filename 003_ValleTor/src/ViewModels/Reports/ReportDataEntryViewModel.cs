@@ -61,7 +61,7 @@ namespace ValleTor.ViewModels.Reports
                 {
                     // Choosing a preset overwrites CanisterSizeCC with its masked volume; the
                     // custom value is kept separately and restored when custom is chosen again.
-                    if (value == VolumeTypes.CustomVolume)
+                    if (value == VolumeTypes.Custom)
                     {
                         IsCustomVolume = true;
                         CanisterSizeCC = CustomVolume;
@@ -130,7 +130,7 @@ namespace ValleTor.ViewModels.Reports
                         // volume type later switches to custom; CanisterVolume only pushes a size
                         // when it actually changes.
                         CustomVolume = 6000;
-                        CanisterVolume = VolumeTypes.SixLiter;
+                        CanisterVolume = VolumeTypes.Canister6L;
                         break;
                     }
             }

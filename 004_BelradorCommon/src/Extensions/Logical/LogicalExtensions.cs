@@ -12,5 +12,12 @@ namespace Belrador.Common.Extensions.Logical {
             startingRange.SetMin(item - plusOrMinus);
             return startingRange.ContainsValue(value, true);
         }
+
+        /// <summary>
+        /// True when item lies from min to max, both ends included.
+        /// </summary>
+        public static bool IsBetweenInclusive(this double item, double min, double max) {
+            return new Range(min, max).ContainsValue(item, true);
+        }
     }
 }

@@ -14,6 +14,13 @@ namespace Belrador.Common.Infrastructure.Enums
         Canister3_2L,
         Canister6L,
         Canister15L,
-        Custom
+        Custom,
+        /// <summary>
+        /// Named by other callers: CCM05L is a 0.5 L canister (the report's default size);
+        /// NinetySix and mls6 are the 6 L sizes the sampler QA module starts from.
+        /// </summary>
+        CCM05L,
+        NinetySix,
+        mls6
     }
 }

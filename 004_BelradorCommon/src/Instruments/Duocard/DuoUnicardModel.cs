@@ -329,7 +329,7 @@ namespace Belrador.Common.Instruments.Duocard
             /// Empty name and zeros with the timer off, used only by the idle Initialize overload.
             /// </summary>
             public UnicardAModel()
-                : base("", 0, 0, false)
+                : base("", 0, (byte)0, false)
             {
             }
 
@@ -358,7 +358,7 @@ namespace Belrador.Common.Instruments.Duocard
         private class UnicardBModel : SingleUnicardModel
         {
             public UnicardBModel()
-                : base("", 0, 0, false)
+                : base("", 0, (byte)0, false)
             {
             }
 

@@ -1,5 +1,4 @@
 using System.IO.Ports;
-using General.Logic;
 using Prism.Events;
 
 namespace Belrador.Common.Models.RX63N

@@ -25,13 +25,15 @@ namespace Belrador.Common.Views.ContentBox
         }
 
         /// <summary>
-        /// Only marks the content as loaded; the visual tree is built later in OnInitialized.
+        /// Marks the content as loaded and brings in the styles CreateControls looks up by key; the
+        /// visual tree is built later in OnInitialized.
         /// </summary>
         public void InitializeComponent()
         {
             if (_contentLoaded)
                 return;
             _contentLoaded = true;
+            Resources.MergedDictionaries.Add(new ResourceDictionary { Source = new Uri("/Belrador.Common.Controls;component/src/Views/ContentBox/BelradorWindowStyles.xaml", UriKind.Relative) });
         }
 
         #region Private Methods

@@ -14,8 +14,8 @@ namespace Belrador.MVVM.Modules.Sequence.ViewModels
     /// buffer, and wires the editing and status commands.
     /// </summary>
     public abstract class SequenceViewModelBase<TModel, TCollection, TItem> : CollectionViewModelBase<TModel, TCollection, TItem>, IDisposable
-        where TModel : Models.Base.CollectionModelBase<TCollection, TItem>, new()
-        where TCollection : Models.Base.CollectionBase<TItem>, new()
+        where TModel : Belrador.MVVM.Models.Base.CollectionModelBase<TCollection, TItem>, new()
+        where TCollection : Belrador.MVVM.Models.Base.CollectionBase<TItem>, new()
         where TItem : SequenceItemBase, new()
     {
         private bool _IsRunInProgress = false;

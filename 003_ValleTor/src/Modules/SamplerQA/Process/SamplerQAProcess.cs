@@ -1,6 +1,5 @@
 using ValleTor.Modules.SamplerQA.Events;
 using ValleTor.Modules.SamplerQA.Models;
-using ValleTor.Modules.SamplerQA.Models.Collections;
 using ValleTor.Modules.SamplerQA.Process.Parameters;
 using ValleTor.Modules.SamplerQA.Process.Steps;
 using ValleTor.Modules.SamplerQA.ViewModels;
@@ -9,19 +8,15 @@ using ValleTor.Models.Core.Base;
 using ValleTor.Models.Steps.Base;
 using ValleTor.Models.SystemLog;
 using ValleTor.ViewModels.Configuration;
-using Belrador.Common.Models.Devices;
 using Belrador.Common.Models.SL2;
 using Belrador.Common.SharedObjects;
 using Belrador.MVVM.Commands;
-using Belrador.MVVM.CustomEventArgs;
 using Belrador.MVVM.Process;
 using Belrador.MVVM.Process.Commands;
 using Prism.Events;
-using Prism.Logging;
 using Prism.Mvvm;
 using System;
 using System.Diagnostics;
-using Belrador.MVVM.Programs;
 
 namespace ValleTor.Modules.SamplerQA.Process
 {

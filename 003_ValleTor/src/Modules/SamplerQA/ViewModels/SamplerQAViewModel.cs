@@ -226,7 +226,7 @@ namespace ValleTor.Modules.SamplerQA.ViewModels
         /// </summary>
         private void LoadCanisterSize()
         {
-            if (this.CanisterVolumeType == VolumeTypes.CustomMLs)
+            if (this.CanisterVolumeType == VolumeTypes.Custom)
             {
                 this.IsCustomVolume = true;
                 this.CanisterSize = this.CustomVolume;

@@ -1,7 +1,5 @@
 using Belrador.Common.Models.Communications;
 using Belrador.Common.Models.SL2;
-using Belrador.Common.Models.Units;
-using Belrador.Common.ViewModels.Classes;
 using ValleTor.Enums;
 
 using ValleTor.Models.Instruments;

@@ -1,5 +1,4 @@
 using Belrador.Common.Models.Communications;
-using Belrador.Common.Models.Equipment;
 using Belrador.Common.Models.SL2;
 using ValleTor.Enums;
 

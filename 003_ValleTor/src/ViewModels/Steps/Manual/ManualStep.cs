@@ -3,8 +3,6 @@ using Belrador.Common.Models.Communications;
 using ValleTor.Models.Instruments;
 using ValleTor.ViewModels.Steps.ViewModelBase;
 using System;
-using Belrador.Common.Models.Equipment;
-using Belrador.Common.Models.Pump;
 using Belrador.Common.Models.SL2;
 using System.Diagnostics;
 

@@ -1,10 +1,8 @@
-using CommonLib.MVVM;
 using Belrador.Common.Models.Communications;
 using ValleTor.Models.Instruments;
 using ValleTor.Models.Messages;
 using ValleTor.Models.Methods;
 using ValleTor.ViewModels.Steps.ViewModelBase;
-using ValleTor.ViewModels.Support;
 using System;
 
 namespace ValleTor.ViewModels.Steps.StandardsPrep

@@ -4,7 +4,6 @@ using ValleTor.Models.Instruments;
 using ValleTor.Models.Messages;
 using ValleTor.Models.Methods;
 using ValleTor.ViewModels.Steps.ViewModelBase;
-using ValleTor.ViewModels.Support;
 
 namespace ValleTor.ViewModels.Steps.StandardsPrep
 {

@@ -1,9 +1,7 @@
 using System;
 using System.Diagnostics;
-using Belrador.Common.Constants;
 using Belrador.Common.Models.Communications;
 using Belrador.Common.Models.SL2;
-using Belrador.Common.Support.Logging;
 using Belrador.MVVM.Commands;
 using Belrador.Common.Support.Timers;
 using ValleTor.Enums;

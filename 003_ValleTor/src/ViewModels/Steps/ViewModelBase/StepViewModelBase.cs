@@ -4,7 +4,6 @@ namespace ValleTor.ViewModels.Steps.ViewModelBase
     using Belrador.Common.Models.SL2;
     using ValleTor.Enums;
     using ValleTor.Models.Channels;
-    using ValleTor.Models.Decorators;
     using ValleTor.Models.Instruments;
     using ValleTor.Models.Methods;
     using ValleTor.ViewModels.Configuration;
@@ -98,16 +97,16 @@ namespace ValleTor.ViewModels.Steps.ViewModelBase
 
             // Timeout wins over error, and both return without calling Finish, so the outputs are
             // left as the last tick set them.
-            if (IsTimedOut) return new StatusObject(Status.Timeout, ErrorMessage);
+            if (IsTimedOut) return new StatusObject(Status.TimeOut, ErrorMessage);
             else if (IsErrored)
             {
                 if (LostCommunication)
                 {
-                    return new StatusObject(Status.Communication, string.Format("{0}) Lost Communication", CurrentEvent));
+                    return new StatusObject(Status.NotCommunicating, string.Format("{0}) Lost Communication", CurrentEvent));
                 }
                 else
                 {
-                    return new StatusObject(Status.General_Error, ErrorMessage);
+                    return new StatusObject(Status.Error, ErrorMessage);
                 }
             }
             else
@@ -118,7 +117,7 @@ namespace ValleTor.ViewModels.Steps.ViewModelBase
 
                 StatusObject finish = Finish();
 
-                if (IsAborted) return new StatusObject(Status.Abort, "Aborted");
+                if (IsAborted) return new StatusObject(Status.Aborted, "Aborted");
                 else return finish;
             }
         }
@@ -148,13 +147,13 @@ namespace ValleTor.ViewModels.Steps.ViewModelBase
         }
 
         /// <summary>
-        /// Zeroes every channel setpoint except Unknown and Channel7, which are left as they are.
+        /// Zeroes every channel setpoint except Error and Channel7, which are left as they are.
         /// </summary>
         protected void ShutOffAllChannels()
         {
             foreach (var channel in Enum.GetValues(typeof(E4700Channels)))
             {
-                if ((E4700Channels)channel != E4700Channels.Unknown && (E4700Channels)channel != E4700Channels.Channel7)
+                if ((E4700Channels)channel != E4700Channels.Error && (E4700Channels)channel != E4700Channels.Channel7)
                 {
                     InstrumentInternalModel.GetChannel((E4700Channels)channel).SetpointModel.Value = 0.0;
                 }
@@ -187,7 +186,7 @@ namespace ValleTor.ViewModels.Steps.ViewModelBase
             }
             set
             {
-                SetProperty(ref _IsSkipVisible, value, () => IsSkipVisible);
+                SetProperty(ref _IsSkipVisible, value);
             }
         }
 
@@ -234,7 +233,7 @@ namespace ValleTor.ViewModels.Steps.ViewModelBase
             }
             set
             {
-                SetProperty(ref _CurrentEvent, value, () => CurrentEvent);
+                SetProperty(ref _CurrentEvent, value);
             }
         }
 
@@ -269,7 +268,7 @@ namespace ValleTor.ViewModels.Steps.ViewModelBase
             }
             set
             {
-                SetProperty(ref _ErrorMessage, value, () => ErrorMessage);
+                SetProperty(ref _ErrorMessage, value);
             }
         }
 
@@ -297,7 +296,7 @@ namespace ValleTor.ViewModels.Steps.ViewModelBase
             }
             set
             {
-                SetProperty(ref _LostCommunication, value, () => LostCommunication);
+                SetProperty(ref _LostCommunication, value);
             }
         }
 
@@ -323,7 +322,7 @@ namespace ValleTor.ViewModels.Steps.ViewModelBase
                 {
                     value = 0;
                 }
-                SetProperty(ref _PercentageComplete, value, () => PercentageComplete);
+                SetProperty(ref _PercentageComplete, value);
             }
         }
 
@@ -351,7 +350,7 @@ namespace ValleTor.ViewModels.Steps.ViewModelBase
             }
             set
             {
-                SetProperty(ref _StatusMessage, value, () => StatusMessage);
+                SetProperty(ref _StatusMessage, value);
             }
         }
 
@@ -363,7 +362,7 @@ namespace ValleTor.ViewModels.Steps.ViewModelBase
             }
             set
             {
-                SetProperty(ref _Tag, value, () => Tag);
+                SetProperty(ref _Tag, value);
             }
         }
 
@@ -375,7 +374,7 @@ namespace ValleTor.ViewModels.Steps.ViewModelBase
             }
             protected set
             {
-                SetProperty(ref _TargetPsia, value, () => TargetPsia);
+                SetProperty(ref _TargetPsia, value);
             }
         }
 

@@ -9,6 +9,11 @@ namespace Belrador.Common.Models.Communications.FTDI
         A,
         B,
         C,
-        D
+        D,
+        /// <summary>
+        /// The single-board instruments' search port: the first channel, which is the only port of a
+        /// 232R and channel A of a 4232H.
+        /// </summary>
+        FTDIDevice_1 = A
     }
 }

@@ -1,7 +1,6 @@
 using Belrador.Common.Infrastructure.Enums;
 using Belrador.Common.Modules.Sequence.Models;
 using Belrador.MVVM.Commands;
-using Belrador.MVVM.Dialogs;
 using Belrador.MVVM.Models.Base;
 using Belrador.MVVM.ViewModels.Base;
 using System;

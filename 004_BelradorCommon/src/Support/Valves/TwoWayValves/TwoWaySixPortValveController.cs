@@ -8,8 +8,9 @@ namespace Belrador.Common.Support.Valves.TwoWayValves
     /// <summary>
     /// Drives a two-way valve one call at a time. Each SetPosition call takes a fresh voltage
     /// reading and then reports an error, waits, issues one move, or reports the target reached.
+    /// Its bands, target voltages and step count are the two-way ones of TwoWayValveController.
     /// </summary>
-    public class TwoWaySixPortValveController : TwoWayValveControllerBase, IValveControllerBase
+    public class TwoWaySixPortValveController : TwoWayValveController, IValveControllerBase
     {
         private TwoWayValveParametersModel _TwoWayValveParametersModel;
 
@@ -77,7 +78,7 @@ namespace Belrador.Common.Support.Valves.TwoWayValves
                 // Only a failed move sets Cycles, so this wait always follows a move. With
                 // MaxCyclesCount 10, the calls at Cycles 1 to 9 wait and the next one re-reads the
                 // position.
-                Cycles = Cycles + 1;
+                Cycles += 1;
                 return false;
             }
 
@@ -92,7 +93,7 @@ namespace Belrador.Common.Support.Valves.TwoWayValves
             {
                 // Each move counts as an attempt. Once AttemptCount exceeds MaxAttemptsCount, the
                 // next call reports an error instead of moving.
-                AttemptCount = AttemptCount + 1;
+                AttemptCount += 1;
                 Cycles = 1;
                 return false;
             }

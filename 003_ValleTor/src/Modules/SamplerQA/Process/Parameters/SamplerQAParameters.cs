@@ -2,8 +2,6 @@ using ValleTor.Modules.SamplerQA.Models;
 using ValleTor.Infrastructure.Models;
 using ValleTor.Models.Configuration;
 using ValleTor.ViewModels.Configuration;
-using ValleTor.Models.Pressure;
-using ValleTor.Models.Pressure.Collections;
 using Belrador.MVVM.Models;
 
 namespace ValleTor.Modules.SamplerQA.Process.Parameters

@@ -3,9 +3,7 @@ using ValleTor.Modules.SamplerQA.Process.Parameters;
 using ValleTor.Modules.SamplerQA.Process.Steps.Base;
 using ValleTor.Models;
 using ValleTor.Models.Core.Base;
-using Belrador.Common.Models.Devices;
 using Belrador.MVVM.Timers;
-using Belrador.MVVM.Timers.Enumerations;
 using System;
 using ValleTor.Modules.SamplerQA.Models;
 

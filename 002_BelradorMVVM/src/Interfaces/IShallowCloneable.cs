@@ -1,0 +1,7 @@
+namespace Belrador.MVVM.Interfaces
+{
+    public interface IShallowCloneable<T>
+    {
+        T ShallowClone();
+    }
+}
