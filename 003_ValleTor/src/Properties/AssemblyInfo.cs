@@ -1,0 +1,4 @@
+using System.Runtime.CompilerServices;
+
+// The tests reach the program's internal checks (error handlers, method helper).
+[assembly: InternalsVisibleTo("Belrador.Tests")]
