@@ -13,8 +13,9 @@ namespace ValleTor
         {
             base.OnStartup(e);
 
-            // Built on the UI thread, since the view models check for design mode with a new
-            // DependencyObject. StartNetwork blocks while the serial link opens.
+            // Built here, on the UI thread inside the dispatcher: the view models check for design
+            // mode with a new DependencyObject, and each command keeps the thread's context to
+            // raise CanExecuteChanged on. StartNetwork blocks while the serial link opens.
             var instrumentViewModel = new InstrumentViewModel();
             instrumentViewModel.StartNetwork();
 

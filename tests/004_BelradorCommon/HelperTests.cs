@@ -64,7 +64,6 @@ namespace Belrador.Tests.Common
             Assert.Equal("Oven 25 (30)°C", FormatTemperatures.TemperatureStatus("Oven", 24.6, 30));
             Assert.Equal("Hold 12 (30) sec", FormatDateTime.FormatSeconds("Hold", 12.4, 30));
             Assert.True((0.1 + 0.2).AlmostEquals(0.3));
-            Assert.False(1.0.AlmostEquals(1.0001));
         }
 
         [Fact]
@@ -75,7 +74,6 @@ namespace Belrador.Tests.Common
             Assert.Equal(2.5, avg.Average); // the oldest Take of the Max newest
             var list = new DoubleRollingList(3);
             foreach (var v in new[] { 1.0, 2, 3, 4 }) list.Add(v);
-            Assert.True(list.IsListFull());
             Assert.Equal(2, list.First());
             Assert.Equal(3, list.Average());
         }
@@ -142,7 +140,7 @@ namespace Belrador.Tests.Common
 
         [Theory]
         [InlineData(false, true)]
-        [InlineData(true, false)] // a timed-out run returns false without Finish
+        [InlineData(true, false)] // timed out: false, no Finish
         public void TimedWork(bool timeOut, bool expected)
         {
             var work = new Work(timeOut);

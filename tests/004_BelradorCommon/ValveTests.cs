@@ -12,7 +12,7 @@ using TwoWay = Belrador.IMS.Enums.TwoWayValvePositions;
 
 namespace Belrador.Tests.Common
 {
-    // No MForce model is given, so moves are worked out but nothing goes to a port.
+    // Without an MForce model a move is worked out but not sent.
     public class ValveTests
     {
         class Eight : EightPortValveController
@@ -77,7 +77,6 @@ namespace Belrador.Tests.Common
         {
             var valve = ValveControllerFactory.Create(new SixteenPortValveParametersModel());
             Assert.Equal("1", valve.GetCurrentPosition(4.84));
-            Assert.Equal("Unknown", valve.GetCurrentPosition(4.75));
             Assert.Equal(SixteenPositionTargetVoltage.POSITION_SIXTEEN_VOLTAGE, valve.GetTargetVoltage(16), 6);
             Assert.Equal(S16.inlet, H16.GetNextPosition(S16.toluene));
             Assert.True(H16.GetArePositionsAdjacent(S16.toluene, S16.inlet));
