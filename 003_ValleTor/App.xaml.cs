@@ -1,4 +1,5 @@
 using System.Windows;
+using Belrador.Common.SharedObjects;
 using ValleTor.ViewModels.Instruments;
 
 namespace ValleTor
@@ -12,6 +13,9 @@ namespace ValleTor
         protected override void OnStartup(StartupEventArgs e)
         {
             base.OnStartup(e);
+
+            // The data folders the screens load and save their files in.
+            BelradorPaths.Create();
 
             // Built here, on the UI thread inside the dispatcher: the view models check for design
             // mode with a new DependencyObject, and each command keeps the thread's context to

@@ -1,5 +1,6 @@
 // Stand-in for Telerik Reporting (Telerik.Reporting; not served here). No reporting engine: a report, the object data
-// source it names (type, method and parameters) and the instance source that hands a report to a viewer, as plain holders.
+// source it names (type, method and parameters), the text boxes laid out in its items (name and value expression) and the
+// instance source that hands a report to a viewer, as plain holders.
 using System;
 using System.Collections.ObjectModel;
 
@@ -9,6 +10,31 @@ namespace Telerik.Reporting
     {
         /// <summary>The data source the report reads, e.g. an ObjectDataSource.</summary>
         public object DataSource { get; set; }
+
+        /// <summary>The items laid out in the report.</summary>
+        public ReportItemCollection Items { get; } = new ReportItemCollection();
+    }
+
+    public class ReportItemBase
+    {
+        public string Name { get; set; }
+    }
+
+    public class TextBox : ReportItemBase
+    {
+        /// <summary>The text, or an expression such as "= Fields.CanisterId".</summary>
+        public string Value { get; set; }
+    }
+
+    public class ReportItemCollection : Collection<ReportItemBase>
+    {
+        public void AddRange(ReportItemBase[] items)
+        {
+            foreach (ReportItemBase item in items)
+            {
+                Add(item);
+            }
+        }
     }
 
     public class ObjectDataSource

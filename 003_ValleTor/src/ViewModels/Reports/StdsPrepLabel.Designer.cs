@@ -4,12 +4,36 @@ namespace ValleTor.ViewModels.Reports
     {
         #region Component Designer generated code
         /// <summary>
-        /// Binds the report to StdsPrepObjectDataSource.GetData(obj), which returns a ReportModel
-        /// (the fields of IReportModel).
+        /// Binds the label to StdsPrepObjectDataSource.GetData(obj), which returns a ReportModel, and lays out
+        /// text boxes for the fields a canister label needs.
         /// </summary>
         private void InitializeComponent()
         {
+            this.canisterIdTextBox = new Telerik.Reporting.TextBox();
+            this.reportIdTextBox = new Telerik.Reporting.TextBox();
+            this.startTimeTextBox = new Telerik.Reporting.TextBox();
+            this.preparedByTextBox = new Telerik.Reporting.TextBox();
             this.StdsPrepObjectDataSource = new Telerik.Reporting.ObjectDataSource();
+            // 
+            // canisterIdTextBox
+            // 
+            this.canisterIdTextBox.Name = "canisterIdTextBox";
+            this.canisterIdTextBox.Value = "= Fields.CanisterId";
+            // 
+            // reportIdTextBox
+            // 
+            this.reportIdTextBox.Name = "reportIdTextBox";
+            this.reportIdTextBox.Value = "= Fields.ReportId";
+            // 
+            // startTimeTextBox
+            // 
+            this.startTimeTextBox.Name = "startTimeTextBox";
+            this.startTimeTextBox.Value = "= Fields.StartTime";
+            // 
+            // preparedByTextBox
+            // 
+            this.preparedByTextBox.Name = "preparedByTextBox";
+            this.preparedByTextBox.Value = "= Fields.PreparedBy";
             // 
             // StdsPrepObjectDataSource
             // 
@@ -20,9 +44,18 @@ namespace ValleTor.ViewModels.Reports
             // StdsPrepLabel
             // 
             this.DataSource = this.StdsPrepObjectDataSource;
+            this.Items.AddRange(new Telerik.Reporting.ReportItemBase[] {
+            this.canisterIdTextBox,
+            this.reportIdTextBox,
+            this.startTimeTextBox,
+            this.preparedByTextBox});
         }
         #endregion
 
+        private Telerik.Reporting.TextBox canisterIdTextBox;
+        private Telerik.Reporting.TextBox reportIdTextBox;
+        private Telerik.Reporting.TextBox startTimeTextBox;
+        private Telerik.Reporting.TextBox preparedByTextBox;
         internal Telerik.Reporting.ObjectDataSource StdsPrepObjectDataSource;
     }
 }
