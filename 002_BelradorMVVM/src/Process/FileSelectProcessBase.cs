@@ -11,9 +11,9 @@ using Prism.Events;
 namespace Belrador.MVVM.Process
 {
     /// <summary>
-    /// A process run on a selected file (of FileExtension, normally in DefaultFolder). Start runs
-    /// PerformProcess on a worker; IsBusy, the start time and the status go out under the process
-    /// name and group. Stop aborts and Skip skips the step PerformWork is running.
+    /// A process run on a selected file. Start runs PerformProcess on a worker; IsBusy, the start
+    /// time and the status go out under the process name and group. Stop aborts and Skip skips
+    /// the step PerformWork is running.
     /// </summary>
     public abstract class FileSelectProcessBase : EventAggregatorBindableBase, IFileSelectProcess
     {
@@ -34,8 +34,6 @@ namespace Belrador.MVVM.Process
             string fileExtension, string defaultFolder, bool injectProcessCommands)
             : base(eventAggregator)
         {
-            FileExtension = fileExtension;
-            DefaultFolder = defaultFolder;
             _StatusPublisher = new ProcessStatusPublisher(eventAggregator, processName, processGroup);
             _IsBusyPublisher = new IsBusyPublisher(eventAggregator, processName, processGroup);
             _StartTimePublisher = new ProcessStartTimePublisher(eventAggregator, processName, processGroup);
@@ -67,10 +65,6 @@ namespace Belrador.MVVM.Process
         #endregion
 
         #region Properties
-        public string DefaultFolder { get; private set; }
-
-        public string FileExtension { get; private set; }
-
         public bool IsBusy
         {
             get { return _IsBusy; }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Xml.Serialization;
 using Belrador.MVVM.Commands;
-using Belrador.MVVM.Messaging;
 using Belrador.MVVM.Modules.FileCommands;
 using Microsoft.Win32;
 using Prism.Events;
@@ -21,7 +20,7 @@ namespace Belrador.MVVM.ViewModels.Base
     /// subclasses keep; the names in RequiredSaveIgnoreList (this class's own properties and any
     /// added) are changes that do not count, and nothing counts while IsFileLoading.
     /// </summary>
-    public abstract class IOViewModelBase<TModel> : BelradorViewModelBase, IFileCommands, IFileViewModelInfoProvider
+    public abstract class IOViewModelBase<TModel> : BelradorViewModelBase, IFileCommands
         where TModel : class
     {
         #region Fields
@@ -30,8 +29,6 @@ namespace Belrador.MVVM.ViewModels.Base
         {
             "RequireSave", "FileSavedAt", "FileName", "ShortFileName", "IsFileLoading",
         };
-        private readonly string _ViewModelName;
-        private readonly string _GroupName;
         private string _FileName;
         private string _FileSavedAt;
         private bool _IsFileLoading;
@@ -49,9 +46,6 @@ namespace Belrador.MVVM.ViewModels.Base
         public IOViewModelBase(EventAggregator eventAggregator, string viewModelName, string groupName, bool injectFileCommands)
             : base(eventAggregator)
         {
-            _ViewModelName = viewModelName;
-            _GroupName = groupName;
-
             LoadCommand = new BelradorCommand(LoadExecute);
             SaveCommand = new BelradorCommand(SaveExecute);
             LoadDefaultCommand = new BelradorCommand(LoadDefaultExecute);
@@ -129,16 +123,6 @@ namespace Belrador.MVVM.ViewModels.Base
             return File.Exists(GetDefaultFilePath());
         }
 
-        public string GetGroupName()
-        {
-            return _GroupName;
-        }
-
-        public string GetViewModelName()
-        {
-            return _ViewModelName;
-        }
-
         public void LoadDefaultExecute(object arg)
         {
             LoadFromPath(GetDefaultFilePath());
@@ -152,7 +136,7 @@ namespace Belrador.MVVM.ViewModels.Base
         /// <summary>
         /// Reads the model from the XML file; FileLoaded follows once loading is over.
         /// </summary>
-        public bool LoadFromPath(string path)
+        public void LoadFromPath(string path)
         {
             IsFileLoading = true;
             try
@@ -170,7 +154,6 @@ namespace Belrador.MVVM.ViewModels.Base
 
             var handler = FileLoaded;
             if (handler != null) handler(this, path);
-            return true;
         }
 
         /// <summary>

@@ -12,10 +12,6 @@ namespace Belrador.Common.Infrastructure.Events
 
     public class RX63NDataProcessedEventArgs : GenericChangedEventArgs<int>
     {
-        public RX63NDataProcessedEventArgs()
-        {
-        }
-
         public RX63NDataProcessedEventArgs(int value, string propertyName = null, object sender = null)
             : base(value, propertyName, sender)
         {
