@@ -1,6 +1,8 @@
 using System;
 using System.Threading;
 using Belrador.MVVM.Models.Base;
+using Belrador.MVVM.Modules.ApplicationStatus.Events;
+using Belrador.MVVM.Modules.ApplicationStatus.Publishers;
 using Prism.Events;
 using Xunit;
 
@@ -67,6 +69,16 @@ namespace Belrador.Tests.MVVM
             pub.Send(8);
             Assert.False(sub.Got.Wait(300));
             Assert.Equal(7, sub.Value);
+        }
+
+        [Fact]
+        public void UpTimeIsMeasuredFromTheStartTime()
+        {
+            var ea = new EventAggregator();
+            TimeSpan? upTime = null;
+            ea.GetEvent<ApplicationUpTimeChangedEvent>().Subscribe(e => upTime = e.Value);
+            new ApplicationUpTimePublisher(ea, DateTime.Now.AddMinutes(-90)).UpdateUpTime();
+            Assert.InRange(upTime.Value, TimeSpan.FromMinutes(90), TimeSpan.FromMinutes(91));
         }
     }
 }

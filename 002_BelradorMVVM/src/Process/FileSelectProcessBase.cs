@@ -6,6 +6,7 @@ using Belrador.MVVM.Modules.ApplicationStatus.Publishers;
 using Belrador.MVVM.Modules.CommandInjection.Models;
 using Belrador.MVVM.Process.Commands;
 using Belrador.MVVM.Timers;
+using Microsoft.Win32;
 using Prism.Events;
 
 namespace Belrador.MVVM.Process
@@ -13,7 +14,8 @@ namespace Belrador.MVVM.Process
     /// <summary>
     /// A process run on a selected file. Start runs PerformProcess on a worker; IsBusy, the start
     /// time and the status go out under the process name and group. Stop aborts and Skip skips
-    /// the step PerformWork is running.
+    /// the step PerformWork is running. SelectFile picks the file through an open-file dialog in
+    /// the default folder, filtered to the file extension.
     /// </summary>
     public abstract class FileSelectProcessBase : EventAggregatorBindableBase, IFileSelectProcess
     {
@@ -22,6 +24,8 @@ namespace Belrador.MVVM.Process
         private readonly ProcessStatusPublisher _StatusPublisher;
         private readonly IsBusyPublisher _IsBusyPublisher;
         private readonly ProcessStartTimePublisher _StartTimePublisher;
+        private readonly string _FileExtension;
+        private readonly string _DefaultFolder;
         private TimerBase _CurrentStep;
         private bool _IsBusy;
         private string _SelectedFile;
@@ -37,6 +41,9 @@ namespace Belrador.MVVM.Process
             _StatusPublisher = new ProcessStatusPublisher(eventAggregator, processName, processGroup);
             _IsBusyPublisher = new IsBusyPublisher(eventAggregator, processName, processGroup);
             _StartTimePublisher = new ProcessStartTimePublisher(eventAggregator, processName, processGroup);
+            _FileExtension = fileExtension;
+            _DefaultFolder = defaultFolder;
+            SelectFileCommand = new BelradorCommand(SelectFileExecute);
 
             _ProcessCommands = new ProcessCommands(StartProcess, CanStartProcess);
             _ProcessCommands.StopCommandExecuted += ProcessCommands_StopCommandExecuted;
@@ -83,6 +90,7 @@ namespace Belrador.MVVM.Process
             }
         }
 
+        public BelradorCommand SelectFileCommand { get; private set; }
         public BelradorCommand StartCommand { get { return _ProcessCommands.StartCommand; } }
         public BelradorCommand StopCommand { get { return _ProcessCommands.StopCommand; } }
         public BelradorCommand SkipCommand { get { return _ProcessCommands.SkipCommand; } }
@@ -129,6 +137,13 @@ namespace Belrador.MVVM.Process
         private bool CanStartProcess()
         {
             return !IsBusy && File.Exists(SelectedFile);
+        }
+
+        private void SelectFileExecute(object arg)
+        {
+            var dialog = new OpenFileDialog { InitialDirectory = _DefaultFolder, Filter = string.Format("{0} files (*.{0})|*.{0}", _FileExtension) };
+            if (dialog.ShowDialog() == true)
+                SelectedFile = dialog.FileName;
         }
 
         private bool StartProcess(object arg)

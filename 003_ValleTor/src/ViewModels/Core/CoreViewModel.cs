@@ -987,6 +987,7 @@ namespace ValleTor.ViewModels.Core
                     ChannelIcon = E4700ChannelsConverter.ToInt32(runParametersModel.SelectedChannel);
                     if (PerformWork(step01).Status != Status.Success) {
                         CleanUp(true, E4700ProcessTypes.CalibrationProcess);
+                        return true;
                     }
                 }
             }

@@ -139,6 +139,7 @@ namespace ValleTor.ViewModels.Reports
         private void MethodViewModel_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             if (e.PropertyName == "ShortFileName"
+                || string.IsNullOrEmpty(e.PropertyName)
                 || e.PropertyName == "TargetFinalPsia")
             {
                 OnPropertyChanged(e.PropertyName);
