@@ -9,10 +9,10 @@ namespace Belrador.Tests.IMS
 {
     public class IMSModelTests
     {
-        // Text, LRC checksum and CR; the status command has no value; stop is the lone ENQ byte.
+        // Text, LRC checksum and CR; the status command is its text and CR alone; stop is the lone ENQ byte.
         [Theory]
         [InlineData(IMSCommands.WhoAreYou, "AL", "57-68-6F-41-72-65-59-6F-75-20-41-4C-D0-0D")]
-        [InlineData(IMSCommands.S, "ignored", "53-AD-0D")]
+        [InlineData(IMSCommands.S, "ignored", "53-0D")]
         [InlineData(IMSCommands.StopMovement, "1", "05")]
         public void ConvertToBuffer_FramesCommand(IMSCommands command, string value, string hex)
         {

@@ -411,7 +411,7 @@ namespace Belrador.IMS.Models
             //Also the stop command, which also does not expect a Checksum, but the ASCII byte ENQ, 0x05.
             if (Command == IMSCommands.S)
                 //Status Command
-                return CommandBuffer(Enum.GetName(typeof(IMSCommands), Command));
+                return Encoding.ASCII.GetBytes(Enum.GetName(typeof(IMSCommands), Command).Trim() + "\r");
             else if (Command == IMSCommands.StopMovement)
                 //Stop Command
                 return new byte[] { 5 };
