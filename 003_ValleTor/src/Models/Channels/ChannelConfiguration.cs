@@ -172,12 +172,12 @@ namespace ValleTor.Models.Channels
 
         #region Internal Methods
         /// <summary>
-        /// MemberwiseClone copies fields only; the clone shares the original's PropertyChanged
+        /// MemberwiseClone copies fields only; the clone starts with no PropertyChanged
         /// subscribers.
         /// </summary>
         internal ChannelConfigurationModel ShallowClone()
         {
-            return this.MemberwiseClone() as ChannelConfigurationModel;
+            return CloneWithoutSubscribers() as ChannelConfigurationModel;
         } 
         #endregion
 

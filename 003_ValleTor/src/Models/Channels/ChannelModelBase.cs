@@ -1,6 +1,8 @@
 using Prism.Mvvm;
 using System;
+using System.ComponentModel;
 using System.Media;
+using System.Reflection;
 using System.Windows.Media;
 
 namespace ValleTor.Models.Channels
@@ -156,5 +158,24 @@ namespace ValleTor.Models.Channels
         }
         #endregion
 
+        #region Internal Methods
+        /// <summary>
+        /// MemberwiseClone copies fields only; the clone starts with no PropertyChanged
+        /// subscribers.
+        /// </summary>
+        internal ChannelModelBase CloneWithoutSubscribers()
+        {
+            ChannelModelBase clone = (ChannelModelBase)this.MemberwiseClone();
+            for (Type t = clone.GetType(); t != null; t = t.BaseType)
+            {
+                foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (field.FieldType == typeof(PropertyChangedEventHandler))
+                        field.SetValue(clone, null);
+                }
+            }
+            return clone;
+        }
+        #endregion
     }
 }
