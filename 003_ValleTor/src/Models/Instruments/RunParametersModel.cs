@@ -94,10 +94,11 @@ namespace ValleTor.Models.Instruments
         public RunParametersModel(InstrumentInternalModel instrumentInternalModel, CalibrationViewModel calibrationViewModel, SpikeViewModel spikeViewModel,
              E4700Channels channel)
         {
-            // The channel argument is not stored, so SelectedChannel keeps its default.
+            // The channel argument is stored as SelectedChannel.
             _InstrumentInternalModel = instrumentInternalModel;
             _CalibrationViewModel = calibrationViewModel;
             _SpikeViewModel = spikeViewModel;
+            _SelectedChannel = channel;
         }
 
 
