@@ -63,7 +63,9 @@ namespace ValleTor.Models.Methods
 
             var valueInPpt = ConvertToPartsPerTrillion(channelMethod.InitialConcentration, channelMethod.InitialConcentrationLevel);
 
-            // A TargetConcentration of 0 yields infinity here; nothing guards it.
+            // A TargetConcentration of 0 would yield infinity here, so the current factor is kept.
+            if (channelMethod.TargetConcentration == 0.0) return;
+
             channelMethod.DilutionFactor = (valueInPpt / channelMethod.TargetConcentration) / 1000.0;
         }
 

@@ -329,6 +329,8 @@ namespace ValleTor.Models.Methods
                             // ratio back to ppb terms. For example, 100 ppb is 100000 ppt, 100000
                             // / 10 / 1000 = 10. Setting DilutionFactor then raises its own change
                             // and recomputes the target.
+                            // A target of 0 would give an infinite factor, so the factor is kept.
+                            if (TargetConcentration == 0) break;
                             DilutionFactor = IC/TargetConcentration/THOUSAND; // 100 ppb / 10 ppb = 10
                             break;
                     }
