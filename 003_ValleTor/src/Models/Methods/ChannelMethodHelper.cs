@@ -183,9 +183,9 @@ namespace ValleTor.Models.Methods
 
             if (channelMethod.InitialConcentrationLevel.Equals(ConcentrationLevels.percent))
             {
-                // For example, 1 % gives 1e10 ppt; with a factor of 100 this is 1e10 / 1 / 1e10 *
-                // 100 = 100.
-                return ppt / (channelMethod.DilutionFactor * 0.01) / 1.0E10 * HUNDRED;
+                // For example, 1 % gives 1e10 ppt; with a factor of 100 this is 1e10 / 1 / 1e10 /
+                // 100 = 0.01.
+                return ppt / (channelMethod.DilutionFactor * 0.01) / 1.0E10 / HUNDRED;
             }
             else
             {

@@ -70,12 +70,14 @@ namespace ValleTor.Models.Methods
         #region Internal methods
 
         /// <summary>
-        /// MemberwiseClone copies every field, so the clone starts with the same values.
+        /// The clone starts with the same values and only its own change handler attached.
         /// MethodCollection.DeepClone uses this to give each channel its own object.
         /// </summary>
         internal ChannelMethodModel ShallowClone()
         {
-            return MemberwiseClone() as ChannelMethodModel;
+            var clone = CloneWithoutSubscribers() as ChannelMethodModel;
+            clone.PropertyChanged += clone.ChannelMethodModel_PropertyChanged;
+            return clone;
         }
 
         #endregion
@@ -374,7 +376,7 @@ namespace ValleTor.Models.Methods
                     {
                         case ConcentrationLevels.percent:
                             // now divide by the DF
-                            TargetConcentration = (partsPerTrillion/(DilutionFactor*.01))/10000000000*HUNDRED;
+                            TargetConcentration = (partsPerTrillion/(DilutionFactor*.01))/10000000000/HUNDRED;
                             break;
                         case ConcentrationLevels.ppb:
                             // now divide by the DF
