@@ -22,11 +22,7 @@ namespace ValleTor.Models.Channels
             CollectionChanged += new NotifyCollectionChangedEventHandler(ChannelConfigurationCollection_CollectionChanged);
         }
 
-        /// <summary>
-        /// The copy never subscribes to CollectionChanged, so items in the copy do not raise
-        /// CollectionItemPropertyChanged.
-        /// </summary>
-        private ChannelConfigurationCollection(ChannelConfigurationCollection original)
+        private ChannelConfigurationCollection(ChannelConfigurationCollection original) : this()
         {
             if (!original.Any())
             {

@@ -23,7 +23,7 @@ namespace ValleTor.Models.Methods
 
         public event PropertyChangedEventHandler CollectionItemPropertyChanged;
 
-        private MethodCollection(MethodCollection original)
+        private MethodCollection(MethodCollection original) : this()
             // copy constructor for deep clone
         {
             // An empty source gives an empty copy.
