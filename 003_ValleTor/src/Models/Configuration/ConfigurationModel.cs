@@ -23,12 +23,12 @@ namespace ValleTor.Models.Configuration
             Collection.CollectionItemPropertyChanged += Collection_PropertyChanged;
         }
         /// <summary>
-        /// Used only by DeepClone. It does not attach Collection_PropertyChanged, so item changes
-        /// in the copy raise nothing on the copy.
+        /// Used only by DeepClone.
         /// </summary>
         private ConfigurationModel(ConfigurationModel original)
         {
             _MyCollection = original.Collection.DeepClone();
+            Collection.CollectionItemPropertyChanged += Collection_PropertyChanged;
         }
 
         #endregion

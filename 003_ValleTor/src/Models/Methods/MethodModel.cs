@@ -46,6 +46,7 @@ namespace ValleTor.Models.Methods
         {
             // copy constructor for deep clone
             _Collection = original.Collection.DeepClone();
+            Collection.CollectionItemPropertyChanged += Collection_PropertyChanged;
 
             TargetFinalPsia = original.TargetFinalPsia;
         }
