@@ -244,8 +244,8 @@ namespace ValleTor.Modules.SamplerQA.ViewModels
         /// </summary>
         private void Model_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            // A change to either the volume type or the custom flag re-derives CanisterSize.
-            if (e.PropertyName == PropertySupport.ExtractPropertyName(() => IsCustomVolume) || e.PropertyName == PropertySupport.ExtractPropertyName(() => CanisterVolumeType))
+            // A change to the volume type, the custom flag or the custom volume re-derives CanisterSize.
+            if (e.PropertyName == PropertySupport.ExtractPropertyName(() => IsCustomVolume) || e.PropertyName == PropertySupport.ExtractPropertyName(() => CanisterVolumeType) || e.PropertyName == PropertySupport.ExtractPropertyName(() => CustomVolume))
                 LoadCanisterSize();
 
             // DurationDisplay has no model property of its own, so its change is raised here
