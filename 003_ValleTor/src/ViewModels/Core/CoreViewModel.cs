@@ -1548,6 +1548,7 @@ namespace ValleTor.ViewModels.Core
                     // without touching the error handler or the run flags, so the method stays
                     // loadable and runnable.
                     if (PerformWork(topOffPrompt).Status != Status.Success) {
+                        CurrentStep = null;
                         StatusMessage = topOffPrompt.ErrorMessage;
                         IsStdPrepGridLocked = false;
                         return isCancelled;
@@ -1557,7 +1558,8 @@ namespace ValleTor.ViewModels.Core
                 var validateStep = new ValidateMethod(runParametersModel, skipTopOffState, "ValidateMethod");
                 if (PerformWork(validateStep).Status != Status.Success) {
                     CurrentStep.PercentageComplete = 0.0;
-                    CurrentStep.StatusMessage = "Validation Aborted";
+                    CurrentStep = null;
+                    StatusMessage = "Validation Aborted";
                     IsStdPrepGridLocked = false;
                     return isCancelled;
                 }
@@ -1566,7 +1568,8 @@ namespace ValleTor.ViewModels.Core
                 // handler. This check is what stops the fill from starting on a method that failed
                 // validation.
                 if (DilutionErrorHandler.IsDilutionError) {
-                    CurrentStep.StatusMessage = "Validation Failed - Run Aborted";
+                    CurrentStep = null;
+                    StatusMessage = "Validation Failed - Run Aborted";
                     IsStdPrepGridLocked = false;
                     return isCancelled;
                 }
