@@ -456,8 +456,8 @@ namespace ValleTor.ViewModels.Methods
 		}
 		private void EnforceMinimumTargetPsid(ChannelMethodModel channel)
 		{
-			// An enabled standard channel below 0.47 psid is flagged. Disabled channels keep
-			// whatever flag they had last.
+			// An enabled standard channel below 0.47 psid is flagged. Disabled channels have
+			// their flag cleared when they are updated.
 			if(channel.TargetPsid < 0.47)
 			{
 				channel.IsMinPsidError = true;
@@ -784,6 +784,8 @@ namespace ValleTor.ViewModels.Methods
 		{
 			disabledChannel.TargetPsid = 0;
 			disabledChannel.TargetPsia = 0;
+			disabledChannel.IsMinPsidError = false;
+			this.DilutionErrorHandler.IsMinTargetPsidError = this.Collection.Any(c => c.IsMinPsidError);
 		}
 
 		private double UpdateEnabledChannels(ChannelMethodModel enabledChannel, double runningPsidTotal, double totalPsid)
