@@ -436,6 +436,8 @@ namespace ValleTor.ViewModels.Pressurize
 
             if (PressurizeErrorHandler.IsNoFactorChosenError)
             {
+                // The factor options still follow the initial pressure, so one can be chosen.
+                UpdateFactorOptions(PressurizeInitialPsia, IsPressurizeGlass ? 22 : 50);
                 return;
             }
             
@@ -708,6 +710,7 @@ namespace ValleTor.ViewModels.Pressurize
                 e.PropertyName.Equals(PropertySupport.ExtractPropertyName(() => _PressurizeModel.IsPressurizeFactor)))
             {
                 EnforcePressurizeChosen();
+                EnforceFactorChosen();
             }
 
             // Calculate
