@@ -533,6 +533,8 @@ namespace ValleTor.ViewModels.Spike
 
                 if (SpikeErrorHandler.IsNoFactorChosenError)
                 {
+                    // The factor options still follow the initial pressure, so one can be chosen.
+                    UpdateFactorOptions(SpikeInitialPsia, IsSpikeGlass ? 22 : 50);
                     return;
                 }
 
@@ -818,6 +820,7 @@ namespace ValleTor.ViewModels.Spike
                 || e.PropertyName.Equals(PropertySupport.ExtractPropertyName(() => _SpikeModel.IsSpikeFactor)))
             {
                 EnforceSpikeChosen();
+                EnforceFactorChosen();
             }
 
             // Runs for every model change, including the target itself; the IsSpikeWorking guard
@@ -839,6 +842,7 @@ namespace ValleTor.ViewModels.Spike
             else if (e.PropertyName.Equals(PropertySupport.ExtractPropertyName(() => IsAnyChannelSelected)))
             {
                 EnforceAtLeastOneChannelSelected();
+                CalculateSpike();
             }
         }
 
