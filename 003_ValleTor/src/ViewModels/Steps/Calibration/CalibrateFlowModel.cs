@@ -254,7 +254,7 @@ namespace ValleTor.ViewModels.Steps.Calibration
         {
           
             // The pass window is criteria to criteria + 0.01, e.g. 0.060 to 0.070 psi.
-            var  upperLimit = _PassFailCriteria + 0.01;
+            var  upperLimit = (double)((decimal)_PassFailCriteria + 0.01m);
 
             if (pressureDelta < 0)
             {
