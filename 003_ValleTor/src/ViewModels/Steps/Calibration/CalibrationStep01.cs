@@ -154,10 +154,16 @@ namespace ValleTor.ViewModels.Steps.Calibration
 
                             // Second fill time is the seconds needed at the measured rate, scaled
                             // to 80%. For example, initial 1, end 3, target 9: amount = 8*15 =
-                            // 120, actual = 2, so 120/2*0.8 = 48 seconds. If actual is 0, the
-                            // result is infinity or NaN.
+                            // 120, actual = 2, so 120/2*0.8 = 48 seconds. If there is no rise, the
+                            // step stops with an error.
                             var amount = Math.Round((_TargetPsi - _PressureInitial)*_FillTimeInSeconds);
                             var actual = _PressureEnd - _PressureInitial;
+                            if (actual <= 0)
+                            {
+                                StatusMessage = $"Error: Pressure did not rise ({actual})";
+                                IsErrored = true;
+                                return;
+                            }
                             var percentageComplete = .8;
 
                                 var avg = (amount /actual) * percentageComplete;
