@@ -16,11 +16,6 @@ namespace ValleTor.ViewModels.Steps.StandardsPrep
     {
         #region Fields
 
-        /// <summary>
-        /// Pressure the timed fill aims for. Start overwrites TargetPsia, but the fill-time
-        /// estimate in stage Three still uses this field.
-        /// </summary>
-        private double _TargetPsi = 9;
         private DateTime _Dt;
         private double _PressureEnd;
         private double _PressureInitial;
@@ -171,18 +166,17 @@ namespace ValleTor.ViewModels.Steps.StandardsPrep
                         // to the target. The rate is the measured rise over InitialFillDuration.
                         // Example: initial 2, end 4, duration 10 s gives (9-2)*10/(4-2)=35 s, and
                         // 0.8 of that is 28 s.
-                        double numerator = Math.Round((_TargetPsi - _PressureInitial) * CalibrationViewModel.InitialFillDuration);
+                        double numerator = Math.Round((TargetPsia - _PressureInitial) * CalibrationViewModel.InitialFillDuration);
 
-                        // If the first fill raised nothing, this is zero and _Seconds becomes
-                        // Infinity, NaN or a negative number. Stage Four then fills forever or not
-                        // at all.
+                        // If the first fill raised nothing, this is zero or negative and the
+                        // second fill is skipped.
                         double denominator = _PressureEnd - _PressureInitial;
 
                         // Uses only 80% of the estimate, so the second fill tends to fall short of
                         // the target rather than overshoot.
                         const double secondsAdjust = .8;
 
-                        _Seconds = (numerator / denominator) * secondsAdjust;
+                        _Seconds = denominator > 0 ? (numerator / denominator) * secondsAdjust : 0;
              
                         _Dt = new DateTime();
 
