@@ -121,8 +121,8 @@ namespace ValleTor.ViewModels.SystemLog
         private void SystemLog_FileLoaded(object sender, string fileName)
         {
             if (Model == null) return;
-            // RequireSave is cleared only when the loaded file name is empty or whitespace.
-            if (string.IsNullOrWhiteSpace(fileName)) RequireSave = false;
+            // RequireSave is cleared only when the loaded file name is not empty or whitespace.
+            if (!string.IsNullOrWhiteSpace(fileName)) RequireSave = false;
         }
 
         private void SystemLog_FileSaved(object sender, string fileName)
