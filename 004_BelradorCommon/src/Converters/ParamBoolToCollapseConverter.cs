@@ -11,7 +11,7 @@ namespace Belrador.Common.Converters {
 			bool b = System.Convert.ToBoolean(value);
 			// A null parameter throws here. The parameter must equal REGULAR or INVERSE exactly,
 			// ignoring case, so extra words are rejected.
-			string sParam = parameter.ToString().ToUpper();
+			string sParam = parameter.ToString().ToUpperInvariant();
 			if(sParam == "INVERSE") {
 				return b ? Visibility.Collapsed : Visibility.Visible;
 			} else if(sParam == "REGULAR") {

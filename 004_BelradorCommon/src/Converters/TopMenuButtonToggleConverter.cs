@@ -16,7 +16,7 @@ namespace Belrador.Common.Converters {
             var currentValue = System.Convert.ToBoolean(value);
             // A null parameter throws here. Names are matched case-insensitively against the case
             // labels below.
-            var sParam = parameter.ToString().ToUpper();
+            var sParam = parameter.ToString().ToUpperInvariant();
             // Fallback image: a parameter that matches no case gets the home off image whatever
             // the value is.
             BitmapImage bImage = new BitmapImage(new Uri("pack://application:,,,/LanraTor;component/Infrastructure/Images/TopMenuButtons/home-off-2X.png"));

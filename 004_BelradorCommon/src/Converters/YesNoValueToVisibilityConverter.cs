@@ -28,7 +28,7 @@ namespace Belrador.Common.Converters
             if (parameter != null)
             {
                 //Set the specfic boolean logic to use
-                boolLogic = parameter.ToString().ToUpper();
+                boolLogic = parameter.ToString().ToUpperInvariant();
             }
 
             //Initialize if we will be inverting the boolean value
