@@ -13,7 +13,7 @@ namespace Belrador.Common.Instruments
     /// Wraps the serial port of a motor controller. The port is opened only once, in the
     /// constructor.
     /// </summary>
-    public class MForceModel : BindableBase
+    public class MForceModel : BindableBase, IDisposable
     {
         #region Private Fields
 
@@ -97,6 +97,13 @@ namespace Belrador.Common.Instruments
         public void Write(byte[] buffer)
         {
             _SerialPort.Write(buffer, 0, buffer.Length);
+        }
+
+        public void Dispose()
+        {
+            _SerialPort.Dispose();
+            _AutoEvent.Dispose();
+            IsCommunicating = false;
         }
 
         #endregion Public Methods
