@@ -121,10 +121,11 @@ namespace Belrador.Common.Instruments.Oven.Legacy
                         break;
                     case 3:
                         {
-                            // Here the pending flag is only cleared, and nothing is written. The
-                            // setpoint poll resumes on the next cycle.
+                            // Here a pending setpoint is written to the controller and the flag is
+                            // cleared. The setpoint poll resumes on the next cycle.
                             if (SettingPointVal)
                             {
+                                WriteTemperatureToModBus(SetPointRegister, SetPointVal);
                                 SettingPointVal = false;
                             }
                         }
@@ -136,7 +137,7 @@ namespace Belrador.Common.Instruments.Oven.Legacy
 
 
         //Bonus
-        public float ActualTemperature { get { return (1f / 1.8f) * (Temperature - 32f); } set { if (_ActualCurrentTemperature != value) { _ActualCurrentTemperature = value; OnPropertyChanged("ActualTemperature"); OnPropertyChanged("ActualTemperatureF"); } } }
+        public float ActualTemperature { get { return UnitCelsius ? Temperature : (1f / 1.8f) * (Temperature - 32f); } set { if (_ActualCurrentTemperature != value) { _ActualCurrentTemperature = value; OnPropertyChanged("ActualTemperature"); OnPropertyChanged("ActualTemperatureF"); } } }
 
         public float Temperature { get { return _Temperature; } set { if (_Temperature != value) { _Temperature = value; OnPropertyChanged("Temperature"); } } }
 
@@ -155,10 +156,10 @@ namespace Belrador.Common.Instruments.Oven.Legacy
         public ushort SetValve { get; set; }
 
         /// <summary>
-        /// This starts true, so the first cycle does not read the setpoint until state 3 has
-        /// cleared the flag.
+        /// This starts false, so the first cycle reads the setpoint from the controller rather
+        /// than writing one.
         /// </summary>
-        bool SettingPointVal = true;
+        bool SettingPointVal = false;
         public float SetPointF
         {
             get { return SetPointVal; }
@@ -318,7 +319,6 @@ namespace Belrador.Common.Instruments.Oven.Legacy
                 ModBusAccess.Suspended = NotResponding;
                 ModBusAccess.Open(ComPort, 9600, 8, Parity.None, StopBits.One);
                 retVal = ModBusAccess.ReadFloat(MBDeviceNum, temperatureRegister);
-                ModBusAccess.Close();
             }
             catch (Exception) //Legacy Catch
             {
@@ -328,6 +328,7 @@ namespace Belrador.Common.Instruments.Oven.Legacy
             }
             finally
             {
+                ModBusAccess.Close();
                 // This runs on both success and failure, so every attempt moves StatusCount by one
                 // step.
                 RecordModBusStatus();
@@ -354,7 +355,6 @@ namespace Belrador.Common.Instruments.Oven.Legacy
                 ModBusAccess.Suspended = NotResponding;
                 ModBusAccess.Open(ComPort, 9600, 8, Parity.None, StopBits.One);
                 retVal = ModBusAccess.ReadFloat(MBDeviceNum, SetPointRegister);
-                ModBusAccess.Close();
             }
             catch (Exception) //Legacy Catch
             {
@@ -362,6 +362,7 @@ namespace Belrador.Common.Instruments.Oven.Legacy
             }
             finally
             {
+                ModBusAccess.Close();
                 RecordModBusStatus();
             }
             // On failure this returns 0.
@@ -374,7 +375,6 @@ namespace Belrador.Common.Instruments.Oven.Legacy
                 ModBusAccess.Suspended = NotResponding;
                 ModBusAccess.Open(ComPort, 9600, 8, Parity.None, StopBits.One);
                 ModBusAccess.WriteFloat(MBDeviceNum, address , temperatureF);
-                ModBusAccess.Close();
             }
             catch (Exception) //Legacy Catch
             {
@@ -382,6 +382,7 @@ namespace Belrador.Common.Instruments.Oven.Legacy
             }
             finally
             {
+                ModBusAccess.Close();
                 RecordModBusStatus();
             }
         }
@@ -396,13 +397,13 @@ namespace Belrador.Common.Instruments.Oven.Legacy
                     ModBusAccess.WriteUInt16(MBDeviceNum, DisplayFormatRegister, 15);
                 else
                     ModBusAccess.WriteUInt16( MBDeviceNum, DisplayFormatRegister, 30);
-                ModBusAccess.Close();
             }
             catch (Exception) //Legacy Catch
             {
             }
             finally
             {
+                ModBusAccess.Close();
                 RecordModBusStatus();
             }
         }
@@ -415,11 +416,11 @@ namespace Belrador.Common.Instruments.Oven.Legacy
                 ModBusAccess.Open(ComPort, 9600, 8, Parity.None, StopBits.One);
                 // 63 is written for open, and 62 in WriteValveClose.
                 ModBusAccess.WriteUInt16(MBDeviceNum, address , 63);
-                ModBusAccess.Close();
             }
             catch (Exception exc) { System.Diagnostics.Debug.WriteLine(exc.Message);  }
             finally
             {
+                ModBusAccess.Close();
                 RecordModBusStatus();
             }
           
@@ -432,11 +433,11 @@ namespace Belrador.Common.Instruments.Oven.Legacy
                 ModBusAccess.Suspended = NotResponding;
                 ModBusAccess.Open(ComPort, 9600, 8, Parity.None, StopBits.One);
                 ModBusAccess.WriteUInt16(MBDeviceNum, address, 62);
-                ModBusAccess.Close();
             }
             catch (Exception exc) { System.Diagnostics.Debug.WriteLine(exc.Message); }
             finally
             {
+                ModBusAccess.Close();
                 RecordModBusStatus();
             }
 
@@ -450,12 +451,12 @@ namespace Belrador.Common.Instruments.Oven.Legacy
                 //Setup Button's Function - Autotune
                 //Write 0x5BF to register 0x1AE0
                 ModBusAccess.WriteUInt16(MBDeviceNum, 0x1AE0, 0x05BF);
-                ModBusAccess.Close();
 
             }
             catch (Exception exc) { System.Diagnostics.Debug.WriteLine(exc.Message); }
             finally
             {
+                ModBusAccess.Close();
                 RecordModBusStatus();
             }
 
@@ -469,13 +470,13 @@ namespace Belrador.Common.Instruments.Oven.Legacy
                 ModBusAccess.Suspended = NotResponding;
                 ModBusAccess.Open(ComPort, 9600, 8, Parity.None, StopBits.One);
                 retVal = ModBusAccess.ReadFloat(MBDeviceNum, HeatPowerRegister);
-                ModBusAccess.Close();
             }
             catch (Exception) //Legacy Catch
             {
             }
             finally
             {
+                ModBusAccess.Close();
                 RecordModBusStatus();
             }
             return retVal;
@@ -492,7 +493,6 @@ namespace Belrador.Common.Instruments.Oven.Legacy
                 ModBusAccess.Open(ComPort, 9600, 8, Parity.None, StopBits.One);
                 // This uses address 1 directly rather than MBDeviceNum.
                 ModBusAccess.WriteUInt16(1, ControlModeRegister, WriteVal);
-                ModBusAccess.Close();
 
             }
             catch (Exception exc)
@@ -502,6 +502,7 @@ namespace Belrador.Common.Instruments.Oven.Legacy
             }
             finally
             {
+                ModBusAccess.Close();
                 RecordModBusStatus();
             }
         }
@@ -513,7 +514,7 @@ namespace Belrador.Common.Instruments.Oven.Legacy
             {
                 ModBusAccess.Suspended = NotResponding;
                 ModBusAccess.Open(ComPort, 9600, 8, Parity.None, StopBits.One);
-                // The port is not closed after this read.
+                // The port is closed in finally after this read.
                 val = ModBusAccess.ReadUInt16(1, ControlModeRegister);
             }
             catch (Exception) //Legacy Catch
@@ -522,6 +523,7 @@ namespace Belrador.Common.Instruments.Oven.Legacy
             }
             finally
             {
+                ModBusAccess.Close();
                 RecordModBusStatus();
             }
             // Only a raw 10 counts as automatic. A failed read leaves 0, which reads as false.
