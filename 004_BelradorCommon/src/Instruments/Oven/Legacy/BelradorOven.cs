@@ -171,7 +171,7 @@ namespace Belrador.Common.Instruments.Oven.Legacy
         /// <summary>
         /// Property that stores the temperature of the plate in celsius.
         /// </summary>
-        public float ActualTemperature { get { return (1f / 1.8f) * (Temperature - 32f); } set { if (_ActualCurrentTemperature != value) { _ActualCurrentTemperature = value; OnPropertyChanged("ActualTemperature"); OnPropertyChanged("ActualTemperatureF"); } } }
+        public float ActualTemperature { get { return UnitCelsius ? Temperature : (1f / 1.8f) * (Temperature - 32f); } set { if (_ActualCurrentTemperature != value) { _ActualCurrentTemperature = value; OnPropertyChanged("ActualTemperature"); OnPropertyChanged("ActualTemperatureF"); } } }
 
         /// <summary>
         /// Property that stores the temperature of the plate in either Celsius or Fahrenheit depending on the 'UnitCelsius' status.
@@ -360,7 +360,6 @@ namespace Belrador.Common.Instruments.Oven.Legacy
                 ModBusAccess.Suspended = NotResponding;
                 ModBusAccess.Open(ComPort, 9600, 8, Parity.None, StopBits.One);
                 retVal = ModBusAccess.ReadFloat(MBDeviceNum, ActualCurrentTemperatureRegister);
-                ModBusAccess.Close();
             }
             catch (Exception) //Legacy Catch
             {
@@ -368,6 +367,7 @@ namespace Belrador.Common.Instruments.Oven.Legacy
             }
             finally
             {
+                ModBusAccess.Close();
                 RecordModBusStatus();
             }
             // On failure this returns 0.
@@ -392,7 +392,6 @@ namespace Belrador.Common.Instruments.Oven.Legacy
                 ModBusAccess.Suspended = NotResponding;
                 ModBusAccess.Open(ComPort, 9600, 8, Parity.None, StopBits.One);
                 retVal = ModBusAccess.ReadFloat(MBDeviceNum, SetPointRegister);
-                ModBusAccess.Close();
             }
             catch (Exception) //Legacy Catch
             {
@@ -400,6 +399,7 @@ namespace Belrador.Common.Instruments.Oven.Legacy
             }
             finally
             {
+                ModBusAccess.Close();
                 RecordModBusStatus();
             }
             return retVal;
@@ -411,7 +411,6 @@ namespace Belrador.Common.Instruments.Oven.Legacy
                 ModBusAccess.Suspended = NotResponding;
                 ModBusAccess.Open(ComPort, 9600, 8, Parity.None, StopBits.One);
                 ModBusAccess.WriteFloat(MBDeviceNum, SetPointRegister, temperatureF);
-                ModBusAccess.Close();
             }
             catch (Exception) //Legacy Catch
             {
@@ -419,6 +418,7 @@ namespace Belrador.Common.Instruments.Oven.Legacy
             }
             finally
             {
+                ModBusAccess.Close();
                 RecordModBusStatus();
             }
         }
@@ -439,13 +439,13 @@ namespace Belrador.Common.Instruments.Oven.Legacy
                     //use fahrenheit
                     ModBusAccess.WriteUInt16(1, DisplayFormatRegister, 30);
                 }
-                ModBusAccess.Close();
             }
             catch (Exception) //Legacy Catch
             {
             }
             finally
             {
+                ModBusAccess.Close();
                 RecordModBusStatus();
             }
         }
@@ -459,13 +459,13 @@ namespace Belrador.Common.Instruments.Oven.Legacy
                 ModBusAccess.Suspended = NotResponding;
                 ModBusAccess.Open(ComPort, 9600, 8, Parity.None, StopBits.One);
                 retVal = ModBusAccess.ReadFloat(MBDeviceNum, HeatPowerRegister);
-                ModBusAccess.Close();
             }
             catch (Exception) //Legacy Catch
             {
             }
             finally
             {
+                ModBusAccess.Close();
                 RecordModBusStatus();
             }
             return retVal;
@@ -481,8 +481,6 @@ namespace Belrador.Common.Instruments.Oven.Legacy
                 ModBusAccess.Suspended = NotResponding;
                 ModBusAccess.Open(ComPort, 9600, 8, Parity.None, StopBits.One);
                 ModBusAccess.WriteUInt16(1, ControlModeRegister, WriteVal);
-                ModBusAccess.Close();
-
             }
             catch (Exception)
             {
@@ -490,6 +488,7 @@ namespace Belrador.Common.Instruments.Oven.Legacy
             }
             finally
             {
+                ModBusAccess.Close();
                 RecordModBusStatus();
             }
         }
@@ -501,7 +500,6 @@ namespace Belrador.Common.Instruments.Oven.Legacy
             {
                 ModBusAccess.Suspended = NotResponding;
                 ModBusAccess.Open(ComPort, 9600, 8, Parity.None, StopBits.One);
-                // The port is not closed after this read.
                 val = ModBusAccess.ReadUInt16(1, ControlModeRegister);
             }
             catch (Exception) //Legacy Catch
@@ -510,6 +508,7 @@ namespace Belrador.Common.Instruments.Oven.Legacy
             }
             finally
             {
+                ModBusAccess.Close();
                 RecordModBusStatus();
             }
             // Only a raw 10 counts as automatic. A failed read leaves 0, which reads as false.
