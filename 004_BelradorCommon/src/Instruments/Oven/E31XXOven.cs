@@ -335,6 +335,8 @@ namespace Belrador.Common.Instruments.Oven
             try
             {
                 if (!this.GetCanCommunicate()) return isSuccesful;
+                // Drops a late reply so the next reply starts aligned.
+                this._SerialPort.DiscardInBuffer();
                 this._SerialPort.Write(messageBytes, 0, messageBytes.Length);
                 isSuccesful = true;
             }

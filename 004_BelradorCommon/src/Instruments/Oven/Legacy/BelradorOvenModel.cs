@@ -725,21 +725,24 @@ namespace Belrador.Common.Instruments.Oven.Legacy
         {
             try
             {
+                // Drops a late or short reply so the next reply starts aligned.
+                _SerialPort.DiscardInBuffer();
                 _SerialPort.Write(messageBytes, 0, messageBytes.Length);
             }
             catch (Exception writeException)
             {
                 Trace.Write(writeException.Message);
                 Trace.Write(writeException.StackTrace);
+                if (messageBytes[1] == (byte)FunctionCode.Write) _IsAutoWriteEnabled = true;
             }
         }
 
         private void SendWriteRequest(int registerAddress, int registerCount, byte[] values)
         {
+            _IsAutoWriteEnabled = false;
             this.SendRequest(this.BuildWriteRequest(values, registerAddress, registerCount));
             // A write reply echoes address, function, register and count plus the CRC: 8 bytes.
             _BytesToRead = 8;
-            _IsAutoWriteEnabled = false;
         }
 
         private void SetInitialTemperatureFormat()
