@@ -390,7 +390,7 @@ namespace Belrador.Common.Instruments.Unicard
         /// </summary>
         private void Unicard_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            if (e.PropertyName.Contains("ValueOver100") && !this.IsOnPropertyChangedValueOver100Enabled)
+            if (e.PropertyName.Contains("ValueOver100") && !e.PropertyName.Contains("ValueOver1000") && !this.IsOnPropertyChangedValueOver100Enabled)
             {
                 return;
             }
