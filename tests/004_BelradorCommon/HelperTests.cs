@@ -71,7 +71,7 @@ namespace Belrador.Tests.Common
         {
             var avg = new LinQAverage(2, 4);
             foreach (var v in new[] { 1.0, 2, 3, 4, 5 }) avg.Add(v);
-            Assert.Equal(2.5, avg.Average); // the oldest Take of the Max newest
+            Assert.Equal(4.5, avg.Average); // the newest Take of the Max newest
             var list = new DoubleRollingList(3);
             foreach (var v in new[] { 1.0, 2, 3, 4 }) list.Add(v);
             Assert.Equal(2, list.First());

@@ -72,9 +72,9 @@ namespace Belrador.Common.Linq
 				if (values.Count < Take)
 					return values.Average();
 
-				// Take keeps the oldest entries in the list. With Max 8 and Take 4, the result is
-				// the mean of the first four of the eight stored values, not the newest four.
-				return values.Take(Take).Average();
+				// Take keeps the newest entries in the list. With Max 8 and Take 4, the result is
+				// the mean of the last four of the eight stored values.
+				return values.Skip(values.Count - Take).Take(Take).Average();
 			}
 		}
 		public double First
