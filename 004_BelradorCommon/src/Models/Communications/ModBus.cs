@@ -46,6 +46,7 @@ namespace Belrador.Common.Models.Communications
             {
                 using (SerialPort sp = new SerialPort(comport, baudRate, Parity.None, 8, StopBits.One))
                 {
+                    sp.ReadTimeout = (int)TIMEOUT_MS;
                     sp.Open();
                     // Clears stale bytes so the reply is not mixed with leftovers from an earlier
                     // exchange.
@@ -131,6 +132,7 @@ namespace Belrador.Common.Models.Communications
             {
                 using (SerialPort sp = new SerialPort(comport, baudRate, Parity.None, 8, StopBits.One))
                 {
+                    sp.ReadTimeout = (int)TIMEOUT_MS;
                     sp.Open();
                     sp.DiscardOutBuffer();
                     sp.DiscardInBuffer();
