@@ -186,7 +186,11 @@ namespace Belrador.Common.Models.SL2 {
                 _IsTimerRunning = false;
             } else {
                 if (_MyTickAction != null) {
-                    _MyTickAction();
+                    try {
+                        _MyTickAction();
+                    } catch {
+                        IsErrored = true;
+                    }
                 }
                 if (IsTimeOutEnabled) {
                     // The timeout is measured from TimeOutDate, which StartTimer sets to now; with
