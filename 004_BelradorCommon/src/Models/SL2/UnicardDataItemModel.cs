@@ -34,10 +34,14 @@ namespace Belrador.Common.Models.SL2 {
             get {
                 return _ActualModel;
             }
-            // Assigning a new model does not move the PropertyChanged handler, so changes on the
-            // new instance are not forwarded and no change notice is raised for the swap.
+            // Assigning a new model moves the PropertyChanged handler to the new instance, but
+            // no change notice is raised for the swap.
             set {
+                if (_ActualModel != null)
+                    _ActualModel.PropertyChanged -= ActualModel_PropertyChanged;
                 _ActualModel = value;
+                if (_ActualModel != null)
+                    _ActualModel.PropertyChanged += ActualModel_PropertyChanged;
             }
         }
         /// <summary>
@@ -113,7 +117,11 @@ namespace Belrador.Common.Models.SL2 {
                 return _SetpointModel;
             }
             set {
+                if (_SetpointModel != null)
+                    _SetpointModel.PropertyChanged -= SetpointModel_PropertyChanged;
                 _SetpointModel = value;
+                if (_SetpointModel != null)
+                    _SetpointModel.PropertyChanged += SetpointModel_PropertyChanged;
             }
         }
         /// <summary>
