@@ -253,6 +253,7 @@ namespace Belrador.Common.Modules.FlowRate
         public void StartFlowing(double flowRateSetpoint, double volumeSetpoint, byte startingDAC, double totalVolumeOffset, double reservoirPressure, double systemPressure)
         {
             SetData(flowRateSetpoint, volumeSetpoint, startingDAC, totalVolumeOffset, reservoirPressure, systemPressure);
+            _IsStaticDAC = false;
 
             // Setpoint is held within 10 to 250.
             if (flowRateSetpoint >= 250)
@@ -289,6 +290,8 @@ namespace Belrador.Common.Modules.FlowRate
             // StopFlowing comes first so volume from any earlier run is carried into
             // ExtendedVolume.
             StopFlowing();
+            InitialReservoirPressure = FinalReservoirPressure;
+            TotalVolumeOffset = 0;
             StartingDAC = startingDAC;
             _IsStaticDAC = true;
             IsFlowing = true;
