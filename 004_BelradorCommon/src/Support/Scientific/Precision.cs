@@ -18,8 +18,7 @@ namespace Belrador.Common.Support.Scientific
             }
             else
             {
-                // The tolerance is absolute, not scaled by the magnitude of the values.
-                return Math.Abs(a - b) < epsilon;
+                return Math.Abs(a - b) < Math.Max(epsilon, epsilon * (Math.Abs(a) + Math.Abs(b)));
             }
         }
 
@@ -31,7 +30,7 @@ namespace Belrador.Common.Support.Scientific
             }
             else
             {
-                return Math.Abs(a - b) < epsilon;
+                return Math.Abs((double)a - b) < Math.Max(epsilon, epsilon * ((double)Math.Abs(a) + Math.Abs(b)));
             }
         }
     }
