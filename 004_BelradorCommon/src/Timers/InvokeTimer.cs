@@ -201,7 +201,14 @@ namespace Belrador.Common.Timers
 
                 if (_MyTickAction != null)
                 {
-                    _MyTickAction();
+                    try
+                    {
+                        _MyTickAction();
+                    }
+                    catch
+                    {
+                        IsErrored = true;
+                    }
                 }
                 // Timeout is measured after the tick action. With a 500 ms interval and
                 // TimeOutMinutes 60, the timer stops on the first tick at or after 60 minutes from
