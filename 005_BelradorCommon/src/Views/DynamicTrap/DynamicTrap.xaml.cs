@@ -87,8 +87,10 @@ namespace Belrador.Common.Views.DynamicTrap
             }
             else if ((newValue >= 20) & (newValue <= 40))
             {
-                // Between 20 and 40 only the base opacity is set: 30 gives 30 / 5 = 6, so 0.6; 40
-                // gives 0.8. Red and blue keep their earlier values.
+                // Between 20 and 40 only the base layer shows: 30 gives 30 / 5 = 6, so 0.6; 40
+                // gives 0.8. Red and blue are hidden.
+                myRecRed.Opacity = 0.0;
+                myRecBlue.Opacity = 0.0;
                 double a = (newValue / 5);
                 double normalizedValue = Math.Abs(a / 10);
                 myRecBase.Opacity = normalizedValue;
