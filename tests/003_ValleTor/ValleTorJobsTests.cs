@@ -6,6 +6,7 @@ using Belrador.Common.Models.SL2;
 using ValleTor.EnumConverters;
 using ValleTor.Enums;
 using ValleTor.Models;
+using ValleTor.Models.Channels;
 using ValleTor.Models.Configuration;
 using ValleTor.Models.Flush;
 using ValleTor.Models.Instruments;
@@ -65,6 +66,19 @@ namespace Belrador.Tests.VT
             vm.EndPsia = 19.5;
             Assert.Equal(20, vm.PressurizeTargetPsia, 6);
             Assert.Equal(9.5, vm.ActualPsid, 6);
+        }
+
+        [Fact]
+        public void Pressurize_factor_mode_offers_its_factors_and_a_switch_to_absolute_clears_its_error()
+        {
+            var vm = new PressurizeViewModel { PressurizeInitialPsia = 10, IsPressurizeGlass = true, IsPressurizeFactor = true };
+            Assert.Equal("Error: 422", Key(vm.PressurizeErrorHandler.GetHighestPriorityErrorMessage()));
+            Assert.True(vm.IsPressurizeFactor2Enabled);
+            vm.IsPressurizeAbsolute = true;
+            vm.IsPressurizeFactor = false;
+            vm.PressurizeAbsoluteValue = 21;
+            Assert.Equal(21, vm.PressurizeTargetPsia, 6);
+            Assert.Equal("", vm.PressurizeErrorHandler.GetHighestPriorityErrorMessage());
         }
 
         // Job 2/3 (method and run): the errors ValidateMethod and the method screen raise, in their order.
@@ -133,11 +147,35 @@ namespace Belrador.Tests.VT
             channel.FinalDilution = 25;
             Assert.Equal(40, channel.FinalConcentration, 6);
 
+            var percent = new ChannelMethodModel { ValveNumber = 3, InitialConcentration = 1, InitialConcentrationLevel = ConcentrationLevels.percent, TargetConcentrationLevel = ConcentrationLevels.percent };
+            percent.DilutionFactor = 100;
+            Assert.Equal(0.01, percent.TargetConcentration, 6);
+
             var diluent = new ChannelMethodModel { ValveNumber = 1 };
             var target = diluent.TargetConcentration;
             diluent.DilutionFactor = 10;
             Assert.Equal(target, diluent.TargetConcentration);
             Assert.Equal("Diluent", diluent.Name);
+        }
+
+        // Job 6 (report): the report keeps a copy of the method; an edit of the copy works on the copy alone.
+        [Fact]
+        public void Method_copy_recalculates_itself_and_leaves_the_original_alone()
+        {
+            var method = new MethodModel();
+            method.Collection.InitializeItems();
+            var originalChanges = new System.Collections.Generic.List<string>();
+            method.PropertyChanged += (s, e) => originalChanges.Add(e.PropertyName);
+            var copy = method.DeepClone();
+            var copyChanges = new System.Collections.Generic.List<string>();
+            copy.PropertyChanged += (s, e) => copyChanges.Add(e.PropertyName);
+
+            copy.Channel2.DilutionFactor = 10;
+
+            Assert.Equal(copy.Channel2.InitialConcentration / 10, copy.Channel2.TargetConcentration, 6);
+            Assert.NotEqual(10, method.Channel2.DilutionFactor);
+            Assert.Contains("Channel2:DilutionFactor", copyChanges);
+            Assert.Empty(originalChanges);
         }
 
         // Job 3 (run): the error ratio written at the end of each channel fill.
@@ -159,6 +197,7 @@ namespace Belrador.Tests.VT
         [InlineData(0.03, false, 51)]   // too slow: +1
         [InlineData(0.2, false, 49)]    // too fast: -1
         [InlineData(0.065, true, 50)]
+        [InlineData(0.07, true, 50)]    // the window's upper edge
         public void Flow_calibration_adjusts_the_dac_until_the_rise_is_in_the_window(double rise, bool complete, byte dac)
         {
             var flow = new CalibrateFlowModel(E4700Channels.Channel2, 50, 0.06, 7);

@@ -11,6 +11,7 @@ using Belrador.Common.Infrastructure.Directories;
 using Belrador.Common.Infrastructure.Enums;
 using Belrador.Common.Linq;
 using Belrador.Common.Models;
+using Belrador.Common.Models.SL2;
 using Belrador.Common.Modules.FlowRate;
 using Belrador.Common.Modules.FlowRate.Events;
 using Belrador.Common.OptionCollections.VolumeOptionCollection;
@@ -151,6 +152,22 @@ namespace Belrador.Tests.Common
             Thread.Sleep(30);
             watch.Stop();
             Assert.InRange(watch.Elapsed.TotalMilliseconds, 25, 5000);
+        }
+
+        class Step : TimerModel
+        {
+            public Step(Action tick) : base(tick, 10) { }
+            public void Start() { StartTimer(); }
+        }
+
+        // A step whose tick throws ends as errored instead of leaving its timer stuck.
+        [Fact]
+        public void StepTimerErrorsWhenItsTickThrows()
+        {
+            var step = new Step(() => { throw new InvalidOperationException(); });
+            step.Start();
+            Assert.True(SpinWait.SpinUntil(() => step.IsErrored, 2000));
+            step.IsCancelled = true;
         }
 
         class P : Paths
