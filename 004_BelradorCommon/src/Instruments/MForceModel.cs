@@ -18,7 +18,7 @@ namespace Belrador.Common.Instruments
         #region Private Fields
 
         private AutoResetEvent _AutoEvent;
-        private byte _Com;
+        private byte _Comport;
         private bool _IsCommunicating;
         private SerialPort _SerialPort;
 
@@ -37,7 +37,7 @@ namespace Belrador.Common.Instruments
 
         public MForceModel(byte comport)
         {
-            _Com = comport;
+            _Comport = comport;
             _SerialPort = new SerialPort();
             _AutoEvent = new AutoResetEvent(false);
             Initialize();
@@ -62,7 +62,7 @@ namespace Belrador.Common.Instruments
 
         public byte Comport
         {
-            get { return _Com; }
+            get { return _Comport; }
         }
 
         public bool IsCommunicating
@@ -129,7 +129,7 @@ namespace Belrador.Common.Instruments
 
             if (deviceFound != null && deviceFound.Port == portToSearch)
             {
-                _Com = Convert.ToByte(deviceFound.Comport);
+                _Comport = Convert.ToByte(deviceFound.Comport);
             }
         }
 
@@ -139,9 +139,9 @@ namespace Belrador.Common.Instruments
             {
                 // The port is opened only when a comport is set and the OS lists it. Otherwise
                 // IsCommunicating stays false and no error is raised.
-                if (_Com > 0)
+                if (_Comport > 0)
                 {
-                    string portName = string.Format("COM{0}", _Com);
+                    string portName = string.Format("COM{0}", _Comport);
                     if (SerialPort.GetPortNames().Contains(portName))
                     {
                         _SerialPort.PortName = portName;

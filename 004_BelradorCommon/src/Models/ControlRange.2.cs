@@ -47,7 +47,7 @@ namespace Belrador.Common.Models
         /// </summary>
         public T GetLowerLimit()
         {
-            return CalculatLowerLimit();
+            return CalculateLowerLimit();
         }
 
         /// <summary>
@@ -98,7 +98,7 @@ namespace Belrador.Common.Models
             }
         }
 
-        private T CalculatLowerLimit()
+        private T CalculateLowerLimit()
         {
             if (typeof(T).IsTypeNumeric())
             {

@@ -12,13 +12,13 @@ namespace Belrador.Common.Timers
         /// Re-entrancy guard: a tick that fires while the previous tick is still running returns at
         /// once instead of overlapping it.
         /// </summary>
-        private bool _rp;
+        private bool _IsTickRunning;
         // integer property to define the iteration value
         private int _Interval;
 
-        private bool _IsAborted;                          
+        private bool _IsStopped;                          
 
-        private bool _IsCancelled = false;             
+        private bool _IsSkipped = false;             
 
         private bool _IsErrored = false;                
        
@@ -85,14 +85,14 @@ namespace Belrador.Common.Timers
 
         public bool IsSkipped
         {
-            get { return _IsCancelled; }
-            set { _IsCancelled = value; }
+            get { return _IsSkipped; }
+            set { _IsSkipped = value; }
         }
 
         public bool IsStopped
         {
-            get { return _IsAborted; }
-            set { _IsAborted = value; }
+            get { return _IsStopped; }
+            set { _IsStopped = value; }
         }
 
         public bool IsTimedOut
@@ -187,13 +187,13 @@ namespace Belrador.Common.Timers
         {
             // Because of this guard, a tick action slower than Interval causes the ticks that
             // arrive meanwhile to be dropped, not queued.
-            if (_rp) return;
-            _rp = true;
+            if (_IsTickRunning) return;
+            _IsTickRunning = true;
             _IsTimerRunning = true;
             if (IsSkipped || IsStopped)
             {
                 Tmr.Stop();
-                _rp = false;
+                _IsTickRunning = false;
                 _IsTimerRunning = false;
             }
             else
@@ -220,14 +220,14 @@ namespace Belrador.Common.Timers
                         if (System.DateTime.Now.Subtract(TimeOutDate).TotalMinutes >= TimeOutMinutes)
                         {
                             Tmr.Stop();
-                            _rp = false;
+                            _IsTickRunning = false;
                             _IsTimerRunning = false;
                             _IsTimedOut = true;
                             return;
                         }
                     }
                 }
-                _rp = false;
+                _IsTickRunning = false;
             }
 
 

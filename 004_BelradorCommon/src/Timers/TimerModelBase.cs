@@ -196,12 +196,12 @@ namespace Belrador.Common.Timers
                     if (IsSkipped)
                         Skip();
 
-                    bool retVal2 = Finish();   // perform sucess or fail procedures in the derived class based on outcome
+                    bool isFinished = Finish();   // perform sucess or fail procedures in the derived class based on outcome
 
                     if (IsStopped)
                         return false;                   // a stop is a shortcut to abort my abstract base class and derivations
                     else
-                        return retVal2;
+                        return isFinished;
                 }
 
             }

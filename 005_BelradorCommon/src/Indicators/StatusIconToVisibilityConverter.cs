@@ -19,23 +19,23 @@ namespace Belrador.Common.Indicators
                 return System.Windows.Visibility.Collapsed;
 
 
-            StatusIcons vlParam;
+            StatusIcons icon;
             if (value is StatusIcons)
-                vlParam = (StatusIcons)value;
+                icon = (StatusIcons)value;
             else
                 return System.Windows.Visibility.Collapsed;
 
 
-            StatusIcons vlValue;
+            StatusIcons shownIcon;
             // The parameter must be a real StatusIcons value, e.g. via x:Static. A plain XAML
             // string such as "Warning" stays a string, never matches and collapses.
             if (parameter is StatusIcons)
-                vlValue = (StatusIcons)parameter;
+                shownIcon = (StatusIcons)parameter;
             else
                 return System.Windows.Visibility.Collapsed;
 
 
-            return vlParam == vlValue ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
+            return icon == shownIcon ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
         }
 
         /// <summary>

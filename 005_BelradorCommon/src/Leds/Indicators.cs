@@ -455,24 +455,24 @@ namespace Belrador.Common.Leds
         /// </summary>
         private void DisplayTrueFalseMode()
         {
-            Color tmpTempColor;
+            Color displayColor;
             if (Status)
             {
-                tmpTempColor = TrueColor;
+                displayColor = TrueColor;
             }
             else
             {
-                tmpTempColor = FalseColor;
+                displayColor = FalseColor;
             }
             // Strong red and green with little blue is drawn with the yellow image. (R + G) / 2 is
             // integer division on the byte sum: R 255 and G 220 give 237, so YellowLevel is about
             // 0.93.
-            if (tmpTempColor.R > 200
-                && tmpTempColor.G > 200
-                && tmpTempColor.B < 100)
+            if (displayColor.R > 200
+                && displayColor.G > 200
+                && displayColor.B < 100)
             {
                 YellowOn = true;
-                YellowLevel = 1.0 / 255.0 * ((tmpTempColor.R + tmpTempColor.G) / 2);
+                YellowLevel = 1.0 / 255.0 * ((displayColor.R + displayColor.G) / 2);
             }
             else
             {
@@ -488,15 +488,15 @@ namespace Belrador.Common.Leds
              * the color is mixed.
              */
             Int32 colorCount = 0;
-            if (tmpTempColor.R > 128)
+            if (displayColor.R > 128)
             {
                 colorCount++;
             }
-            if (tmpTempColor.G > 128)
+            if (displayColor.G > 128)
             {
                 colorCount++;
             }
-            if (tmpTempColor.B > 128)
+            if (displayColor.B > 128)
             {
                 colorCount++;
             }
@@ -506,15 +506,15 @@ namespace Belrador.Common.Leds
             // gives red of about 0.71, with green and blue at 0.
             if (colorCount > 1)
             {
-                RedLevel = 1.0 / 512.0 * (tmpTempColor.R);
-                GreenLevel = 1.0 / 512.0 * (tmpTempColor.G);
-                BlueLevel = 1.0 / 512.0 * (tmpTempColor.B);
+                RedLevel = 1.0 / 512.0 * (displayColor.R);
+                GreenLevel = 1.0 / 512.0 * (displayColor.G);
+                BlueLevel = 1.0 / 512.0 * (displayColor.B);
             }
             else
             {
-                RedLevel = 1.0 / 255.0 * (tmpTempColor.R);
-                GreenLevel = 1.0 / 255.0 * (tmpTempColor.G);
-                BlueLevel = 1.0 / 255.0 * (tmpTempColor.B);
+                RedLevel = 1.0 / 255.0 * (displayColor.R);
+                GreenLevel = 1.0 / 255.0 * (displayColor.G);
+                BlueLevel = 1.0 / 255.0 * (displayColor.B);
             }
             // This branch needs B above 128, so it never overlaps the yellow branch above, which
             // needs B below 100. White (255,255,255) gives red, green and blue at 0.5 and yellow
@@ -522,7 +522,7 @@ namespace Belrador.Common.Leds
             if (colorCount > 2)
             {
                 YellowOn = true;
-                YellowLevel = 1.0 / 512.0 * ((tmpTempColor.R + tmpTempColor.G) / 2);
+                YellowLevel = 1.0 / 512.0 * ((displayColor.R + displayColor.G) / 2);
             }
         }
 

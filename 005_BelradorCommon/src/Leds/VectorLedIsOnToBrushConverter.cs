@@ -32,14 +32,14 @@ namespace Belrador.Common.Leds
                 return Binding.DoNothing;
 
             //Get IsOn
-            bool tIsOn   = (bool)values[0];
-            Brush tIsOnBrush = (Brush)values[1];
-            Brush tIsOffBrush = (Brush)values[2];
+            bool isOn   = (bool)values[0];
+            Brush onBrush = (Brush)values[1];
+            Brush offBrush = (Brush)values[2];
 
-            if (tIsOn == true)
-                return tIsOnBrush;
+            if (isOn == true)
+                return onBrush;
             else
-                return tIsOffBrush;
+                return offBrush;
         }
 
         /// <summary>

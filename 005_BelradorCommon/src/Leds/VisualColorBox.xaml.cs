@@ -64,10 +64,10 @@ namespace Belrador.Common.Leds
         {
             // The callbacks are static, so they hand off to the instance's virtual methods, which
             // subclasses can override.
-            VisualColorBox tRadialLEDBar = o as VisualColorBox;
+            VisualColorBox colorBox = o as VisualColorBox;
 
-            if (tRadialLEDBar != null)
-                return tRadialLEDBar.OnCoerceFillColor((Color)value);
+            if (colorBox != null)
+                return colorBox.OnCoerceFillColor((Color)value);
             else
                 return value;
         }  //EndOnCoerceFillColor
@@ -75,10 +75,10 @@ namespace Belrador.Common.Leds
         //On Changed Function
         private static void OnFillColorChanged(DependencyObject o, DependencyPropertyChangedEventArgs e)
         {
-            VisualColorBox tRadialLEDBar = o as VisualColorBox;
+            VisualColorBox colorBox = o as VisualColorBox;
 
-            if (tRadialLEDBar != null)
-                tRadialLEDBar.OnFillColorChanged((Color)e.OldValue, (Color)e.NewValue);
+            if (colorBox != null)
+                colorBox.OnFillColorChanged((Color)e.OldValue, (Color)e.NewValue);
         }  //EndOnFillColorChanged
 
         //Virtual Coerce Functions

@@ -19,27 +19,27 @@ namespace Belrador.Common.Views
 
         #region Properties
         /// <summary>
-        /// The CLR name differs from the field name GainProperty; bindings and XAML must use
-        /// "GainSetpoint", the registered name.
+        /// Registered as "GainSetpoint" through the field GainSetpointProperty; bindings and XAML
+        /// must use "GainSetpoint", the registered name.
         /// </summary>
         public int GainSetpoint
         {
-            get { return (int)GetValue(GainProperty); }
+            get { return (int)GetValue(GainSetpointProperty); }
             set
             {
-                SetValue(GainProperty, value);
+                SetValue(GainSetpointProperty, value);
             }
         }
         /// <summary>
-        /// Registered as "ZeroSetpoint" through the field ZeroProperty; use the registered name in
-        /// bindings.
+        /// Registered as "ZeroSetpoint" through the field ZeroSetpointProperty; use the registered
+        /// name in bindings.
         /// </summary>
         public int ZeroSetpoint
         {
-            get { return (int)GetValue(ZeroProperty); }
+            get { return (int)GetValue(ZeroSetpointProperty); }
             set
             {
-                SetValue(ZeroProperty, value);
+                SetValue(ZeroSetpointProperty, value);
             }
         }
         /// <summary>
@@ -121,12 +121,12 @@ namespace Belrador.Common.Views
         /// Registered name "GainSetpoint" must match the CLR property name for XAML and bindings to
         /// resolve it.
         /// </summary>
-        public static readonly DependencyProperty GainProperty = DependencyProperty.Register("GainSetpoint",
+        public static readonly DependencyProperty GainSetpointProperty = DependencyProperty.Register("GainSetpoint",
                                                 typeof(int),
                                                 typeof(UnicardDataItemView),
                                                 new PropertyMetadata(0));
 
-        public static readonly DependencyProperty ZeroProperty = DependencyProperty.Register("ZeroSetpoint",
+        public static readonly DependencyProperty ZeroSetpointProperty = DependencyProperty.Register("ZeroSetpoint",
                                                 typeof(int),
                                                 typeof(UnicardDataItemView),
                                                 new PropertyMetadata(0));

@@ -10,7 +10,7 @@ namespace Belrador.Common.Models.SL2 {
         double _Interval;
         bool _IsAborted;
         Action _MyTickAction;
-        bool _rp;
+        bool _IsTickRunning;
         int _TimeOutMinutes;
         DateTime _TimerStartTime;
         Timer _Tmr;
@@ -170,19 +170,19 @@ namespace Belrador.Common.Models.SL2 {
 
         /// <summary>
         /// Re-entry guard: System.Timers.Timer raises Elapsed on thread-pool threads, so a slow
-        /// tick action can overlap the next tick; a tick that finds _rp set returns without running
-        /// the action.
+        /// tick action can overlap the next tick; a tick that finds _IsTickRunning set returns
+        /// without running the action.
         /// </summary>
         void Tmr_Elapsed(object sender, ElapsedEventArgs e) {
-            if (_rp)
+            if (_IsTickRunning)
                 return;
-            _rp = true;
+            _IsTickRunning = true;
             _IsTimerRunning = true;
             // Cancel and abort only take effect on the next tick; the timer keeps firing until
             // then.
             if (IsCancelled | IsAborted) {
                 Tmr.Stop();
-                _rp = false;
+                _IsTickRunning = false;
                 _IsTimerRunning = false;
             } else {
                 if (_MyTickAction != null) {
@@ -198,13 +198,13 @@ namespace Belrador.Common.Models.SL2 {
                     // action runs once more before the check.
                     if (DateTime.Now.Subtract(TimeOutDate).TotalMinutes >= TimeOutMinutes) {
                         Tmr.Stop();
-                        _rp = false;
+                        _IsTickRunning = false;
                         _IsTimerRunning = false;
                         _IsTimedOut = true;
                         return;
                     }
                 }
-                _rp = false;
+                _IsTickRunning = false;
             }
         }
     }

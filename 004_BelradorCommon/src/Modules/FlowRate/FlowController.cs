@@ -19,7 +19,7 @@ namespace Belrador.Common.Modules.FlowRate
         /// <summary>
         /// Multiplier applied to the pressure rise over the sample window to scale it to a rate.
         /// </summary>
-        private const byte _FlowRateTimeIntergalInSeconds = 30;
+        private const byte _FlowRateTimeIntervalInSeconds = 30;
 
         private byte _CalculatedProportionalValveDAC = 0;
         private double _ExtendedVolume;
@@ -188,7 +188,7 @@ namespace Belrador.Common.Modules.FlowRate
 
             var deltaPressure = Math.Round(_ReservoirPressureReadingsOver2Seconds.Last - _ReservoirPressureReadingsOver2Seconds.First, 3);
 
-            var flowRate = (deltaPressure / 14.7) * _CanisterVolume * _FlowRateTimeIntergalInSeconds;
+            var flowRate = (deltaPressure / 14.7) * _CanisterVolume * _FlowRateTimeIntervalInSeconds;
             _FlowRateReadingsOver2Seconds.Add(flowRate);
             FlowRate = Math.Round(_FlowRateReadingsOver2Seconds.Average, 2);
             // Volume is measured from the starting reservoir pressure, not the window, then

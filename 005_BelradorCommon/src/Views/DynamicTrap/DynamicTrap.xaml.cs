@@ -91,8 +91,8 @@ namespace Belrador.Common.Views.DynamicTrap
                 // gives 0.8. Red and blue are hidden.
                 myRecRed.Opacity = 0.0;
                 myRecBlue.Opacity = 0.0;
-                double a = (newValue / 5);
-                double normalizedValue = Math.Abs(a / 10);
+                double initialValue = (newValue / 5);
+                double normalizedValue = Math.Abs(initialValue / 10);
                 myRecBase.Opacity = normalizedValue;
             }
 

@@ -403,14 +403,14 @@ namespace Belrador.MVVM.Modules.Sequence.ViewModels
             {
                 // Matches by Guid string. The break stops the loop right after Remove, so the
                 // collection is never enumerated after it has changed.
-                foreach (TItem throwAway in Model.Collection)
+                foreach (TItem collectionItem in Model.Collection)
                 {
                     // Only Blank or Queue items are deleted. Selected items in any other state
                     // stay in the list.
                     if (((item.Status == (SequenceStatus.Blank)) || (item.Status == SequenceStatus.Queue))
-                        && item.Guid.ToString() == throwAway.Guid.ToString())
+                        && item.Guid.ToString() == collectionItem.Guid.ToString())
                     {
-                        Model.Collection.Remove(throwAway);
+                        Model.Collection.Remove(collectionItem);
                         break;
                     }
                 }

@@ -475,52 +475,52 @@ namespace Belrador.Common.Models.Communications.FTDI
         /// Sends a 16-byte request and returns the first reply byte as the board number. The
         /// request starts with 0x80, ends with carriage return 0x0D, and has zeros between. A
         /// return of 0 means failure after three tries. The handle is always closed on return, and
-        /// x may be a new instance.
+        /// ftdi may be a new instance.
         /// </summary>
-        private byte GetBoardNumber(ref FTDI x, uint LocID)
+        private byte GetBoardNumber(ref FTDI ftdi, uint LocID)
         {
             for (int attempt = 0; attempt < 3; attempt++)
             {
-                byte[] y = new byte[16];
-                y[0] = 0x80;
-                y[y.Length - 1] = 0x0D;
+                byte[] request = new byte[16];
+                request[0] = 0x80;
+                request[request.Length - 1] = 0x0D;
                 uint bytes = 0;
                 // The encoding is fetched but never used here.
                 Encoding enc = Encoding.GetEncoding("Windows-1252");
-                x.Write(y, y.Length, ref bytes);
+                ftdi.Write(request, request.Length, ref bytes);
                 DateTime reqDataComplete = DateTime.Now;
                 uint numBytesAvailable = 0;
-                x.GetRxBytesAvailable(ref numBytesAvailable);
+                ftdi.GetRxBytesAvailable(ref numBytesAvailable);
                 // Waits until more than 31 bytes are buffered or 500 ms have passed, polling every
                 // 5 ms. Only one byte is read after that, however many have arrived.
                 while ((numBytesAvailable <= 31) & (DateTime.Now <= reqDataComplete.AddMilliseconds(500)))
                 {
-                    x.GetRxBytesAvailable(ref numBytesAvailable);
+                    ftdi.GetRxBytesAvailable(ref numBytesAvailable);
                     System.Threading.Thread.Sleep(5);
                 }
                 byte[] readBuff = new byte[32];
                 if (numBytesAvailable > 0)
                 {
                     uint bytesRead=0;
-                    x.Read(readBuff, 1, ref bytesRead);
+                    ftdi.Read(readBuff, 1, ref bytesRead);
                 }
                 // A zero byte means nothing was read. A byte of 0x80 is treated as the request
                 // coming back, not as a board number.
                 if ((readBuff[0] > 0) & (readBuff[0] != 0x80))
                 {
-                    x.Close();
+                    ftdi.Close();
                     return readBuff[0];
                 }
                 else
                 {
                     // Before retrying, the handle is closed, replaced and reopened at the same
                     // location. This drops any leftover receive data.
-                    x.Close();
+                    ftdi.Close();
                     System.Threading.Thread.Sleep(5);
-                    x = null;
+                    ftdi = null;
                     System.Threading.Thread.Sleep(5);
-                    x = new FTDI();
-                    x.OpenByLocation(LocID);
+                    ftdi = new FTDI();
+                    ftdi.OpenByLocation(LocID);
                 }
             }
             // Zero is the failure value, so board number 0 can never be reported as found.
@@ -532,41 +532,41 @@ namespace Belrador.Common.Models.Communications.FTDI
         /// back. Retry and close behaviour matches GetBoardNumber. The reply content is not checked
         /// beyond that first byte.
         /// </summary>
-        private bool GetIMS(ref FTDI x, uint LocID)
+        private bool GetIMS(ref FTDI ftdi, uint LocID)
         {
             for (int attempt = 0; attempt < 3; attempt++)
             {
-                byte[] y = IMSModel.ConvertToBuffer(IMSCommands.WhoAreYou, "AL", true);
+                byte[] request = IMSModel.ConvertToBuffer(IMSCommands.WhoAreYou, "AL", true);
                 uint bytes = 0;
-                x.Write(y, y.Length, ref bytes);
+                ftdi.Write(request, request.Length, ref bytes);
                 DateTime reqDataComplete = DateTime.Now;
                 uint numBytesAvailable = 0;
-                x.GetRxBytesAvailable(ref numBytesAvailable);
+                ftdi.GetRxBytesAvailable(ref numBytesAvailable);
                 // The threshold here is 32 bytes, not 31, and there is the same 500 ms limit.
                 while ((numBytesAvailable <= 32) & (DateTime.Now <= reqDataComplete.AddMilliseconds(500)))
                 {
-                    x.GetRxBytesAvailable(ref numBytesAvailable);
+                    ftdi.GetRxBytesAvailable(ref numBytesAvailable);
                     System.Threading.Thread.Sleep(5);
                 }
                 byte[] readBuff = new byte[32];
                 if (numBytesAvailable > 0)
                 {
                     uint bytesRead = 0;
-                    x.Read(readBuff, 1, ref bytesRead);
+                    ftdi.Read(readBuff, 1, ref bytesRead);
                 }
                 if ((readBuff[0] > 0) & (readBuff[0] != 0x80))
                 {
-                    x.Close();
+                    ftdi.Close();
                     return true;
                 }
                 else
                 {
-                    x.Close();
+                    ftdi.Close();
                     System.Threading.Thread.Sleep(5);
-                    x = null;
+                    ftdi = null;
                     System.Threading.Thread.Sleep(5);
-                    x = new FTDI();
-                    x.OpenByLocation(LocID);
+                    ftdi = new FTDI();
+                    ftdi.OpenByLocation(LocID);
                 }
             }
             return false;
@@ -677,7 +677,7 @@ namespace Belrador.Common.Models.Communications.FTDI
         {
             //Need to exit this if we find the Port!!!!!
             bool deviceAFound = false;
-            string deviceAComPort = "";
+            string deviceASerialNumber = "";
             foreach (FT_DEVICE_INFO_NODE device in deviceList)
             {
                 if (deviceAFound) { break; }
@@ -692,8 +692,7 @@ namespace Belrador.Common.Models.Communications.FTDI
                 if (flowChannel.BoardNumber == boardNumber)
                 {
                     _DeviceList.Add(flowChannel);
-                    // Despite the variable name, this stores the serial number, not a COM port.
-                    deviceAComPort = device.SerialNumber;
+                    deviceASerialNumber = device.SerialNumber;
                     deviceAFound = true;
                 }
             }
@@ -707,7 +706,7 @@ namespace Belrador.Common.Models.Communications.FTDI
             // The last character of channel A's serial number is dropped to get the shared chip
             // prefix. Example: "XY120" becomes "XY12". Channel D is expected to carry the same
             // prefix.
-            string imsSerial = deviceAComPort.Substring(0, deviceAComPort.Length - 1);
+            string imsSerial = deviceASerialNumber.Substring(0, deviceASerialNumber.Length - 1);
             foreach (FT_DEVICE_INFO_NODE device in deviceList)
             {
                 if (deviceDFound) { return; }

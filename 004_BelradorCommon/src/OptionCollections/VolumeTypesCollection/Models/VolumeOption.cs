@@ -51,12 +51,12 @@ namespace Belrador.Common.OptionCollections.VolumeTypesCollection.Models
                 hashCode = (hashCode * 397) ^ Value.GetHashCode();
 
                 // prevent null reference exception
-                int displayNameHash = !string.IsNullOrEmpty(MenuItemName) ? MenuItemName.GetHashCode() : 0;
+                int menuItemNameHash = !string.IsNullOrEmpty(MenuItemName) ? MenuItemName.GetHashCode() : 0;
 
                 // Uses the same two fields as Equals, which keeps equal options on equal hash
                 // codes. The name is mutable through SetMenuItemName, so it must not change while
                 // the option is a key in a hash-based collection.
-                hashCode = (hashCode * 397) ^ displayNameHash;
+                hashCode = (hashCode * 397) ^ menuItemNameHash;
 
                 return hashCode;
             }

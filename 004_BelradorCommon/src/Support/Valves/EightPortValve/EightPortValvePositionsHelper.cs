@@ -62,8 +62,8 @@ namespace Belrador.Common.Support.Valves.EightPortValve
             }
             else
             {
-                int position1 = _OrderedPositions.IndexOf(currentPosition);
-                position = _OrderedPositions[position1 - 1];
+                int currentIndex = _OrderedPositions.IndexOf(currentPosition);
+                position = _OrderedPositions[currentIndex - 1];
             }
 
             return position;
@@ -81,8 +81,8 @@ namespace Belrador.Common.Support.Valves.EightPortValve
             }
             else
             {
-                int position1 = _OrderedPositions.IndexOf(currentPosition);
-                position = _OrderedPositions[position1 + 1];
+                int currentIndex = _OrderedPositions.IndexOf(currentPosition);
+                position = _OrderedPositions[currentIndex + 1];
             }
 
             return position;
@@ -117,8 +117,8 @@ namespace Belrador.Common.Support.Valves.EightPortValve
             }
             else
             {
-                int position1 = _OrderedPositions.IndexOf(currentPosition);
-                nextPosition = _OrderedPositions[position1 + 2];
+                int currentIndex = _OrderedPositions.IndexOf(currentPosition);
+                nextPosition = _OrderedPositions[currentIndex + 2];
             }
 
             return nextPosition;

@@ -103,33 +103,33 @@ namespace Belrador.Common.Support.Valves.TwoWayValves
         {
             double read = voltage;
             double target = 0;
-            double setToActual = 0;
+            double stepsToMove = 0;
             // This classification repeats the bands in Position, so change both together.
-            TwoWayValvePositions theReadValue = 0;
+            TwoWayValvePositions currentPosition = 0;
 
             if ((read <= UpperStallVoltage) & (read >= UpperFlowVoltage))
             {
-                theReadValue = TwoWayValvePositions.Upper;
+                currentPosition = TwoWayValvePositions.Upper;
             }
             else if ((read <= UpperOffVoltage) & (read >= LowerOffVoltage))
             {
-                theReadValue = TwoWayValvePositions.Off;
+                currentPosition = TwoWayValvePositions.Off;
             }
             else if ((read <= LowerFlowVoltage) & (read >= LowerStallVoltage))
             {
-                theReadValue = TwoWayValvePositions.Lower;
+                currentPosition = TwoWayValvePositions.Lower;
             }
             else if (read <= LowerStallVoltage)
             {
-                theReadValue = TwoWayValvePositions.Lower;
+                currentPosition = TwoWayValvePositions.Lower;
             }
             else if (read >= UpperStallVoltage)
             {
-                theReadValue = TwoWayValvePositions.Upper;
+                currentPosition = TwoWayValvePositions.Upper;
             }
             else
             {
-                theReadValue = TwoWayValvePositions.Unknown;
+                currentPosition = TwoWayValvePositions.Unknown;
             }
 
             // If where we are heading is not the reading we have now, step forward.
@@ -148,7 +148,7 @@ namespace Belrador.Common.Support.Valves.TwoWayValves
             }
 
             // See if we are not at the exact position we should be, if so, keep going.
-            if ((theReadValue != position))
+            if ((currentPosition != position))
             {
                 // Check windows of flow
                 if (Math.Abs(target - read) <= .07)
@@ -159,14 +159,14 @@ namespace Belrador.Common.Support.Valves.TwoWayValves
                 {
                     // 145000 steps per volt, positive when the reading is above the target. A 2.5
                     // V reading with a 2.0 V target gives 72500.
-                    setToActual = Convert.ToInt64(145000 * (read - target));
+                    stepsToMove = Convert.ToInt64(145000 * (read - target));
                     // When the sign flips from the previous move, 18000 extra steps are added in
                     // the new direction. For example, -50000 after a positive move becomes -68000.
-                    if (setToActual < 0 & MoveDirection == 1) setToActual = setToActual - 18000;
-                    if (setToActual > 0 & MoveDirection == -1) setToActual = setToActual + 18000;
-                    if (setToActual < 0) MoveDirection = -1;
-                    if (setToActual > 0) MoveDirection = 1;
-                    WriteCommand(IMSCommands.ValvePosition, Convert.ToString(setToActual));
+                    if (stepsToMove < 0 & MoveDirection == 1) stepsToMove = stepsToMove - 18000;
+                    if (stepsToMove > 0 & MoveDirection == -1) stepsToMove = stepsToMove + 18000;
+                    if (stepsToMove < 0) MoveDirection = -1;
+                    if (stepsToMove > 0) MoveDirection = 1;
+                    WriteCommand(IMSCommands.ValvePosition, Convert.ToString(stepsToMove));
                     return false;
                 }
             }
@@ -177,26 +177,26 @@ namespace Belrador.Common.Support.Valves.TwoWayValves
                 // a wider 0.08 V margin. These moves leave MoveDirection unchanged.
                 if ((position == TwoWayValvePositions.Lower) & (target < read) & (Math.Abs(target - read) >= .04))
                 {
-                    setToActual = Convert.ToInt64(145000 * (read - target));
-                    WriteCommand(IMSCommands.ValvePosition, Convert.ToString(setToActual));
+                    stepsToMove = Convert.ToInt64(145000 * (read - target));
+                    WriteCommand(IMSCommands.ValvePosition, Convert.ToString(stepsToMove));
                     return false;
                 }
                 else if ((position == TwoWayValvePositions.Upper) & (target > read) & (Math.Abs(target - read) >= .04))
                 {
-                    setToActual = Convert.ToInt64(145000 * (read - target));
-                    WriteCommand(IMSCommands.ValvePosition, Convert.ToString(setToActual));
+                    stepsToMove = Convert.ToInt64(145000 * (read - target));
+                    WriteCommand(IMSCommands.ValvePosition, Convert.ToString(stepsToMove));
                     return false;
                 }
                 else if ((position == TwoWayValvePositions.Off) & (target > read) & (Math.Abs(target - read) >= .08))
                 {
-                    setToActual = Convert.ToInt64(145000 * (read - target));
-                    WriteCommand(IMSCommands.ValvePosition, Convert.ToString(setToActual));
+                    stepsToMove = Convert.ToInt64(145000 * (read - target));
+                    WriteCommand(IMSCommands.ValvePosition, Convert.ToString(stepsToMove));
                     return false;
                 }
                 else if ((position == TwoWayValvePositions.Off) & (target < read) & (Math.Abs(target - read) >= .08))
                 {
-                    setToActual = Convert.ToInt64(145000 * (read - target));
-                    WriteCommand(IMSCommands.ValvePosition, Convert.ToString(setToActual));
+                    stepsToMove = Convert.ToInt64(145000 * (read - target));
+                    WriteCommand(IMSCommands.ValvePosition, Convert.ToString(stepsToMove));
                     return false;
                 }
                 else

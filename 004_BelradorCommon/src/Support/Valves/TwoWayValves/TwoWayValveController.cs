@@ -111,7 +111,7 @@ namespace Belrador.Common.Support.Valves.TwoWayValves
     {
       double value = voltage;
       double targetVoltage = 0;
-      double voltageDifference = 0;
+      double stepsToMove = 0;
 
       // This classification must stay the same as in Position and GetCurrentPositionAsInt.
       TwoWayValvePositions currentPosition = TwoWayValvePositions.unknown;
@@ -161,18 +161,18 @@ namespace Belrador.Common.Support.Valves.TwoWayValves
         // differently.
         if (Math.Abs(targetVoltage - value) <= 0.07) return true;
 
-        // 145000 steps per volt, with the result rounded to whole steps. A negative difference
-        // means the target is above the reading.
-        voltageDifference = Convert.ToInt64(145000 * (value - targetVoltage));
+        // 145000 steps per volt, with the result rounded to whole steps. A negative step
+        // count means the target is above the reading.
+        stepsToMove = Convert.ToInt64(145000 * (value - targetVoltage));
         // When the direction reverses, 18000 extra steps are added. Example: a reading of 2.0 V
         // with a target of 2.5 V after a positive move gives -72500 - 18000 = -90500.
-        if (voltageDifference < 0 & MoveDirection == 1) voltageDifference = voltageDifference - 18000;
-        if (voltageDifference > 0 & MoveDirection == -1) voltageDifference = voltageDifference + 18000;
-        // Remembers the direction for the next reversal. A difference of zero leaves it unchanged.
-        if (voltageDifference < 0) MoveDirection = -1;
-        if (voltageDifference > 0) MoveDirection = 1;
+        if (stepsToMove < 0 & MoveDirection == 1) stepsToMove = stepsToMove - 18000;
+        if (stepsToMove > 0 & MoveDirection == -1) stepsToMove = stepsToMove + 18000;
+        // Remembers the direction for the next reversal. A step count of zero leaves it unchanged.
+        if (stepsToMove < 0) MoveDirection = -1;
+        if (stepsToMove > 0) MoveDirection = 1;
 
-        WriteCommand(IMSCommands.ExecuteStepsGoto, Convert.ToString(voltageDifference));
+        WriteCommand(IMSCommands.ExecuteStepsGoto, Convert.ToString(stepsToMove));
         return false;
       }
       // Even inside the correct band, the valve is nudged towards the target. For lower this
@@ -181,29 +181,29 @@ namespace Belrador.Common.Support.Valves.TwoWayValves
       // nudges skip the reversal extra and leave MoveDirection unchanged.
       if (position == TwoWayValvePositions.lower & targetVoltage < value & Math.Abs(targetVoltage - value) >= 0.04)
       {
-        voltageDifference = Convert.ToInt64(145000 * (value - targetVoltage));
-        WriteCommand(IMSCommands.ExecuteStepsGoto, Convert.ToString(voltageDifference));
+        stepsToMove = Convert.ToInt64(145000 * (value - targetVoltage));
+        WriteCommand(IMSCommands.ExecuteStepsGoto, Convert.ToString(stepsToMove));
         return false;
       }
 
       if (position == TwoWayValvePositions.upper & targetVoltage > value & Math.Abs(targetVoltage - value) >= .04)
       {
-        voltageDifference = Convert.ToInt64(145000 * (value - targetVoltage));
-        WriteCommand(IMSCommands.ExecuteStepsGoto, Convert.ToString(voltageDifference));
+        stepsToMove = Convert.ToInt64(145000 * (value - targetVoltage));
+        WriteCommand(IMSCommands.ExecuteStepsGoto, Convert.ToString(stepsToMove));
         return false;
       }
 
       if (position == TwoWayValvePositions.none & targetVoltage > value & Math.Abs(targetVoltage - value) >= .08)
       {
-        voltageDifference = Convert.ToInt64(145000 * (value - targetVoltage));
-        WriteCommand(IMSCommands.ExecuteStepsGoto, Convert.ToString(voltageDifference));
+        stepsToMove = Convert.ToInt64(145000 * (value - targetVoltage));
+        WriteCommand(IMSCommands.ExecuteStepsGoto, Convert.ToString(stepsToMove));
         return false;
       }
 
       if (position == TwoWayValvePositions.none & targetVoltage < value & Math.Abs(targetVoltage - value) >= .08)
       {
-        voltageDifference = Convert.ToInt64(145000 * (value - targetVoltage));
-        WriteCommand(IMSCommands.ExecuteStepsGoto, Convert.ToString(voltageDifference));
+        stepsToMove = Convert.ToInt64(145000 * (value - targetVoltage));
+        WriteCommand(IMSCommands.ExecuteStepsGoto, Convert.ToString(stepsToMove));
         return false;
       }
 
