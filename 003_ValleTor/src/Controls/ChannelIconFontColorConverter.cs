@@ -6,7 +6,7 @@ namespace ValleTor.Controls
     using System.Windows.Media;
 
     /// <summary>
-    /// Value Converter to select font color from a rgb int
+    /// Value Converter to select font color from a channel number
     /// </summary>
     class ChannelIconFontColorConverter : IValueConverter
     {
@@ -20,12 +20,12 @@ namespace ValleTor.Controls
             {
                 if (value is string)
                 {
-                    int rgb;
-                    if (!int.TryParse(value.ToString(), out rgb))
+                    int channelNumber;
+                    if (!int.TryParse(value.ToString(), out channelNumber))
                     {
                         return new SolidColorBrush(Colors.White);
                     }
-                    switch (rgb)
+                    switch (channelNumber)
                     {
                         // Channel 0 gets its own text colour.
                         case 0:

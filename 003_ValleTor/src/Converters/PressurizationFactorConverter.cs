@@ -10,7 +10,7 @@ namespace ValleTor.Converters
         /// </summary>
         public Object Convert(Object[] values, Type targetType, Object parameter, System.Globalization.CultureInfo culture)
         {
-            bool oneHalf = System.Convert.ToBoolean(values[0]);
+            bool oneAndHalf = System.Convert.ToBoolean(values[0]);
             bool two = System.Convert.ToBoolean(values[1]);
             bool three = System.Convert.ToBoolean(values[2]);
             bool four = System.Convert.ToBoolean(values[3]);
@@ -19,7 +19,7 @@ namespace ValleTor.Converters
              
             // The first true flag in this order wins. For example, if values[1] and values[5] are
             // both true, the result is 2.0. With no flag set, the result is 1.0.
-            if (oneHalf) return 1.5;
+            if (oneAndHalf) return 1.5;
             else if (two) return 2.0;
             else if (three) return 3.0;
             else if (four) return 4.0;

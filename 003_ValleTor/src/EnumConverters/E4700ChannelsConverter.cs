@@ -1,6 +1,6 @@
 using System;
 using ValleTor.Enums;
-using UnicardEnums = Belrador.Common.Models.SL2.MFCs;
+using Belrador.Common.Models.SL2;
 
 namespace ValleTor.EnumConverters
 {
@@ -66,24 +66,24 @@ namespace ValleTor.EnumConverters
         /// Same numbering as ToByte, with Channel7 also mapped to 1. Unlisted values throw here
         /// instead of giving 0.
         /// </summary>
-        public static UnicardEnums ToMFCs(E4700Channels channel)
+        public static MFCs ToMFCs(E4700Channels channel)
         {
             switch (channel)
             {
                 case E4700Channels.Channel1:
-                    return (UnicardEnums)1;
+                    return MFCs.One;
                 case E4700Channels.Channel2:
-                    return (UnicardEnums)2;
+                    return MFCs.Two;
                 case E4700Channels.Channel3:
-                    return (UnicardEnums)3;
+                    return MFCs.Three;
                 case E4700Channels.Channel4:
-                    return (UnicardEnums)4;
+                    return MFCs.Four;
                 case E4700Channels.Channel5:
-                    return (UnicardEnums)5;
+                    return MFCs.Five;
                 case E4700Channels.Channel6:
-                    return (UnicardEnums)6;
+                    return MFCs.Six;
                 case E4700Channels.Channel7:
-                    return (UnicardEnums)1;
+                    return MFCs.One;
                 default:
                     throw new Exception("A valid channel value must be provided");
             }

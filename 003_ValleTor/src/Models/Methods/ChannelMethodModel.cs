@@ -246,7 +246,7 @@ namespace ValleTor.Models.Methods
         /// Runs the target-concentration calculation as if DilutionFactor had just changed. Valves
         /// 1 and 7 are left untouched.
         /// </summary>
-        public void ReCalculateDilutionFactor()
+        public void ReCalculateTargetConcentration()
         {
             CalculateTargetConcentration(this, new PropertyChangedEventArgs("DilutionFactor"));
         }
@@ -304,7 +304,7 @@ namespace ValleTor.Models.Methods
         /// Works the dilution factor back from a new target concentration. It only applies to
         /// channels other than 1 and 7.
         /// </summary>
-        private void CalcTargetConcentration(object sender, PropertyChangedEventArgs e)
+        private void CalculateDilutionFactor(object sender, PropertyChangedEventArgs e)
         {
             if (ValveNumber != 1 && ValveNumber != 7 && e.PropertyName == "TargetConcentration")
             {
@@ -400,7 +400,7 @@ namespace ValleTor.Models.Methods
                     CalculateTargetConcentration(sender, e);
                     break;
                 case "TargetConcentration":
-                    CalcTargetConcentration(sender, e);
+                    CalculateDilutionFactor(sender, e);
                     // Update the target concentration level    
                     OnPropertyChanged(() => TargetConcentrationReport);
                     break;

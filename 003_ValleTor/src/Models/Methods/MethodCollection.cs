@@ -125,7 +125,7 @@ namespace ValleTor.Models.Methods
             // derived again here from the final values.
             foreach (var cm in this)
             {
-                cm.ReCalculateDilutionFactor();
+                cm.ReCalculateTargetConcentration();
             }
         }
 

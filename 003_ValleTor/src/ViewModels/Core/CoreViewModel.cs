@@ -918,40 +918,40 @@ namespace ValleTor.ViewModels.Core
         /// </returns>
         private bool PerformChannelCalibration(RunParametersModel runParametersModel)
         {
-            // stooge is true once any stage fails. It then blocks the remaining stages and is
+            // isCancelled is true once any stage fails. It then blocks the remaining stages and is
             // returned to StartCalibration to stop the channel loop.
-            bool stooge = false;
+            bool isCancelled = false;
 
             // wait for a channel to be selected from UI
-            if (!stooge && runParametersModel.SelectedChannel != E4700Channels.Channel1 &&
+            if (!isCancelled && runParametersModel.SelectedChannel != E4700Channels.Channel1 &&
                 !_CalibrationViewModel.IsCalibrationToolEnabled) {
                 var calibrationWaitStep = new CalibrationWaitStep(runParametersModel, "CalibrationWaitStep");
                 if (PerformWork(calibrationWaitStep).Status != Status.Success) {
-                    stooge = true;
+                    isCancelled = true;
                 }
             }
 
             // Trickle
-            if (!stooge) {
+            if (!isCancelled) {
                 runParametersModel.FlowSpeed = FlowSpeeds.Trickle;
                 var step02 = new CalibrationStep02(runParametersModel, "CalibrationStep02");
                 ChannelIcon = E4700ChannelsConverter.ToInt32(runParametersModel.SelectedChannel);
                 if (PerformWork(step02).Status != Status.Success) {
-                    stooge = true;
+                    isCancelled = true;
                 }
             }
 
             // Slow
-            if (!stooge) {
+            if (!isCancelled) {
                 runParametersModel.FlowSpeed = FlowSpeeds.Slow;
                 var step02 = new CalibrationStep02(runParametersModel, "CalibrationStep02");
                 ChannelIcon = E4700ChannelsConverter.ToInt32(runParametersModel.SelectedChannel);
                 if (PerformWork(step02).Status != Status.Success) {
-                    stooge = true;
+                    isCancelled = true;
                 }
             }
 
-            return stooge;
+            return isCancelled;
         }
 
         /// <summary>
@@ -963,11 +963,11 @@ namespace ValleTor.ViewModels.Core
         {
             ErrorMessage = string.Empty;
             IsRunInProgress = true;
-            bool stooge = false;
+            bool isCancelled = false;
 
             // Without communication the run is cleaned up as not cancelled and reports true.
             if (!IsCommunicating) {
-                CleanUp(stooge, E4700ProcessTypes.CalibrationProcess);
+                CleanUp(isCancelled, E4700ProcessTypes.CalibrationProcess);
                 return true;
             }
 
@@ -980,7 +980,7 @@ namespace ValleTor.ViewModels.Core
             runParametersModel.RunStartTime = DateTimeOffset.Now;
             runParametersModel.SelectedChannel = E4700Channels.Channel1;
 
-            if (!stooge) {
+            if (!isCancelled) {
                 // The Channel1 pre-step runs only when the pressure is below 10.0.
                 if (Pressure < 10.0) {
                     var step01 = new CalibrationStep01(runParametersModel, "CalibrationStep01");
@@ -995,7 +995,7 @@ namespace ValleTor.ViewModels.Core
             // Channels are calibrated in enum order, skipping the Error member and Channel7. The
             // loop stops at the first failure.
             foreach (E4700Channels channel in Enum.GetValues(typeof(E4700Channels))) {
-                if (stooge) {
+                if (isCancelled) {
                     break;
                 }
 
@@ -1005,11 +1005,11 @@ namespace ValleTor.ViewModels.Core
 
                 runParametersModel.SelectedChannel = channel;
 
-                stooge = PerformChannelCalibration(runParametersModel);
+                isCancelled = PerformChannelCalibration(runParametersModel);
             }
 
-            CleanUp(stooge, E4700ProcessTypes.CalibrationProcess);
-            return stooge;
+            CleanUp(isCancelled, E4700ProcessTypes.CalibrationProcess);
+            return isCancelled;
         }
 
         #endregion
@@ -1540,9 +1540,9 @@ namespace ValleTor.ViewModels.Core
                 // and 15.0 inclusive. For example, 12.3 prompts and 4.9 or 15.1 do not. The same
                 // flag is passed to ValidateMethod so it can validate with the top-off choice in
                 // mind.
-                bool skipTopOffState = GetIsDilutionEligibleForTopOff();
+                bool isTopOff = GetIsDilutionEligibleForTopOff();
 
-                if (skipTopOffState) {
+                if (isTopOff) {
                     var topOffPrompt = new S01_TopOffPrompt(runParametersModel, "TopOffPrompt");
                     // A failed or declined top-off prompt unlocks the grid and leaves the run
                     // without touching the error handler or the run flags, so the method stays
@@ -1555,7 +1555,7 @@ namespace ValleTor.ViewModels.Core
                     }
                 }
 
-                var validateStep = new ValidateMethod(runParametersModel, skipTopOffState, "ValidateMethod");
+                var validateStep = new ValidateMethod(runParametersModel, isTopOff, "ValidateMethod");
                 if (PerformWork(validateStep).Status != Status.Success) {
                     CurrentStep.PercentageComplete = 0.0;
                     CurrentStep = null;
@@ -1868,7 +1868,7 @@ namespace ValleTor.ViewModels.Core
         {
             ErrorMessage = string.Empty;
             IsRunInProgress = true;
-            bool stooge = false;
+            bool isCancelled = false;
 
             ShutOffAllChannels();
 
@@ -1885,7 +1885,7 @@ namespace ValleTor.ViewModels.Core
             // Only the six entries in ChannelsSelectedList are considered, in Channel1 to Channel6
             // order. The list is static, so it is shared by all instances.
             foreach (var channelSelected in ChannelsSelectedList) {
-                if (stooge) {
+                if (isCancelled) {
                     break;
                 }
 
@@ -1894,13 +1894,13 @@ namespace ValleTor.ViewModels.Core
                     var flushStep = new FlushStep(runParametersModel, "FlushStep");
                     ChannelIcon = E4700ChannelsConverter.ToInt32(channelSelected.Channel);
                     if (PerformWork(flushStep).Status != Status.Success) {
-                        stooge = true;
+                        isCancelled = true;
                     }
                 }
             }
 
-            CleanUp(stooge, E4700ProcessTypes.FlushProcess);
-            return stooge;
+            CleanUp(isCancelled, E4700ProcessTypes.FlushProcess);
+            return isCancelled;
         }
 
         /// <summary>
@@ -2129,7 +2129,7 @@ namespace ValleTor.ViewModels.Core
             ErrorMessage = string.Empty;
             IsRunInProgress = true;
             IsManualInProgress = true;
-            bool stooge = false;
+            bool isCancelled = false;
 
             // Used to validate UI values before execution of the command
             ManualViewModel.ValidateManualProcess();
@@ -2146,14 +2146,14 @@ namespace ValleTor.ViewModels.Core
 
             var manualStep = new ManualStep(runParametersModel, "ManualStep");
             if (PerformWork(manualStep).Status != Status.Success) {
-                stooge = true;
+                isCancelled = true;
                 // A failed manual step reports its own error text as the status before cleanup.
                 // Because the run counts as cancelled, that text is then replaced by "Aborted".
                 StatusMessage = manualStep.ErrorMessage;
             }
 
-            CleanUp(stooge, E4700ProcessTypes.ManualProcess);
-            return stooge;
+            CleanUp(isCancelled, E4700ProcessTypes.ManualProcess);
+            return isCancelled;
         }
 
         #endregion
@@ -2347,7 +2347,7 @@ namespace ValleTor.ViewModels.Core
             // The pressurize panel is locked before the communication check, so its start command
             // stays disabled through PressurizeCanExecute until the panel is unlocked.
             PressurizeViewModel.LockPressurize();
-            bool stooge = false;
+            bool isCancelled = false;
 
             if (!IsCommunicating) {
                 CleanUp(true, E4700ProcessTypes.PressurizeProcess);
@@ -2366,17 +2366,17 @@ namespace ValleTor.ViewModels.Core
             // Pressurize always works on Channel1, so its icon is fixed at 1.
             ChannelIcon = 1;
             if (PerformWork(pressurizeStep).Status != Status.Success) {
-                stooge = true;
+                isCancelled = true;
             }
 
             // Only a failed or cancelled pressurize records the end pressure here from the current
             // averaged reading.
-            if (stooge) {
+            if (isCancelled) {
                 PressurizeViewModel.EndPsia = PressureAverage;
             }
 
-            CleanUp(stooge, E4700ProcessTypes.PressurizeProcess);
-            return stooge;
+            CleanUp(isCancelled, E4700ProcessTypes.PressurizeProcess);
+            return isCancelled;
         }
 
         #endregion
@@ -2596,7 +2596,7 @@ namespace ValleTor.ViewModels.Core
             // The spike panel is locked on start, which disables its start command through
             // SpikeCanExecute.
             SpikeViewModel.Lock();
-            bool stooge = false;
+            bool isCancelled = false;
 
             if (!IsCommunicating) {
                 CleanUp(true, E4700ProcessTypes.SpikeProcess);
@@ -2619,16 +2619,16 @@ namespace ValleTor.ViewModels.Core
                 var spikeStep = new SpikeStep(runParametersModel, "SpikeStep");
                 ChannelIcon = E4700ChannelsConverter.ToInt32(spikeChannel);
                 if (PerformWork(spikeStep).Status != Status.Success) {
-                    stooge = true;
+                    isCancelled = true;
                 }
             }
 
-            if (stooge) {
+            if (isCancelled) {
                 SpikeViewModel.EndPsia = PressureAverage;
             }
 
-            CleanUp(stooge, E4700ProcessTypes.SpikeProcess);
-            return stooge;
+            CleanUp(isCancelled, E4700ProcessTypes.SpikeProcess);
+            return isCancelled;
         }
 
         #endregion

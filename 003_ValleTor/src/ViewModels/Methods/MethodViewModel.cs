@@ -483,8 +483,8 @@ namespace ValleTor.ViewModels.Methods
 			if (!this.Collection.Any()) 
 				return;
 
-			//Diluent only error if no active diluent V2 - V6 adds any pressure
-			double totalActiveDiluentChannelPsia = 0;
+			//Diluent only error if no active standard channel V2 - V6 adds any pressure
+			double totalActiveStandardChannelPsid = 0;
 
 			// Indexes 1 to 5 are the standard channels V2 to V6. This assumes Collection holds at
 			// least six items, and an empty collection returns early above.
@@ -493,13 +493,13 @@ namespace ValleTor.ViewModels.Methods
 				var currentChannel = this.Collection[i];
 
 				if(currentChannel.IsEnabled)
-					totalActiveDiluentChannelPsia = totalActiveDiluentChannelPsia + currentChannel.TargetPsid;
+					totalActiveStandardChannelPsid = totalActiveStandardChannelPsid + currentChannel.TargetPsid;
 			}
 
 			var diluentError = false;
 
 			// A total of zero or less means no enabled standard channel adds pressure.
-			if(totalActiveDiluentChannelPsia <= 0)
+			if(totalActiveStandardChannelPsid <= 0)
 				diluentError = true;
 
 			if(diluentError == true)
@@ -514,13 +514,13 @@ namespace ValleTor.ViewModels.Methods
 
 		private void EnforceMinimumDilutionFactor()
 		{
-			var currentChannel = this.GetChannel(E4700Channels.Channel7);
-			var finalDilutionFactor = currentChannel.TargetPsid;
+			var channel7 = this.GetChannel(E4700Channels.Channel7);
+			var finalPsid = channel7.TargetPsid;
 
-			// Here the "dilution factor" read is channel 7's TargetPsid, the final top-off
-			// pressure. A value below 1 flags the error, and this can only be judged after
+			// finalPsid is channel 7's TargetPsid, the final top-off pressure. A value below 1
+			// flags the dilution factor error, and this can only be judged after
 			// UpdateDilutionCalculations has set it.
-			if(finalDilutionFactor < 1)
+			if(finalPsid < 1)
 				DilutionErrorHandler.IsDilutionFactorTooLowError = true;
 			else
 				DilutionErrorHandler.IsDilutionFactorTooLowError = false;
@@ -683,7 +683,7 @@ namespace ValleTor.ViewModels.Methods
 				// This resets every result field but keeps the settings. FileName is copied onto
 				// each channel, and CurrentPsia ends at 0.
 				channel.FileName = FileName;
-				channel.ReCalculateDilutionFactor();
+				channel.ReCalculateTargetConcentration();
 			}
 
 			CurrentPsia = 0;

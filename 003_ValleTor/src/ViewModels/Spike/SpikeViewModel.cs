@@ -848,7 +848,7 @@ namespace ValleTor.ViewModels.Spike
 
         private void UpdateFactorOptions(double initialPsia, double psiaMax)
         {
-            double oneThird = initialPsia * 1.5;
+            double oneAndHalf = initialPsia * 1.5;
             double two = initialPsia * 2;
             double three = initialPsia * 3;
             double four = initialPsia * 4;
@@ -856,11 +856,11 @@ namespace ValleTor.ViewModels.Spike
             // Exactly equal to the ceiling leaves the option's enabled state as it was, since
             // neither < nor > holds. E.g. 12 psia on glass (22): 1.5x is 18 and stays enabled, 2x
             // is 24 and is disabled.
-            if (oneThird < psiaMax && !IsSpikeFactor1dot5Enabled)
+            if (oneAndHalf < psiaMax && !IsSpikeFactor1dot5Enabled)
             {
                 IsSpikeFactor1dot5Enabled = true;
             }
-            else if (oneThird > psiaMax && IsSpikeFactor1dot5Enabled)
+            else if (oneAndHalf > psiaMax && IsSpikeFactor1dot5Enabled)
             {
                 IsSpikeFactor1dot5Enabled = false;
             }

@@ -140,27 +140,27 @@ namespace ValleTor.ViewModels.Steps
                 PercentageComplete = Math.Round((pressureAverage / TargetPsia) * 100, 0);
 
                 // Finishes only after the average has held within 0.010 of the target for more
-                // than 15 s of the stp stopwatch, so a brief overshoot cannot end the step.
-                if (pressureAverage >= (TargetPsia - tolerance) && stp.Elapsed.TotalSeconds > 15.0)
+                // than 15 s on _AtTargetStopwatch, so a brief overshoot cannot end the step.
+                if (pressureAverage >= (TargetPsia - tolerance) && _AtTargetStopwatch.Elapsed.TotalSeconds > 15.0)
                 {
                     CleanUp(IsCancelled);
                     return;
                 }
 
-                // While the average is at or above the target, flow is cut and stp runs; each tick
-                // below target restarts it, so the 15 s must be continuous.
-                if (pressureAverage >= TargetPsia && stp.Elapsed.TotalSeconds < 15.0)
+                // While the average is at or above the target, flow is cut and _AtTargetStopwatch
+                // runs; each tick below target restarts it, so the 15 s must be continuous.
+                if (pressureAverage >= TargetPsia && _AtTargetStopwatch.Elapsed.TotalSeconds < 15.0)
                 {
-                    if (!stp.IsRunning) stp.Restart();
+                    if (!_AtTargetStopwatch.IsRunning) _AtTargetStopwatch.Restart();
 
-                    StatusMessage = string.Format("Stopping Flow {0}. DAC {1}.", stp.Elapsed.TotalSeconds.ToString("N0"), GetChannel(SelectedChannel).SetpointModel.Value);
+                    StatusMessage = string.Format("Stopping Flow {0}. DAC {1}.", _AtTargetStopwatch.Elapsed.TotalSeconds.ToString("N0"), GetChannel(SelectedChannel).SetpointModel.Value);
                     GetChannel(SelectedChannel).SetpointModel.Value = 0;
 
                     return;
                 }
                 else
                 {
-                    stp.Restart();
+                    _AtTargetStopwatch.Restart();
                 }
 
                 // The stages are tested in order from high to slow, and each caps _DACMax at that
@@ -222,7 +222,7 @@ namespace ValleTor.ViewModels.Steps
 
                 if (pressure >= TargetPsia + tolerance)
                 {
-                    StatusMessage = string.Format("Stopping Flow {0}. DAC {1}.", stp.Elapsed.Seconds, GetChannel(SelectedChannel).SetpointModel.Value);
+                    StatusMessage = string.Format("Stopping Flow {0}. DAC {1}.", _AtTargetStopwatch.Elapsed.Seconds, GetChannel(SelectedChannel).SetpointModel.Value);
                     GetChannel(SelectedChannel).SetpointModel.Value = 0;
                     return;
                 }
@@ -246,7 +246,7 @@ namespace ValleTor.ViewModels.Steps
         private Double _LocalInitialPsia;
         private DateTimeOffset _StabilizeStartTime;
         private Boolean _UseTrickleFlow;
-        private Stopwatch stp = new Stopwatch();
+        private Stopwatch _AtTargetStopwatch = new Stopwatch();
         private Boolean _IsInitialPsiaRecorded;
 
         #endregion Data

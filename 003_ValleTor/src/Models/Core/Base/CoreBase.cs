@@ -26,12 +26,12 @@ namespace ValleTor.Models.Core.Base
         /// Top-level core. _IsStep stays false, so Initialize subscribes to the instrument's
         /// PropertyChanged.
         /// </summary>
-        internal CoreBase(EventAggregator eventAggregator, InstrumentInternalModel network)
+        internal CoreBase(EventAggregator eventAggregator, InstrumentInternalModel instrument)
             : base(
                 new ProcessStatusPublisher(eventAggregator), 500)
         {
             // do this first
-            _Instrument = network;
+            _Instrument = instrument;
             _EventAggregator = eventAggregator;
             // Must come after the fields are set, because SubscribeToEvents reads _IsStep and
             // _Instrument.

@@ -86,12 +86,12 @@ namespace ValleTor.ViewModels.Steps.Calibration
                     {
                         
 
-                            var target = DateTime.Now;
+                            var now = DateTime.Now;
                             // 0.2 minutes is 12 seconds of settling before the initial pressure is
                             // read.
-                            if (target.Subtract(TimerStartTime).TotalMinutes < .2)
+                            if (now.Subtract(TimerStartTime).TotalMinutes < .2)
                                 {
-                                StatusMessage = $"Waiting to stabilize... {target.Subtract(TimerStartTime).TotalSeconds:N0} secs";
+                                StatusMessage = $"Waiting to stabilize... {now.Subtract(TimerStartTime).TotalSeconds:N0} secs";
                                 return;
                             }
                             
@@ -116,15 +116,15 @@ namespace ValleTor.ViewModels.Steps.Calibration
                         if (_Dt == new DateTime())
                             _Dt = DateTime.Now;
 
-                        var target = DateTime.Now;
+                        var now = DateTime.Now;
 
                         // The rounded limit is 0.25 minutes, so a 15 second fill.
-                        if ((target.Subtract(_Dt).TotalMinutes) < Math.Round((_FillTimeInSeconds / 60), 2))
+                        if ((now.Subtract(_Dt).TotalMinutes) < Math.Round((_FillTimeInSeconds / 60), 2))
                         {
                                 
                             CurrentChannelFlow.SetpointModel.Value = 255;
 
-                                StatusMessage = $"Pressurizing... { target.Subtract(_Dt).TotalSeconds:N0} secs";
+                                StatusMessage = $"Pressurizing... { now.Subtract(_Dt).TotalSeconds:N0} secs";
                         }
                         else
                         {
@@ -142,11 +142,11 @@ namespace ValleTor.ViewModels.Steps.Calibration
                         if (_Dt == new DateTime())
                             _Dt = DateTime.Now;
 
-                        var target = DateTime.Now;
+                        var now = DateTime.Now;
 
-                        if ((target.Subtract(_Dt).TotalMinutes) < .5)
+                        if ((now.Subtract(_Dt).TotalMinutes) < .5)
                         {
-                        StatusMessage = $"Waiting to stabilize... { target.Subtract(_Dt).TotalSeconds:N0} secs";
+                        StatusMessage = $"Waiting to stabilize... { now.Subtract(_Dt).TotalSeconds:N0} secs";
                         }
                         else
                         {
@@ -164,9 +164,9 @@ namespace ValleTor.ViewModels.Steps.Calibration
                                 IsErrored = true;
                                 return;
                             }
-                            var percentageComplete = .8;
+                            var secondsAdjust = .8;
 
-                                var avg = (amount /actual) * percentageComplete;
+                                var avg = (amount /actual) * secondsAdjust;
 
                                 _Seconds = avg;
                               
@@ -183,15 +183,15 @@ namespace ValleTor.ViewModels.Steps.Calibration
                         if (_Dt == new DateTime())
                             _Dt = DateTime.Now;
 
-                        var target = DateTime.Now;
+                        var now = DateTime.Now;
 
                         // The minute limit is rounded to two decimals, e.g. 48 seconds becomes 0.8
                         // minutes.
-                        if ((target.Subtract(_Dt).TotalMinutes) < Math.Round((_Seconds/60), 2))
+                        if ((now.Subtract(_Dt).TotalMinutes) < Math.Round((_Seconds/60), 2))
                         {
                             CurrentChannelFlow.SetpointModel.Value = 255;
 
-                                StatusMessage = $"Pressurizing... { target.Subtract(_Dt).TotalSeconds:N0} secs";
+                                StatusMessage = $"Pressurizing... { now.Subtract(_Dt).TotalSeconds:N0} secs";
                             }
                             else
                         {
@@ -208,11 +208,11 @@ namespace ValleTor.ViewModels.Steps.Calibration
                         if (_Dt == new DateTime())
                             _Dt = DateTime.Now;
 
-                        var target = DateTime.Now;
+                        var now = DateTime.Now;
 
-                        if ((target.Subtract(_Dt).TotalMinutes) < .5)
+                        if ((now.Subtract(_Dt).TotalMinutes) < .5)
                         {
-                                StatusMessage = $"Waiting for Pressure to stabilize... { target.Subtract(_Dt).TotalSeconds:N0} secs";
+                                StatusMessage = $"Waiting for Pressure to stabilize... { now.Subtract(_Dt).TotalSeconds:N0} secs";
                             }
                             else
                         {

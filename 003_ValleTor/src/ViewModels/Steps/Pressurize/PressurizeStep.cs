@@ -40,7 +40,7 @@ namespace ValleTor.ViewModels.Steps.Pressurize
     /// Measures how long the pressure has been at or above target with flow stopped. It restarts on
     /// every tick that is still filling.
     /// </summary>
-    System.Diagnostics.Stopwatch stp = new Stopwatch();
+    System.Diagnostics.Stopwatch _AtTargetStopwatch = new Stopwatch();
 
 
     #region Private Properties
@@ -185,26 +185,26 @@ namespace ValleTor.ViewModels.Steps.Pressurize
         /*
          * Within 0.01 psia, done
          */
-        if (averagePressure >= TargetPsia - PRESSURE_VARIANCE && stp.Elapsed.TotalSeconds > 15)        
+        if (averagePressure >= TargetPsia - PRESSURE_VARIANCE && _AtTargetStopwatch.Elapsed.TotalSeconds > 15)        
         {
           CleanUp(averagePressure);
         }
         
-        else if (averagePressure >= TargetPsia && stp.Elapsed.TotalSeconds < 15)
+        else if (averagePressure >= TargetPsia && _AtTargetStopwatch.Elapsed.TotalSeconds < 15)
         {
           // The first tick at target starts the hold timer and cuts flow. Later ticks leave the
           // timer running until it passes 15 s.
-          if (!stp.IsRunning)
-            stp.Restart();
+          if (!_AtTargetStopwatch.IsRunning)
+            _AtTargetStopwatch.Restart();
 
-          StatusMessage = string.Format("Stopping Flow {0}. DAC {1}.", stp.Elapsed.TotalSeconds.ToString("N0"),
+          StatusMessage = string.Format("Stopping Flow {0}. DAC {1}.", _AtTargetStopwatch.Elapsed.TotalSeconds.ToString("N0"),
           ((UnicardDataItemModel)CurrentChannelFlow).SetpointModel.Value);
           ((UnicardDataItemModel)CurrentChannelFlow).SetpointModel.Value = 0;
         }
         else
         {
           
-          stp.Restart();
+          _AtTargetStopwatch.Restart();
           // Stages are gated by the calibration cutoffs on the instant delta. Every stage uses
           // channel 1's calibrated flow settings whatever the selected channel.
           if (calculatedDelta > CalibrationViewModel.HighFlowCutoff
@@ -269,7 +269,7 @@ namespace ValleTor.ViewModels.Steps.Pressurize
           }
           else if (pressure >= TargetPsia + PRESSURE_VARIANCE)
           {
-            StatusMessage = string.Format("Stopping Flow {0}. DAC {1}.", stp.Elapsed.Seconds.ToString(),
+            StatusMessage = string.Format("Stopping Flow {0}. DAC {1}.", _AtTargetStopwatch.Elapsed.Seconds.ToString(),
               ((UnicardDataItemModel)CurrentChannelFlow).SetpointModel.Value);
             ((UnicardDataItemModel)CurrentChannelFlow).SetpointModel.Value = 0;
           }

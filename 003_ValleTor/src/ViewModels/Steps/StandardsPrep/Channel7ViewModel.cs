@@ -206,11 +206,11 @@ namespace ValleTor.ViewModels.Steps.StandardsPrep
 
                 // Uses the instant pressure, while the stop checks use the averaged pressure. The
                 // flow band follows the live reading.
-                var averageDeltaPsia = Math.Round(TargetPsia - pressure, 2);
+                var deltaPsia = Math.Round(TargetPsia - pressure, 2);
 
-                if (averageDeltaPsia < 0)
+                if (deltaPsia < 0)
                 {
-                    averageDeltaPsia = 0;
+                    deltaPsia = 0;
                 }
 
                 // Stage fill percentage.
@@ -273,7 +273,7 @@ namespace ValleTor.ViewModels.Steps.StandardsPrep
                 // Filling:
 
                 // Fill with largest cutoff chunk.
-                if (averageDeltaPsia > CalibrationViewModel.HighFlowCutoff)
+                if (deltaPsia > CalibrationViewModel.HighFlowCutoff)
                 {
                     _DACSetpoint = CalibrationViewModel.Channel1.HighFlow;
 
@@ -289,7 +289,7 @@ namespace ValleTor.ViewModels.Steps.StandardsPrep
                 }
 
                 // Fill with medium size chunk.
-                if (averageDeltaPsia > CalibrationViewModel.MediumFlowCutoff)
+                if (deltaPsia > CalibrationViewModel.MediumFlowCutoff)
                 {
                     _DACSetpoint = CalibrationViewModel.Channel1.MediumFlow;
 
@@ -303,7 +303,7 @@ namespace ValleTor.ViewModels.Steps.StandardsPrep
                 }
 
                 // Fill with low flow
-                if (averageDeltaPsia > CalibrationViewModel.SlowFlowCutoff)
+                if (deltaPsia > CalibrationViewModel.SlowFlowCutoff)
                 {
                     _DACSetpoint = CalibrationViewModel.Channel1.SlowFlow;
 
@@ -317,7 +317,7 @@ namespace ValleTor.ViewModels.Steps.StandardsPrep
                 }
 
                 // Trickle Fill.
-                if (averageDeltaPsia <= CalibrationViewModel.SlowFlowCutoff)
+                if (deltaPsia <= CalibrationViewModel.SlowFlowCutoff)
                 {
                     _DACSetpoint = CalibrationViewModel.Channel1.TrickleFlow;
 

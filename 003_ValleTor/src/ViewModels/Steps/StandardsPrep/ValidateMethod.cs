@@ -77,10 +77,10 @@ namespace ValleTor.ViewModels.Steps.StandardsPrep
       try
       {
         // Update progress bar
-        double secondsRemaining = Elapsed.TotalSeconds;
+        double secondsElapsed = Elapsed.TotalSeconds;
         // this method needs 5 seconds to setup.
 
-        double percentComplete = 100 * (secondsRemaining / 5);
+        double percentComplete = 100 * (secondsElapsed / 5);
 
         string status = "Calculating - Please wait...";
         if (percentComplete > 50)
