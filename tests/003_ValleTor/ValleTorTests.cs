@@ -22,12 +22,12 @@ namespace Belrador.Tests.VT
 {
     // ValleTor's view models derive from BelradorViewModelBase or name DesignerProperties, and its
     // models with channels name WPF brushes: none of them can be built or XML-serialised under Mono.
-    // These tests take the jobs' paths through the classes that can.
-    public class ValleTorJobsTests
+    // These tests take the program's paths through the classes that can.
+    public class ValleTorTests
     {
         static string Key(string message) { return message.Length == 0 ? "" : message.Split('.')[0]; }
 
-        // Job 7 (pressurize): the wizard's checks, run by the view model as the operator fills it in.
+        // Pressurize: the wizard's checks, run by the view model as the operator fills it in.
         [Theory]
         [InlineData(false, false, false, false, 0, 0, "Error: 420")]   // no container
         [InlineData(true, false, false, false, 0, 0, "Error: 421")]    // glass, neither absolute nor factor
@@ -81,7 +81,7 @@ namespace Belrador.Tests.VT
             Assert.Equal("", vm.PressurizeErrorHandler.GetHighestPriorityErrorMessage());
         }
 
-        // Job 2/3 (method and run): the errors ValidateMethod and the method screen raise, in their order.
+        // Method and run: the errors ValidateMethod and the method screen raise, in their order.
         [Fact]
         public void Dilution_errors_are_reported_in_priority_order()
         {
@@ -131,7 +131,7 @@ namespace Belrador.Tests.VT
             Assert.Equal("Error: 440", Key(manual.GetHighestPriorityErrorMessage()));
         }
 
-        // Job 2 (method edit): a channel's dilution factor and target concentration follow each other; the
+        // Method edit: a channel's dilution factor and target concentration follow each other; the
         // final concentration follows the final dilution; the diluent (valve 1) takes no factor.
         [Fact]
         public void Method_channel_dilution_factor_target_and_final_concentration()
@@ -158,7 +158,7 @@ namespace Belrador.Tests.VT
             Assert.Equal("Diluent", diluent.Name);
         }
 
-        // Job 6 (report): the report keeps a copy of the method; an edit of the copy works on the copy alone.
+        // Report: the report keeps a copy of the method; an edit of the copy works on the copy alone.
         [Fact]
         public void Method_copy_recalculates_itself_and_leaves_the_original_alone()
         {
@@ -178,7 +178,7 @@ namespace Belrador.Tests.VT
             Assert.Empty(originalChanges);
         }
 
-        // Job 3 (run): the error ratio written at the end of each channel fill.
+        // Run: the error ratio written at the end of each channel fill.
         [Theory]
         [InlineData(9.8, 10, 0.02)]
         [InlineData(10, 10.005, 0)]   // under 0.1 % counts as exact
@@ -190,7 +190,7 @@ namespace Belrador.Tests.VT
             Assert.Equal(ratio, channel.ErrorRatio, 6);
         }
 
-        // Job 10 (flow calibration): the DAC search after each fill, pass window 0.06-0.07 psid.
+        // Flow calibration: the DAC search after each fill, pass window 0.06-0.07 psid.
         [Theory]
         [InlineData(0.0, false, 60)]    // no rise: +10
         [InlineData(-0.1, false, 60)]   // pressure fell: +10
@@ -228,7 +228,7 @@ namespace Belrador.Tests.VT
             Assert.Equal(mfc, E4700ChannelsConverter.ToMFCs(channel));
         }
 
-        // Jobs 12, 13 and 14: the override, system configuration and SamplerQA files, written and read as IOViewModelBase does.
+        // The override, system configuration and SamplerQA files, written and read as IOViewModelBase does.
         [Fact]
         public void Override_system_configuration_and_samplerqa_files_read_back_what_was_written()
         {
