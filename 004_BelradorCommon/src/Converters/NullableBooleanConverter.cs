@@ -8,14 +8,12 @@ namespace Belrador.Common.Converters
 	{
 		public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
 		{
-			var ret = NullableBooleanToFalse(value);
-			return ret;
+			return NullableBooleanToFalse(value);
 		}
 
 		public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
 		{
-			var ret = NullableBooleanToFalse(value);
-			return ret;
+			return NullableBooleanToFalse(value);
 		}
 
 		/// <summary>

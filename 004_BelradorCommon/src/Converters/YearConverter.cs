@@ -8,14 +8,12 @@ namespace Belrador.Common.Converters
 	{
 		public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
 		{
-			var ret = NullYearToCurrentYear(value);
-			return ret;
+			return NullYearToCurrentYear(value);
 		}
 
 		public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
 		{
-			var ret = NullYearToCurrentYear(value);
-			return ret;
+			return NullYearToCurrentYear(value);
 		}
 
 		/// <summary>

@@ -16,8 +16,7 @@ namespace Belrador.Common.Converters
 				try
 				{
 					bool val = (bool)value;
-					YesNoTypes ret = YesNoTypesConverter.ToYesNoTypes(val);
-					return ret;
+					return YesNoTypesConverter.ToYesNoTypes(val);
 				} catch (Exception e)
 				{
 					Trace.WriteLine(e.Message);
@@ -38,8 +37,7 @@ namespace Belrador.Common.Converters
 				try
 				{
 					YesNoTypes val = (YesNoTypes)value;
-					bool ret = YesNoTypesConverter.ToBoolean(val);
-					return ret;
+					return YesNoTypesConverter.ToBoolean(val);
 				} catch (Exception e)
 				{
 					Trace.WriteLine(e.Message);

@@ -105,7 +105,6 @@ namespace Belrador.Common.ModBus
 		static void GetCRC (byte[] message, ref byte[] CRC)
 		{
 			ushort CRCFull = 0xFFFF;
-			byte CRCHigh = 0xFF, CRCLow = 0xFF;
 			char CRCLSB;
 
 
@@ -122,8 +121,8 @@ namespace Belrador.Common.ModBus
 			}
 			// The low byte goes first in the frame, as Modbus RTU needs; CheckResponse compares in
 			// the same order.
-			CRC [1] = CRCHigh = (byte)((CRCFull >> 8) & 0xFF);
-			CRC [0] = CRCLow = (byte)(CRCFull & 0xFF);
+			CRC [1] = (byte)((CRCFull >> 8) & 0xFF);
+			CRC [0] = (byte)(CRCFull & 0xFF);
 		}
 
 		// ****************************************************

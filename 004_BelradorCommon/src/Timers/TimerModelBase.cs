@@ -174,7 +174,7 @@ namespace Belrador.Common.Timers
 
                     // The wait adds up to one Interval of latency before a skip, stop or error is
                     // noticed.
-                    Thread.Sleep((int)Interval);
+                    Thread.Sleep(Interval);
 
                 }  // end while
 

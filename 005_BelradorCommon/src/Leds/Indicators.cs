@@ -237,7 +237,7 @@ namespace Belrador.Common.Leds
 
         // Using a DependencyProperty as the backing store for GreenLevel.  This enables animation, styling, binding, etc...
         public static readonly DependencyProperty GreenLevelProperty =
-            DependencyProperty.Register("GreenLevel", typeof(double), typeof(VisualImageIndicator), new PropertyMetadata((Double)0.5,
+            DependencyProperty.Register("GreenLevel", typeof(double), typeof(VisualImageIndicator), new PropertyMetadata(0.5,
                 new PropertyChangedCallback(OnGreenLevelChanged)));
 
         public event DependencyPropertyChangedEventHandler GreenLevelChanged;
@@ -268,7 +268,7 @@ namespace Belrador.Common.Leds
 
         // Using a DependencyProperty as the backing store for RedLevel.  This enables animation, styling, binding, etc...
         public static readonly DependencyProperty RedLevelProperty =
-            DependencyProperty.Register("RedLevel", typeof(double), typeof(VisualImageIndicator), new PropertyMetadata((Double)0.5,
+            DependencyProperty.Register("RedLevel", typeof(double), typeof(VisualImageIndicator), new PropertyMetadata(0.5,
                 new PropertyChangedCallback(OnRedLevelChanged)));
 
         public event DependencyPropertyChangedEventHandler RedLevelChanged;
@@ -299,7 +299,7 @@ namespace Belrador.Common.Leds
 
         // Using a DependencyProperty as the backing store for BlueLevel.  This enables animation, styling, binding, etc...
         public static readonly DependencyProperty BlueLevelProperty =
-            DependencyProperty.Register("BlueLevel", typeof(double), typeof(VisualImageIndicator), new PropertyMetadata((Double)0.5,
+            DependencyProperty.Register("BlueLevel", typeof(double), typeof(VisualImageIndicator), new PropertyMetadata(0.5,
                 new PropertyChangedCallback(OnBlueLevelChanged)));
 
         public event DependencyPropertyChangedEventHandler BlueLevelChanged;
@@ -330,7 +330,7 @@ namespace Belrador.Common.Leds
 
         // Using a DependencyProperty as the backing store for YellowLevel.  This enables animation, styling, binding, etc...
         public static readonly DependencyProperty YellowLevelProperty =
-            DependencyProperty.Register("YellowLevel", typeof(double), typeof(VisualImageIndicator), new PropertyMetadata((Double)0.5,
+            DependencyProperty.Register("YellowLevel", typeof(double), typeof(VisualImageIndicator), new PropertyMetadata(0.5,
                 new PropertyChangedCallback(OnYellowLevelChanged)));
 
         public event DependencyPropertyChangedEventHandler YellowLevelChanged;
@@ -642,7 +642,7 @@ namespace Belrador.Common.Leds
         /// </summary>
         public static readonly DependencyProperty IsActiveProperty =
             DependencyProperty.Register("IsActive", typeof(bool), typeof(Valve),
-            new PropertyMetadata(Convert.ToBoolean(false), OnIsActiveChanged));
+            new PropertyMetadata(false, OnIsActiveChanged));
 
         private static void OnIsActiveChanged(DependencyObject obj,
             DependencyPropertyChangedEventArgs args)
@@ -667,7 +667,7 @@ namespace Belrador.Common.Leds
 
         public static readonly DependencyProperty IsWarningProperty =
             DependencyProperty.Register("IsWarning", typeof(bool), typeof(Valve),
-            new PropertyMetadata(Convert.ToBoolean(false), OnIsWarningChanged));
+            new PropertyMetadata(false, OnIsWarningChanged));
 
         private static void OnIsWarningChanged(DependencyObject obj,
             DependencyPropertyChangedEventArgs args)
@@ -692,7 +692,7 @@ namespace Belrador.Common.Leds
 
         public static readonly DependencyProperty IsFaultedProperty =
             DependencyProperty.Register("IsFaulted", typeof(bool), typeof(Valve),
-            new PropertyMetadata(Convert.ToBoolean(false), OnIsFaultedChanged));
+            new PropertyMetadata(false, OnIsFaultedChanged));
 
         private static void OnIsFaultedChanged(DependencyObject obj,
             DependencyPropertyChangedEventArgs args)

@@ -119,9 +119,7 @@ namespace Belrador.MVVM.Models.Base
             // Picks the TEventArgs constructor that takes (value, propertyName, sender). If
             // TEventArgs has no such constructor, this throws at runtime even though the new()
             // constraint is met. A null value or sender can make the overload choice ambiguous.
-            TEventArgs eventArgs = (TEventArgs)Activator.CreateInstance(typeof(TEventArgs), args);
-
-            return eventArgs;
+            return (TEventArgs)Activator.CreateInstance(typeof(TEventArgs), args);
         }
 
         /// <summary>
@@ -140,8 +138,7 @@ namespace Belrador.MVVM.Models.Base
                     // variants do not match, so they are skipped.
                     if (info.PropertyType == typeof(TValue))
                     {
-                        object tmp = info.GetValue(this);
-                        TValue value = (TValue)tmp;
+                        TValue value = (TValue)info.GetValue(this);
 
                         RaiseOnPropertyChanged(value, propName);
                     }
@@ -167,8 +164,7 @@ namespace Belrador.MVVM.Models.Base
                 {
                     if (info.PropertyType == typeof(TValue))
                     {
-                        object tmp = info.GetValue(this);
-                        TValue value = (TValue)tmp;
+                        TValue value = (TValue)info.GetValue(this);
 
                         RaiseOnPropertyChanged(value, propName);
                     }

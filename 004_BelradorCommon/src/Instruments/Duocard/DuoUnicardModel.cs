@@ -248,7 +248,6 @@ namespace Belrador.Common.Instruments.Duocard
         /// </summary>
         private void MainRunTime(Object stateInfo)
         {
-            var autoEvent = (AutoResetEvent)stateInfo;
             if (_Working) return;
 
             _Working = true;

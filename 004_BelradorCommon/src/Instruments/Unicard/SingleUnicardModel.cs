@@ -308,8 +308,8 @@ namespace Belrador.Common.Instruments.Unicard
             BelradorFTDIModel belradorFTDIModel = new BelradorFTDIModel();
             belradorFTDIModel.FindDeviceSingleBoard(instName, portToSearch);
             if (belradorFTDIModel.DeviceList.Count == 0) return;
-            BelradorDeviceModel device = belradorFTDIModel.DeviceList.Find((BelradorDeviceModel p) => p.BoardNumber == Convert.ToByte(this._BoardNumber));
-            if (device != null && device.BoardNumber == Convert.ToByte(this._BoardNumber))
+            BelradorDeviceModel device = belradorFTDIModel.DeviceList.Find((BelradorDeviceModel p) => p.BoardNumber == this._BoardNumber);
+            if (device != null && device.BoardNumber == this._BoardNumber)
             {
                 this._Comport = Convert.ToByte(device.Comport);
                 this._DeviceDescription = device.Device.Description;
@@ -362,7 +362,6 @@ namespace Belrador.Common.Instruments.Unicard
 
         private void MainRunTime(object stateInfo)
         {
-            AutoResetEvent autoResetEvent = (AutoResetEvent)stateInfo;
             // Timer callbacks can overlap when a poll takes longer than 400 ms. This flag skips a
             // tick while one is still running. It is a plain bool, not an atomic guard.
             if (this._Working) return;

@@ -337,13 +337,10 @@ namespace Belrador.Common.Models.Communications
         private static void GenerateCRC(byte[] buffer, ref byte[] crc)
         {
             const ushort presetValue = 0xFFFF;
-            const byte byteMask = 0xFF;
             const byte lowerBitsCompareMask = 0x01;
             const byte shiftByte = 0x01;
 
             ushort calculatedCrc = presetValue;
-            byte lowerBitMask = byteMask;
-            byte upperBitMask = byteMask;
             // Replaces the caller's array, which is why it is passed by ref.
             crc = new byte[2];
 
@@ -370,8 +367,8 @@ namespace Belrador.Common.Models.Communications
             }
 
             // Low CRC byte is stored first, as the frame sends it.
-            crc[1] = upperBitMask = (byte)(calculatedCrc >> 8 & 0xFF);
-            crc[0] = lowerBitMask = (byte)(calculatedCrc & 0xFF);
+            crc[1] = (byte)(calculatedCrc >> 8 & 0xFF);
+            crc[0] = (byte)(calculatedCrc & 0xFF);
         }
 
         private static bool CheckForError(byte[] writeBuffer, byte[] readBuffer)

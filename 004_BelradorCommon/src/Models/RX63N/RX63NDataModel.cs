@@ -383,7 +383,7 @@ namespace Belrador.Common.Models.RX63N
         private int GetPressureDAC(byte pressureLow, byte presureHigh)
         {
             byte[] array = new byte[] { pressureLow, presureHigh };
-            return Convert.ToInt32(BitConverter.ToUInt16(array, 0));
+            return BitConverter.ToUInt16(array, 0);
         }
 
         /// <summary>

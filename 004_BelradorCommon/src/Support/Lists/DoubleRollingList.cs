@@ -13,7 +13,7 @@ namespace Belrador.Common.Support.Lists
         public double Average()
         {
             // Throws InvalidOperationException when the list is empty.
-            return Items.Average(i => Convert.ToDouble(i));
+            return Items.Average();
         }
     }
 }

@@ -25,7 +25,7 @@ namespace Belrador.Common.Views.DynamicTrap
         /// </summary>
         public static readonly DependencyProperty MyTemperatureProperty =
             DependencyProperty.Register("MyTemperature", typeof(double), typeof(DynamicTrap),
-            new PropertyMetadata( Convert.ToDouble(0), new PropertyChangedCallback(OnMyTemperatureChanged)));
+            new PropertyMetadata( 0.0, new PropertyChangedCallback(OnMyTemperatureChanged)));
 
         public static readonly RoutedEvent MyTemperatureChangeEvent;
         #endregion

@@ -254,7 +254,6 @@ namespace Belrador.Common.Instruments.Oven.Legacy
             // Modbus RTU sends the CRC low byte first: crcValue[0] is the low byte.
             messageBytes[messageBytes.Length - 2] = crcValue[0];
             messageBytes[messageBytes.Length - 1] = crcValue[1];
-            crcValue = null;
         }
 
         private void AppendFloatValueBytes(byte[] writeRequest, byte[] floatValues)
@@ -432,8 +431,6 @@ namespace Belrador.Common.Instruments.Oven.Legacy
         private byte[] GenerateCRCByteArray(byte[] buffer)
         {
             ushort CRC = 0xFFFF;
-            byte mLowByte = 0xFF;
-            byte mHighByte = 0xFF;
             char mLSB;
             byte[] messageBytes = new byte[2];
 
@@ -451,10 +448,9 @@ namespace Belrador.Common.Instruments.Oven.Legacy
                     }
                 }
             }
-            // The "low" and "high" names are swapped: index 0 ends up holding the low byte, which
-            // is the order Modbus sends.
-            messageBytes[1] = mLowByte = (byte)((CRC >> 8) & 0xff);
-            messageBytes[0] = mHighByte = (byte)(CRC & 0xff);
+            // Index 0 holds the low byte of the CRC, which is the order Modbus sends.
+            messageBytes[1] = (byte)((CRC >> 8) & 0xff);
+            messageBytes[0] = (byte)(CRC & 0xff);
 
             return messageBytes;
         }
@@ -543,8 +539,6 @@ namespace Belrador.Common.Instruments.Oven.Legacy
                     {
                         throw new Exception("Checksum does not match, resend");
                     }
-                    readBuffer = null;
-                    inBytes = null;
                     this.IsCommunicating = true;
                     _LastOvenCommunication = DateTime.Now;
                 }
@@ -658,8 +652,6 @@ namespace Belrador.Common.Instruments.Oven.Legacy
 
         private void MainRunTime(object stateInfo)
         {
-            AutoResetEvent autoEvent = (AutoResetEvent)stateInfo;
-
             // Skips a tick that overlaps one still running. The flag is not thread-safe, and this
             // is its only guard.
             if (_Working)

@@ -485,8 +485,6 @@ namespace Belrador.Common.Models.Communications.FTDI
                 request[0] = 0x80;
                 request[request.Length - 1] = 0x0D;
                 uint bytes = 0;
-                // The encoding is fetched but never used here.
-                Encoding enc = Encoding.GetEncoding("Windows-1252");
                 ftdi.Write(request, request.Length, ref bytes);
                 DateTime reqDataComplete = DateTime.Now;
                 uint numBytesAvailable = 0;

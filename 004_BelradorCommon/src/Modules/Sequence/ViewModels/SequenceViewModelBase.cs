@@ -103,8 +103,7 @@ namespace Belrador.Common.Modules.Sequence.ViewModels
                 int count = 0;
                 foreach (TItem item in this.Model.Collection)
                 {
-                    SequenceItemBase i = (SequenceItemBase)item;
-                    if (i.Status == SequenceStatus.Queue || i.Status == SequenceStatus.Repeat)
+                    if (item.Status == SequenceStatus.Queue || item.Status == SequenceStatus.Repeat)
                         count++;
                 }
 
@@ -132,14 +131,14 @@ namespace Belrador.Common.Modules.Sequence.ViewModels
                 // old item.
                 if (_SelectedItem != null)
                 {
-                    ((SequenceItemBase)_SelectedItem).IsSelected = false;
+                    _SelectedItem.IsSelected = false;
                 }
 
                 SetProperty(ref _SelectedItem, value);
 
                 if (_SelectedItem != null)
                 {
-                    ((SequenceItemBase)_SelectedItem).IsSelected = true;
+                    _SelectedItem.IsSelected = true;
                     // Only Cut depends on SelectedItem in its CanExecute, so it is the only
                     // command refreshed here; clearing the selection to null does not refresh it.
                     CutCommand.RaiseCanExecuteChanged();

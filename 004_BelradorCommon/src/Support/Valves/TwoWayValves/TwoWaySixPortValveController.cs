@@ -31,24 +31,23 @@ namespace Belrador.Common.Support.Valves.TwoWayValves
         /// </summary>
         public string Position(double voltage)
         {
-            double read = voltage;
-            if ((read <= UpperStallVoltage) & (read >= UpperFlowVoltage))
+            if ((voltage <= UpperStallVoltage) & (voltage >= UpperFlowVoltage))
             {
                 return TwoWayValveParametersModel.UpperVoltageName;
             }
-            else if ((read <= UpperOffVoltage) & (read >= LowerOffVoltage))
+            else if ((voltage <= UpperOffVoltage) & (voltage >= LowerOffVoltage))
             {
                 return "Off";
             }
-            else if ((read <= LowerFlowVoltage) & (read >= LowerStallVoltage))
+            else if ((voltage <= LowerFlowVoltage) & (voltage >= LowerStallVoltage))
             {
                 return TwoWayValveParametersModel.LowerVoltageName;
             }
-            else if (read <= LowerStallVoltage)
+            else if (voltage <= LowerStallVoltage)
             {
                 return TwoWayValveParametersModel.LowerVoltageName;
             }
-            else if (read >= UpperStallVoltage)
+            else if (voltage >= UpperStallVoltage)
             {
                 return TwoWayValveParametersModel.UpperVoltageName;
             }
@@ -101,29 +100,28 @@ namespace Belrador.Common.Support.Valves.TwoWayValves
 
         private bool SetValvePosition(TwoWayValvePositions position, double voltage)
         {
-            double read = voltage;
             double target = 0;
             double stepsToMove = 0;
             // This classification repeats the bands in Position, so change both together.
             TwoWayValvePositions currentPosition = 0;
 
-            if ((read <= UpperStallVoltage) & (read >= UpperFlowVoltage))
+            if ((voltage <= UpperStallVoltage) & (voltage >= UpperFlowVoltage))
             {
                 currentPosition = TwoWayValvePositions.Upper;
             }
-            else if ((read <= UpperOffVoltage) & (read >= LowerOffVoltage))
+            else if ((voltage <= UpperOffVoltage) & (voltage >= LowerOffVoltage))
             {
                 currentPosition = TwoWayValvePositions.Off;
             }
-            else if ((read <= LowerFlowVoltage) & (read >= LowerStallVoltage))
+            else if ((voltage <= LowerFlowVoltage) & (voltage >= LowerStallVoltage))
             {
                 currentPosition = TwoWayValvePositions.Lower;
             }
-            else if (read <= LowerStallVoltage)
+            else if (voltage <= LowerStallVoltage)
             {
                 currentPosition = TwoWayValvePositions.Lower;
             }
-            else if (read >= UpperStallVoltage)
+            else if (voltage >= UpperStallVoltage)
             {
                 currentPosition = TwoWayValvePositions.Upper;
             }
@@ -151,7 +149,7 @@ namespace Belrador.Common.Support.Valves.TwoWayValves
             if ((currentPosition != position))
             {
                 // Check windows of flow
-                if (Math.Abs(target - read) <= .07)
+                if (Math.Abs(target - voltage) <= .07)
                 {
                     // Get close enough, we are in the window
                 }
@@ -159,7 +157,7 @@ namespace Belrador.Common.Support.Valves.TwoWayValves
                 {
                     // 145000 steps per volt, positive when the reading is above the target. A 2.5
                     // V reading with a 2.0 V target gives 72500.
-                    stepsToMove = Convert.ToInt64(145000 * (read - target));
+                    stepsToMove = Convert.ToInt64(145000 * (voltage - target));
                     // When the sign flips from the previous move, 18000 extra steps are added in
                     // the new direction. For example, -50000 after a positive move becomes -68000.
                     if (stepsToMove < 0 & MoveDirection == 1) stepsToMove = stepsToMove - 18000;
@@ -175,27 +173,27 @@ namespace Belrador.Common.Support.Valves.TwoWayValves
                 // Inside the right band the valve is only nudged when it is past tolerance on one
                 // side: Lower when above its target, Upper when below it, and Off either way with
                 // a wider 0.08 V margin. These moves leave MoveDirection unchanged.
-                if ((position == TwoWayValvePositions.Lower) & (target < read) & (Math.Abs(target - read) >= .04))
+                if ((position == TwoWayValvePositions.Lower) & (target < voltage) & (Math.Abs(target - voltage) >= .04))
                 {
-                    stepsToMove = Convert.ToInt64(145000 * (read - target));
+                    stepsToMove = Convert.ToInt64(145000 * (voltage - target));
                     WriteCommand(IMSCommands.ValvePosition, Convert.ToString(stepsToMove));
                     return false;
                 }
-                else if ((position == TwoWayValvePositions.Upper) & (target > read) & (Math.Abs(target - read) >= .04))
+                else if ((position == TwoWayValvePositions.Upper) & (target > voltage) & (Math.Abs(target - voltage) >= .04))
                 {
-                    stepsToMove = Convert.ToInt64(145000 * (read - target));
+                    stepsToMove = Convert.ToInt64(145000 * (voltage - target));
                     WriteCommand(IMSCommands.ValvePosition, Convert.ToString(stepsToMove));
                     return false;
                 }
-                else if ((position == TwoWayValvePositions.Off) & (target > read) & (Math.Abs(target - read) >= .08))
+                else if ((position == TwoWayValvePositions.Off) & (target > voltage) & (Math.Abs(target - voltage) >= .08))
                 {
-                    stepsToMove = Convert.ToInt64(145000 * (read - target));
+                    stepsToMove = Convert.ToInt64(145000 * (voltage - target));
                     WriteCommand(IMSCommands.ValvePosition, Convert.ToString(stepsToMove));
                     return false;
                 }
-                else if ((position == TwoWayValvePositions.Off) & (target < read) & (Math.Abs(target - read) >= .08))
+                else if ((position == TwoWayValvePositions.Off) & (target < voltage) & (Math.Abs(target - voltage) >= .08))
                 {
-                    stepsToMove = Convert.ToInt64(145000 * (read - target));
+                    stepsToMove = Convert.ToInt64(145000 * (voltage - target));
                     WriteCommand(IMSCommands.ValvePosition, Convert.ToString(stepsToMove));
                     return false;
                 }

@@ -40,24 +40,23 @@ namespace Belrador.Common.Support.Valves.TwoWayValves
     /// </summary>
     public string Position(double voltage)
     {
-      double value = voltage;
-      if (value <= UpperStallVoltage & value >= UpperFlowVoltage)
+      if (voltage <= UpperStallVoltage & voltage >= UpperFlowVoltage)
       {
         return this.TwoWayValveParametersModel.UpperVoltageName;
       }
-      else if (value <= UpperOffVoltage & value >= LowerOffVoltage)
+      else if (voltage <= UpperOffVoltage & voltage >= LowerOffVoltage)
       {
         return "Off";
       }
-      else if (value <= LowerFlowVoltage & value >= LowerStallVoltage)
+      else if (voltage <= LowerFlowVoltage & voltage >= LowerStallVoltage)
       {
         return this.TwoWayValveParametersModel.LowerVoltageName;
       }
-      else if (value <= LowerStallVoltage)
+      else if (voltage <= LowerStallVoltage)
       {
         return this.TwoWayValveParametersModel.LowerVoltageName;
       }
-      else if (value >= UpperStallVoltage)
+      else if (voltage >= UpperStallVoltage)
       {
         return this.TwoWayValveParametersModel.UpperVoltageName;
       }
@@ -109,30 +108,29 @@ namespace Belrador.Common.Support.Valves.TwoWayValves
 
     private bool SetValvePosition(TwoWayValvePositions position, double voltage)
     {
-      double value = voltage;
       double targetVoltage = 0;
       double stepsToMove = 0;
 
       // This classification must stay the same as in Position and GetCurrentPositionAsInt.
       TwoWayValvePositions currentPosition = TwoWayValvePositions.unknown;
 
-      if (value <= UpperStallVoltage & value >= UpperFlowVoltage)
+      if (voltage <= UpperStallVoltage & voltage >= UpperFlowVoltage)
       {
         currentPosition = TwoWayValvePositions.upper;
       }
-      else if (value <= UpperOffVoltage & value >= LowerOffVoltage)
+      else if (voltage <= UpperOffVoltage & voltage >= LowerOffVoltage)
       {
         currentPosition = TwoWayValvePositions.none;
       }
-      else if (value <= LowerFlowVoltage & value >= LowerStallVoltage)
+      else if (voltage <= LowerFlowVoltage & voltage >= LowerStallVoltage)
       {
         currentPosition = TwoWayValvePositions.lower;
       }
-      else if (value <= LowerStallVoltage)
+      else if (voltage <= LowerStallVoltage)
       {
         currentPosition = TwoWayValvePositions.lower;
       }
-      else if (value >= UpperStallVoltage)
+      else if (voltage >= UpperStallVoltage)
       {
         currentPosition = TwoWayValvePositions.upper;
       }
@@ -159,11 +157,11 @@ namespace Belrador.Common.Support.Valves.TwoWayValves
       {
         // Being within 0.07 V of the target counts as done, even if the bands classify the reading
         // differently.
-        if (Math.Abs(targetVoltage - value) <= 0.07) return true;
+        if (Math.Abs(targetVoltage - voltage) <= 0.07) return true;
 
         // 145000 steps per volt, with the result rounded to whole steps. A negative step
         // count means the target is above the reading.
-        stepsToMove = Convert.ToInt64(145000 * (value - targetVoltage));
+        stepsToMove = Convert.ToInt64(145000 * (voltage - targetVoltage));
         // When the direction reverses, 18000 extra steps are added. Example: a reading of 2.0 V
         // with a target of 2.5 V after a positive move gives -72500 - 18000 = -90500.
         if (stepsToMove < 0 & MoveDirection == 1) stepsToMove = stepsToMove - 18000;
@@ -179,30 +177,30 @@ namespace Belrador.Common.Support.Valves.TwoWayValves
       // happens only when the reading is above the target by 0.04 V or more. For upper it happens
       // only below the target, and for off it happens on either side by 0.08 V or more. These
       // nudges skip the reversal extra and leave MoveDirection unchanged.
-      if (position == TwoWayValvePositions.lower & targetVoltage < value & Math.Abs(targetVoltage - value) >= 0.04)
+      if (position == TwoWayValvePositions.lower & targetVoltage < voltage & Math.Abs(targetVoltage - voltage) >= 0.04)
       {
-        stepsToMove = Convert.ToInt64(145000 * (value - targetVoltage));
+        stepsToMove = Convert.ToInt64(145000 * (voltage - targetVoltage));
         WriteCommand(IMSCommands.ExecuteStepsGoto, Convert.ToString(stepsToMove));
         return false;
       }
 
-      if (position == TwoWayValvePositions.upper & targetVoltage > value & Math.Abs(targetVoltage - value) >= .04)
+      if (position == TwoWayValvePositions.upper & targetVoltage > voltage & Math.Abs(targetVoltage - voltage) >= .04)
       {
-        stepsToMove = Convert.ToInt64(145000 * (value - targetVoltage));
+        stepsToMove = Convert.ToInt64(145000 * (voltage - targetVoltage));
         WriteCommand(IMSCommands.ExecuteStepsGoto, Convert.ToString(stepsToMove));
         return false;
       }
 
-      if (position == TwoWayValvePositions.none & targetVoltage > value & Math.Abs(targetVoltage - value) >= .08)
+      if (position == TwoWayValvePositions.none & targetVoltage > voltage & Math.Abs(targetVoltage - voltage) >= .08)
       {
-        stepsToMove = Convert.ToInt64(145000 * (value - targetVoltage));
+        stepsToMove = Convert.ToInt64(145000 * (voltage - targetVoltage));
         WriteCommand(IMSCommands.ExecuteStepsGoto, Convert.ToString(stepsToMove));
         return false;
       }
 
-      if (position == TwoWayValvePositions.none & targetVoltage < value & Math.Abs(targetVoltage - value) >= .08)
+      if (position == TwoWayValvePositions.none & targetVoltage < voltage & Math.Abs(targetVoltage - voltage) >= .08)
       {
-        stepsToMove = Convert.ToInt64(145000 * (value - targetVoltage));
+        stepsToMove = Convert.ToInt64(145000 * (voltage - targetVoltage));
         WriteCommand(IMSCommands.ExecuteStepsGoto, Convert.ToString(stepsToMove));
         return false;
       }

@@ -18,8 +18,6 @@ namespace Belrador.Common.Instruments.Oven.Infrastructure.Utils
         private static byte[] GenerateCRCByteArray(byte[] buffer)
             {
             ushort crc = 0xFFFF;
-            byte lowByte = 0xFF;
-            byte highByte = 0xFF;
             char leastSignificantBit;
             byte[] crcBytes = new byte[2];
 
@@ -36,9 +34,9 @@ namespace Belrador.Common.Instruments.Oven.Infrastructure.Utils
                     }
                 }
 
-            // The variable names are reversed; index 0 is the low byte.
-            crcBytes[1] = lowByte = (byte)((crc >> 8) & 0xFF);
-            crcBytes[0] = highByte = (byte)(crc & 0xFF);
+            // Index 0 holds the low byte of the CRC, index 1 the high byte.
+            crcBytes[1] = (byte)((crc >> 8) & 0xFF);
+            crcBytes[0] = (byte)(crc & 0xFF);
 
             return crcBytes;
             }
@@ -54,8 +52,6 @@ namespace Belrador.Common.Instruments.Oven.Infrastructure.Utils
             byte[] crcValue = GenerateCRCByteArray(messageBytes);
             messageBytes[messageBytes.Length - 2] = crcValue[0];
             messageBytes[messageBytes.Length - 1] = crcValue[1];
-
-            crcValue = null;
             }
 
         internal static void AppendFloatValueBytes(byte[] writeRequest, byte[] floatValues)
