@@ -96,7 +96,7 @@ namespace ValleTor.EnumConverters
         /// </summary>
         public static int ToInt32(E4700Channels channel)
         {
-            return Convert.ToInt32(ToByte(channel));
+            return ToByte(channel);
         }
 
         #endregion

@@ -55,7 +55,7 @@ namespace ValleTor.Models.Channels
             Add(new ChannelCalibrationModel()
             {
                 Name = "Diluent",
-                ValveNumber = Convert.ToByte(1),
+                ValveNumber = 1,
                 HighFlow=150,
                 MediumFlow=95,
                 SlowFlow=85,
@@ -64,7 +64,7 @@ namespace ValleTor.Models.Channels
             Add(new ChannelCalibrationModel()
             {
                 Name = "Channel2",
-                ValveNumber = Convert.ToByte(2),
+                ValveNumber = 2,
                 HighFlow = 90,
                 MediumFlow = 80,
                 SlowFlow = 70,
@@ -73,7 +73,7 @@ namespace ValleTor.Models.Channels
             Add(new ChannelCalibrationModel()
             {
                 Name = "Channel3",
-                ValveNumber = Convert.ToByte(3),
+                ValveNumber = 3,
                 HighFlow = 90,
                 MediumFlow = 80,
                 SlowFlow = 70,
@@ -82,7 +82,7 @@ namespace ValleTor.Models.Channels
             Add(new ChannelCalibrationModel()
             {
                 Name = "Channel4",
-                ValveNumber = Convert.ToByte(4),
+                ValveNumber = 4,
                 HighFlow = 90,
                 MediumFlow = 80,
                 SlowFlow = 70,
@@ -91,7 +91,7 @@ namespace ValleTor.Models.Channels
             Add(new ChannelCalibrationModel()
             {
                 Name = "Channel5",
-                ValveNumber = Convert.ToByte(5),
+                ValveNumber = 5,
                 HighFlow = 90,
                 MediumFlow = 80,
                 SlowFlow = 70,
@@ -100,7 +100,7 @@ namespace ValleTor.Models.Channels
             Add(new ChannelCalibrationModel()
             {
                 Name = "Re-Dilute",
-                ValveNumber = Convert.ToByte(6),
+                ValveNumber = 6,
                 HighFlow = 90,
                 MediumFlow = 80,
                 SlowFlow = 70,

@@ -78,7 +78,7 @@ namespace ValleTor.Models.Channels
             Add(new ChannelConfigurationModel()
             {
                 Name = "Diluent",
-                ValveNumber = Convert.ToByte(1),
+                ValveNumber = 1,
                 IsEnabled = false,
                 InitialConcentration = 100,
                 ConcentrationLevel = ConcentrationLevels.percent                
@@ -87,7 +87,7 @@ namespace ValleTor.Models.Channels
             Add(new ChannelConfigurationModel()
             {
                 Name = "Channel2",
-                ValveNumber = Convert.ToByte(2),
+                ValveNumber = 2,
                 IsEnabled = true,
                 InitialConcentration = 1000,
                 ConcentrationLevel = ConcentrationLevels.ppb                
@@ -95,7 +95,7 @@ namespace ValleTor.Models.Channels
             Add(new ChannelConfigurationModel()
             {
                 Name = "Channel3",
-                ValveNumber = Convert.ToByte(3),
+                ValveNumber = 3,
                 IsEnabled = true,
                 InitialConcentration = 1000,
                 ConcentrationLevel = ConcentrationLevels.ppb                
@@ -103,7 +103,7 @@ namespace ValleTor.Models.Channels
             Add(new ChannelConfigurationModel()
             {
                 Name = "Channel4",
-                ValveNumber = Convert.ToByte(4),
+                ValveNumber = 4,
                 IsEnabled = true,
                 InitialConcentration = 1000,
                 ConcentrationLevel = ConcentrationLevels.ppb               
@@ -111,7 +111,7 @@ namespace ValleTor.Models.Channels
             Add(new ChannelConfigurationModel()
             {
                 Name = "Channel5",
-                ValveNumber = Convert.ToByte(5),
+                ValveNumber = 5,
                 IsEnabled = true,
                 InitialConcentration = 1000,
                 ConcentrationLevel = ConcentrationLevels.ppb               
@@ -119,7 +119,7 @@ namespace ValleTor.Models.Channels
             Add(new ChannelConfigurationModel()
             {
                 Name = "Re-Dilute",
-                ValveNumber = Convert.ToByte(6),
+                ValveNumber = 6,
                 IsEnabled = true,
                 InitialConcentration = 1000,                
                 ConcentrationLevel = ConcentrationLevels.ppb                

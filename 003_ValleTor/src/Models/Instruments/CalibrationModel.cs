@@ -97,8 +97,6 @@ namespace ValleTor.Models.Instruments
 
 		private void MyCollection_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
 		{
-			var pn = string.Empty;
-			pn = e.PropertyName;
 			// Passes the collection's property name on without changing it.
 			OnPropertyChanged(e.PropertyName);
 		}

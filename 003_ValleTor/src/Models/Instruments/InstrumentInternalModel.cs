@@ -83,7 +83,7 @@ namespace ValleTor.Models.Instruments
         {
             // Convert.ToByte throws OverflowException if the setpoint value is outside 0 to 255.
             get { return Convert.ToByte(Channel1.SetpointModel.Value); }
-            set { Channel1.SetpointModel.Value = Convert.ToByte(value); }
+            set { Channel1.SetpointModel.Value = value; }
         }
 
         public double Channel1Value
@@ -99,7 +99,7 @@ namespace ValleTor.Models.Instruments
         public byte Channel2DAC
         {
             get { return Convert.ToByte(Channel2.SetpointModel.Value); }
-            set { Channel2.SetpointModel.Value = Convert.ToByte(value); }
+            set { Channel2.SetpointModel.Value = value; }
         }
 
         public double Channel2Value
@@ -115,7 +115,7 @@ namespace ValleTor.Models.Instruments
         public byte Channel3DAC
         {
             get { return Convert.ToByte(Channel3.SetpointModel.Value); }
-            set { Channel3.SetpointModel.Value = Convert.ToByte(value); }
+            set { Channel3.SetpointModel.Value = value; }
         }
 
         public double Channel3Value
@@ -131,7 +131,7 @@ namespace ValleTor.Models.Instruments
         public byte Channel4DAC
         {
             get { return Convert.ToByte(Channel4.SetpointModel.Value); }
-            set { Channel4.SetpointModel.Value = Convert.ToByte(value); }
+            set { Channel4.SetpointModel.Value = value; }
         }
 
         public double Channel4Value
@@ -147,7 +147,7 @@ namespace ValleTor.Models.Instruments
         public byte Channel5DAC
         {
             get { return Convert.ToByte(Channel5.SetpointModel.Value); }
-            set { Channel5.SetpointModel.Value = Convert.ToByte(value); }
+            set { Channel5.SetpointModel.Value = value; }
         }
 
         public double Channel5Value
@@ -163,7 +163,7 @@ namespace ValleTor.Models.Instruments
         public byte Channel6DAC
         {
             get { return Convert.ToByte(Channel6.SetpointModel.Value); }
-            set { Channel6.SetpointModel.Value = Convert.ToByte(value); }
+            set { Channel6.SetpointModel.Value = value; }
         }
 
         public double Channel6Value

@@ -155,10 +155,6 @@ namespace ValleTor.Models.Methods
         {
             if (GetIsDiluentChannel(channelMethod)) return false;
 
-            // Convert initial concentrations into parts per trillion.
-            var ppt = ConvertToPartsPerTrillion(channelMethod.InitialConcentration,
-                                                channelMethod.InitialConcentrationLevel);
-
             channelMethod.TargetConcentration = CalculateTargetConcentration(channelMethod);
 
             return true;

@@ -57,7 +57,7 @@ namespace ValleTor.Models.Methods
             Add(new ChannelMethodModel
             {
                 Name = "Diluent",
-                ValveNumber = Convert.ToByte(1),
+                ValveNumber = 1,
                 IsEnabled = true,
                 Title = "Diluent",
                 InitialConcentration = 100,
@@ -68,7 +68,7 @@ namespace ValleTor.Models.Methods
             Add(new ChannelMethodModel
             {
                 Name = "Channel2",
-                ValveNumber = Convert.ToByte(2),
+                ValveNumber = 2,
                 IsEnabled = true,
                 Title = "Channel2",
                 InitialConcentration = 1000,
@@ -77,7 +77,7 @@ namespace ValleTor.Models.Methods
             Add(new ChannelMethodModel
             {
                 Name = "Channel3",
-                ValveNumber = Convert.ToByte(3),
+                ValveNumber = 3,
                 IsEnabled = true,
                 Title = "Channel3",
                 InitialConcentration = 1000,
@@ -86,7 +86,7 @@ namespace ValleTor.Models.Methods
             Add(new ChannelMethodModel
             {
                 Name = "Channel4",
-                ValveNumber = Convert.ToByte(4),
+                ValveNumber = 4,
                 IsEnabled = true,
                 Title = "Channel4",
                 InitialConcentration = 1000,
@@ -95,7 +95,7 @@ namespace ValleTor.Models.Methods
             Add(new ChannelMethodModel
             {
                 Name = "Channel5",
-                ValveNumber = Convert.ToByte(5),
+                ValveNumber = 5,
                 IsEnabled = true,
                 Title = "Channel5",
                 InitialConcentration = 1000,
@@ -104,7 +104,7 @@ namespace ValleTor.Models.Methods
             Add(new ChannelMethodModel
             {
                 Name = "Re-Dilute",
-                ValveNumber = Convert.ToByte(6),
+                ValveNumber = 6,
                 IsEnabled = true,
                 Title = "Re-Dilute",
                 InitialConcentration = 1000,
@@ -113,7 +113,7 @@ namespace ValleTor.Models.Methods
             Add(new ChannelMethodModel
             {
                 Name = "Diluent",
-                ValveNumber = Convert.ToByte(7),
+                ValveNumber = 7,
                 IsEnabled = true,
                 Title = "Diluent",
                 InitialConcentration = 100,

@@ -151,8 +151,6 @@ namespace ValleTor.Models.Methods
         /// <param name="e">The <see cref="PropertyChangedEventArgs"/> instance containing the event data.</param>
         void Collection_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            var pn = string.Empty;
-            pn = e.PropertyName;
             // Passes the name on as it is, for example "Channel3:TargetConcentration".
             OnPropertyChanged(e.PropertyName);
         }

@@ -216,7 +216,7 @@ namespace ValleTor.ViewModels.Configuration
                     // Raises one notification per channel property, named as the channel name
                     // without '#' or spaces, a colon, then the property. A name of "Channel #1"
                     // gives "Channel1:InitialConcentration".
-                    OnPropertyChanged(string.Format("{0}:{1}", item.ChannelName.Replace("#", "").Replace(" ", "").ToString(), prop.Name.ToString()));
+                    OnPropertyChanged(string.Format("{0}:{1}", item.ChannelName.Replace("#", "").Replace(" ", ""), prop.Name));
                 }
             }
 

@@ -613,7 +613,6 @@ namespace ValleTor.ViewModels.Core
         /// <param name="stateInfo">The state information.</param>
         private void MainRunTime(object stateInfo)
         {
-            var autoEvent = (AutoResetEvent) stateInfo;
             // This re-entrancy guard is a plain bool without a lock. It only prevents overlap when
             // one tick is still running as the next one begins.
             if (_Working) {
@@ -671,8 +670,7 @@ namespace ValleTor.ViewModels.Core
         private StatusObject PerformWork(StepViewModelBase step)
         {
             CurrentStep = step;
-            StatusObject statusObject = CurrentStep.DoWork();
-            return statusObject;
+            return CurrentStep.DoWork();
         }
 
         /// <summary>
@@ -680,14 +678,14 @@ namespace ValleTor.ViewModels.Core
         /// </summary>  
         private void ShutOffAllChannels()
         {
-            // Channel7 and the Error member are skipped. Every other channel returned by
-            // GetChannel must be a UnicardDataItemModel, or the cast throws.
+            // Channel7 and the Error member are skipped (GetChannel throws for Error). Every other
+            // channel's setpoint is set to zero.
             foreach (E4700Channels channel in Enum.GetValues(typeof(E4700Channels))) {
                 if (channel == E4700Channels.Error || 
                     channel == E4700Channels.Channel7) {
                     continue;
                 }
-                ((UnicardDataItemModel) InstrumentInternalModel.GetChannel(channel)).SetpointModel.Value = 0.0;
+                InstrumentInternalModel.GetChannel(channel).SetpointModel.Value = 0.0;
             }
         }
 

@@ -57,7 +57,7 @@ namespace ValleTor.ViewModels.Instruments
             FileLoaded += CalibrationViewModel_FileLoaded;
             FileSaved += CalibrationViewModel_FileSaved;
             PropertyChanged += CalibrationViewModel_PropertyChanged;
-            ((BindableBase)ConfigurationViewModel).PropertyChanged += ConfigurationViewModel_PropertyChanged;
+            ConfigurationViewModel.PropertyChanged += ConfigurationViewModel_PropertyChanged;
             // Runs with the handlers already attached, so a successful load updates the saved
             // default path and clears RequireSave.
             LoadDefaultFile();

@@ -485,9 +485,7 @@ namespace ValleTor.ViewModels.Manual
         /// </summary>
         private void SetPercentOpen()
         {
-            var selectedDAC = Convert.ToDouble(SelectedDAC);
-            var percentOpen = string.Format("{0}%", Math.Round((selectedDAC / 255d) * 100), 2);
-            PercentOpen = percentOpen;
+            PercentOpen = string.Format("{0}%", Math.Round((SelectedDAC / 255d) * 100), 2);
         }
 
         /// <summary>

@@ -731,7 +731,6 @@ namespace ValleTor.ViewModels.Methods
 		}
 		private double GetTotalDiluentPsid(double startingPsia)
 		{
-			double finalPressure = TargetFinalPsia;
 			double totalPressure = TargetFinalPsia - startingPsia;
 			double totalStandardPsid = 0;
 

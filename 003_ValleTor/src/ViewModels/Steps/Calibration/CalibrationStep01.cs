@@ -166,9 +166,7 @@ namespace ValleTor.ViewModels.Steps.Calibration
                             }
                             var secondsAdjust = .8;
 
-                                var avg = (amount /actual) * secondsAdjust;
-
-                                _Seconds = avg;
+                                _Seconds = (amount /actual) * secondsAdjust;
                               
                             _Dt = new DateTime();
                             _Stage = Stages.Four;

@@ -108,7 +108,7 @@ namespace ValleTor.ViewModels.Steps.Pressurize
 
     private void CleanUp(double averagePressure)
     {
-        ((UnicardDataItemModel)CurrentChannelFlow).SetpointModel.Value = 0;
+        CurrentChannelFlow.SetpointModel.Value = 0;
         _PressurizeViewModel.EndPsia = PressureAverage;
         StatusMessage = "Pressurization Complete.";
         StopTimer();
@@ -198,8 +198,8 @@ namespace ValleTor.ViewModels.Steps.Pressurize
             _AtTargetStopwatch.Restart();
 
           StatusMessage = string.Format("Stopping Flow {0}. DAC {1}.", _AtTargetStopwatch.Elapsed.TotalSeconds.ToString("N0"),
-          ((UnicardDataItemModel)CurrentChannelFlow).SetpointModel.Value);
-          ((UnicardDataItemModel)CurrentChannelFlow).SetpointModel.Value = 0;
+          CurrentChannelFlow.SetpointModel.Value);
+          CurrentChannelFlow.SetpointModel.Value = 0;
         }
         else
         {
@@ -215,8 +215,8 @@ namespace ValleTor.ViewModels.Steps.Pressurize
               _DACMax = CalibrationViewModel.Channel1.HighFlow;
 
             StatusMessage = string.Format("High Flow {0}. DAC {1}", calculatedDelta,
-              ((UnicardDataItemModel)CurrentChannelFlow).SetpointModel.Value);
-            ((UnicardDataItemModel)CurrentChannelFlow).SetpointModel.Value = _DACMax;
+              CurrentChannelFlow.SetpointModel.Value);
+            CurrentChannelFlow.SetpointModel.Value = _DACMax;
           }
           else if (calculatedDelta > CalibrationViewModel.MediumFlowCutoff
             && calculatedDelta > 0
@@ -226,8 +226,8 @@ namespace ValleTor.ViewModels.Steps.Pressurize
               _DACMax = CalibrationViewModel.Channel1.MediumFlow;
 
             StatusMessage = string.Format("Medium Flow {0}. DAC {1}", calculatedDelta,
-              ((UnicardDataItemModel)CurrentChannelFlow).SetpointModel.Value);
-            ((UnicardDataItemModel)CurrentChannelFlow).SetpointModel.Value = _DACMax;
+              CurrentChannelFlow.SetpointModel.Value);
+            CurrentChannelFlow.SetpointModel.Value = _DACMax;
           }
           else if (calculatedDelta > CalibrationViewModel.SlowFlowCutoff
             && calculatedDelta > 0
@@ -237,8 +237,8 @@ namespace ValleTor.ViewModels.Steps.Pressurize
               _DACMax = CalibrationViewModel.Channel1.SlowFlow;
 
             StatusMessage = string.Format("Slow Flow {0}. DAC {1}", calculatedDelta,
-              ((UnicardDataItemModel)CurrentChannelFlow).SetpointModel.Value);
-            ((UnicardDataItemModel)CurrentChannelFlow).SetpointModel.Value = _DACMax;
+              CurrentChannelFlow.SetpointModel.Value);
+            CurrentChannelFlow.SetpointModel.Value = _DACMax;
           }
 
           else if (calculatedDelta <= CalibrationViewModel.SlowFlowCutoff
@@ -252,8 +252,8 @@ namespace ValleTor.ViewModels.Steps.Pressurize
               _DACMax = CalibrationViewModel.Channel1.TrickleFlow;
 
             StatusMessage = string.Format("Trickle Flow {0}. DAC {1}", calculatedDelta,
-              ((UnicardDataItemModel)CurrentChannelFlow).SetpointModel.Value);
-            ((UnicardDataItemModel)CurrentChannelFlow).SetpointModel.Value = _DACMax;
+              CurrentChannelFlow.SetpointModel.Value);
+            CurrentChannelFlow.SetpointModel.Value = _DACMax;
           }
           else if (calculatedDelta > CalibrationViewModel.SlowFlowCutoff
             && calculatedDelta > 0
@@ -264,14 +264,14 @@ namespace ValleTor.ViewModels.Steps.Pressurize
               _DACMax = CalibrationViewModel.Channel1.TrickleFlow;
 
             StatusMessage = string.Format("Finalizing Flow {0}. DAC {1}", calculatedDelta,
-              ((UnicardDataItemModel)CurrentChannelFlow).SetpointModel.Value);
-            ((UnicardDataItemModel)CurrentChannelFlow).SetpointModel.Value = _DACMax;
+              CurrentChannelFlow.SetpointModel.Value);
+            CurrentChannelFlow.SetpointModel.Value = _DACMax;
           }
           else if (pressure >= TargetPsia + PRESSURE_VARIANCE)
           {
             StatusMessage = string.Format("Stopping Flow {0}. DAC {1}.", _AtTargetStopwatch.Elapsed.Seconds.ToString(),
-              ((UnicardDataItemModel)CurrentChannelFlow).SetpointModel.Value);
-            ((UnicardDataItemModel)CurrentChannelFlow).SetpointModel.Value = 0;
+              CurrentChannelFlow.SetpointModel.Value);
+            CurrentChannelFlow.SetpointModel.Value = 0;
           }
         }
 

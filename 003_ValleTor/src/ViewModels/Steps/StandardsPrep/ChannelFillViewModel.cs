@@ -345,7 +345,7 @@ namespace ValleTor.ViewModels.Steps.StandardsPrep
 
     private void DisplayFillingMessage(string flowSpeed)
     {
-      StatusMessage = StatusMessage = string.Format("Filling at {0} Flow. Psid remaining: {1}",
+      StatusMessage = string.Format("Filling at {0} Flow. Psid remaining: {1}",
             flowSpeed, Math.Round(_PsidRemaining, 2));
     }
 
@@ -431,7 +431,7 @@ namespace ValleTor.ViewModels.Steps.StandardsPrep
       // setting of 40 after 5 attempts gives 42. Zero stays zero so flow can be shut off.
       if (value > 0)
       {
-        value += Convert.ToInt32(_StabilizeAttempts / 2);
+        value += _StabilizeAttempts / 2;
         if (value > 255)
           value = 255;
         if (Convert.ToByte(value) == _CurrentDAC)
@@ -487,7 +487,7 @@ namespace ValleTor.ViewModels.Steps.StandardsPrep
 
     private void SetFlowToCurrentDAC()
     {
-      ((UnicardDataItemModel)CurrentChannelFlow).SetpointModel.Value = _CurrentDAC;
+      CurrentChannelFlow.SetpointModel.Value = _CurrentDAC;
     }
 
     private void SetInitialPsia()

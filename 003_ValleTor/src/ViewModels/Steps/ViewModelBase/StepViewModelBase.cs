@@ -151,11 +151,11 @@ namespace ValleTor.ViewModels.Steps.ViewModelBase
         /// </summary>
         protected void ShutOffAllChannels()
         {
-            foreach (var channel in Enum.GetValues(typeof(E4700Channels)))
+            foreach (E4700Channels channel in Enum.GetValues(typeof(E4700Channels)))
             {
-                if ((E4700Channels)channel != E4700Channels.Error && (E4700Channels)channel != E4700Channels.Channel7)
+                if (channel != E4700Channels.Error && channel != E4700Channels.Channel7)
                 {
-                    InstrumentInternalModel.GetChannel((E4700Channels)channel).SetpointModel.Value = 0.0;
+                    InstrumentInternalModel.GetChannel(channel).SetpointModel.Value = 0.0;
                 }
             }
         }
