@@ -1,3 +1,4 @@
+using Belrador.Common.Infrastructure.Constants;
 using Belrador.Common.Infrastructure.Enums;
 
 namespace Belrador.Common.Extensions
@@ -56,16 +57,16 @@ namespace Belrador.Common.Extensions
             switch (volume)
             {
                 case VolumeTypes.CCM05L: { return 500; }
-                case VolumeTypes.Canister450mL: { return 450; }
-                case VolumeTypes.Canister600mL: { return 600; }
-                case VolumeTypes.Canister1L: { return 1000; }
-                case VolumeTypes.Canister1_4L: { return 1400; }
-                case VolumeTypes.Canister2_7L: { return 2700; }
-                case VolumeTypes.Canister3_2L: { return 3200; }
+                case VolumeTypes.Canister450mL: { return VolumeConstants.VOLUME_ML_450ML_CANISTER; }
+                case VolumeTypes.Canister600mL: { return VolumeConstants.VOLUME_ML_600ML_CANISTER; }
+                case VolumeTypes.Canister1L: { return VolumeConstants.VOLUME_ML_1L_CANISTER; }
+                case VolumeTypes.Canister1_4L: { return VolumeConstants.VOLUME_ML_1DOT4L_CANISTER_MASKED; }
+                case VolumeTypes.Canister2_7L: { return VolumeConstants.VOLUME_ML_2DOT7L_CANISTER; }
+                case VolumeTypes.Canister3_2L: { return VolumeConstants.VOLUME_ML_3DOT2L_CANISTER_MASKED; }
                 case VolumeTypes.NinetySix:
                 case VolumeTypes.mls6:
-                case VolumeTypes.Canister6L: { return 6000; }
-                case VolumeTypes.Canister15L: { return 15000; }
+                case VolumeTypes.Canister6L: { return VolumeConstants.VOLUME_ML_6L_CANISTER; }
+                case VolumeTypes.Canister15L: { return VolumeConstants.VOLUME_ML_15L_CANISTER; }
                 default: { return 0; }
             }
         }
@@ -82,20 +83,20 @@ namespace Belrador.Common.Extensions
             switch (volume)
             {
                 case VolumeTypes.CCM05L: { return 500; }
-                case VolumeTypes.Canister450mL: { return 450; }
-                case VolumeTypes.Canister600mL: { return 600; }
-                case VolumeTypes.Canister1L: { return 1000; }
-                case VolumeTypes.Canister1_4L: { return 1290; }
-                case VolumeTypes.Canister2_7L: { return 2700; }
+                case VolumeTypes.Canister450mL: { return VolumeConstants.VOLUME_ML_450ML_CANISTER; }
+                case VolumeTypes.Canister600mL: { return VolumeConstants.VOLUME_ML_600ML_CANISTER; }
+                case VolumeTypes.Canister1L: { return VolumeConstants.VOLUME_ML_1L_CANISTER; }
+                case VolumeTypes.Canister1_4L: { return VolumeConstants.VOLUME_ML_1DOT4L_CANISTER_TRUE; }
+                case VolumeTypes.Canister2_7L: { return VolumeConstants.VOLUME_ML_2DOT7L_CANISTER; }
                 case VolumeTypes.Canister3_2L:
                     {
-                        if (useActual3200Volume) return 2890;
-                        return 3000;
+                        if (useActual3200Volume) return VolumeConstants.VOLUME_ML_3DOT2L_CANISTER_ACTUAL;
+                        return VolumeConstants.VOLUME_ML_3DOT2L_CANISTER_TRUE;
                     }
                 case VolumeTypes.NinetySix:
                 case VolumeTypes.mls6:
-                case VolumeTypes.Canister6L: { return 6000; }
-                case VolumeTypes.Canister15L: { return 15000; }
+                case VolumeTypes.Canister6L: { return VolumeConstants.VOLUME_ML_6L_CANISTER; }
+                case VolumeTypes.Canister15L: { return VolumeConstants.VOLUME_ML_15L_CANISTER; }
                 default: { return 0; }
             }
         }

@@ -171,7 +171,7 @@ namespace Belrador.Common.Infrastructure.Enums
                     }
                 case RestrictorTypes.Restrictor7:
                     {
-                        return HI_MAX_FLOW_NO_0;
+                        return 600;
                     }
                 default:
                     {

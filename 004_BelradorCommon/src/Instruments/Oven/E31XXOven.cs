@@ -1,3 +1,4 @@
+using Belrador.Common.Instruments.Oven.Infrastructure.Constants;
 using Belrador.Common.Instruments.Oven.Infrastructure.Enums;
 using Belrador.Common.Instruments.Oven.Infrastructure.Events;
 using Belrador.Common.Instruments.Oven.Infrastructure.Extensions;
@@ -197,7 +198,7 @@ namespace Belrador.Common.Instruments.Oven
             if (!this.GetCanCommunicate()) return null;
             // The read reply is 9 bytes holding one float over 2 registers. The checksum is
             // verified before converting.
-            var response = new byte[9];
+            var response = new byte[OvenConstants.MODBUS_READ_FLOAT_RESPONSE_SIZE];
             if (!this.Read(response)) return null;
             if (!ModbusHelper.IsCheckSumValid(response)) return null;
             return ModbusHelper.ConvertByteArrayToFloat(response);
@@ -207,7 +208,7 @@ namespace Belrador.Common.Instruments.Oven
         {
             if (!this.GetCanCommunicate()) return false;
             // A write reply is a fixed 8 bytes, and only its checksum is checked.
-            var response = new byte[8];
+            var response = new byte[OvenConstants.MODBUS_WRITE_RESPONSE_SIZE];
             if (!this.Read(response)) return false;
             return ModbusHelper.IsCheckSumValid(response);
         }
@@ -283,7 +284,7 @@ namespace Belrador.Common.Instruments.Oven
         private bool ReadTemperature()
         {
             // Reads 2 registers from address 360 as the temperature float.
-            if (!this.Write(ModbusHelper.BuildReadRequest(360, 2))) return false;
+            if (!this.Write(ModbusHelper.BuildReadRequest(OvenConstants.TEMPERATURE_REGISTER, OvenConstants.FLOAT_DATA))) return false;
             var temperature = this.GetReadFloatResponse();
             if (!temperature.HasValue) return false;
 
@@ -293,18 +294,18 @@ namespace Belrador.Common.Instruments.Oven
 
         private bool SendActualTemperatureFormat(TemperatureFormat temperatureFormat)
         {
-            return this.SendWriteRequest(1838, 1, ModbusHelper.ConvertIntToByteArray(temperatureFormat.AsInt()));
+            return this.SendWriteRequest(OvenConstants.ACTUAL_TEMPERATURE_FORMAT_REGISTER, OvenConstants.INTEGER_DATA, ModbusHelper.ConvertIntToByteArray(temperatureFormat.AsInt()));
         }
 
         private bool SendSetPoint()
         {
             var setPointNumeric = Convert.ToSingle(this.Setpoint);
-            return this.SendWriteRequest(2160, 2, ModbusHelper.ConvertFloatToByteArray(setPointNumeric));
+            return this.SendWriteRequest(OvenConstants.SETPOINT_REGISTER, OvenConstants.FLOAT_DATA, ModbusHelper.ConvertFloatToByteArray(setPointNumeric));
         }
 
         private bool SendSetpointTemperatureFormat(TemperatureFormat temperatureFormat)
         {
-            return this.SendWriteRequest(2510, 1, ModbusHelper.ConvertIntToByteArray(temperatureFormat.AsInt()));
+            return this.SendWriteRequest(OvenConstants.SETPOINT_TEMPERATURE_FORMAT_REGISTER, OvenConstants.INTEGER_DATA, ModbusHelper.ConvertIntToByteArray(temperatureFormat.AsInt()));
         }
 
         private bool SendWriteRequest(int registerAddress, int registerCount, byte[] values)

@@ -23,7 +23,6 @@ namespace Belrador.Common.Models.RX63N
         private const int COMMAND = 2;
         private const int DEVICE_ID = 0;
         private const int FIRMWARE_VERSION = 16;
-        private const int FW_VER = 16;
         private const int MOTOR_ID = 5;
         private const int PRESSURE_HIGH = 9;
         private const int PRESSURE_LOW = 10;
@@ -342,7 +341,7 @@ namespace Belrador.Common.Models.RX63N
 
             ResponseMessage = GetResponseMessage(response);
 
-            FirmwareVersion = dataReceived[FW_VER];
+            FirmwareVersion = dataReceived[FIRMWARE_VERSION];
 
             // The motor counts as busy only when the board reports a command ignored because of
             // it; any other response clears the flag.

@@ -45,11 +45,11 @@ namespace Belrador.Common.Models.RX63N
 			       		                                		    eventAggregator.GetEvent<SerialWriteSuccessEvent>().Publish(
 			       		                                				new SerialWriteSuccessEventArgs(null, null, deviceName));
 			       		                                	},
-			       		ReadBufferSize = 20,
+			       		ReadBufferSize = RX63NDataModel.BYTE_ARRAY_SIZE,
 			       		StopBits = StopBits.One,
 			       		TimeOutMS = TIMEOUT_MS,
 			       		WriteBuffer = writeBuffer,
-			       		WriteBufferSize = 20
+			       		WriteBufferSize = RX63NDataModel.BYTE_ARRAY_SIZE
 			       	};
 		}
 	}

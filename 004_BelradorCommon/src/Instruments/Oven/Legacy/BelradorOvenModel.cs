@@ -692,7 +692,7 @@ namespace Belrador.Common.Instruments.Oven.Legacy
 
         private void ReadTemperature()
         {
-            this.SendRequest(this.BuildReadRequest(TEMPERATURE_REGISTER, 2));
+            this.SendRequest(this.BuildReadRequest(TEMPERATURE_REGISTER, FLOAT_DATA));
             // Set after sending. The read reply is address, function, byte count, 4 data bytes and
             // 2 CRC bytes = 9.
             _BytesToRead = 9;
@@ -749,18 +749,18 @@ namespace Belrador.Common.Instruments.Oven.Legacy
 
         private void WriteActualTemperatureFormat(int formatValue)
         {
-            this.SendWriteRequest(ACTUAL_TEMPERATURE_FORMAT_REGISTER, 1, this.ConvertIntToByteArray(formatValue));
+            this.SendWriteRequest(ACTUAL_TEMPERATURE_FORMAT_REGISTER, INTEGER_DATA, this.ConvertIntToByteArray(formatValue));
         }
 
         private void WriteSetPoint()
         {
             // The setpoint is written as a float across two registers.
-            this.SendWriteRequest(SETPOINT_REGISTER, 2, this.ConvertFloatToByteArray(this.SetPoint));
+            this.SendWriteRequest(SETPOINT_REGISTER, FLOAT_DATA, this.ConvertFloatToByteArray(this.SetPoint));
         }
 
         private void WriteSetpointTemperatureFormat(int formatValue)
         {
-            this.SendWriteRequest(SETPOINT_TEMPERATURE_FORMAT_REGISTER, 1, this.ConvertIntToByteArray(formatValue));
+            this.SendWriteRequest(SETPOINT_TEMPERATURE_FORMAT_REGISTER, INTEGER_DATA, this.ConvertIntToByteArray(formatValue));
         }
 
         #endregion Methods

@@ -1,3 +1,4 @@
+using Belrador.Common.Instruments.Oven.Infrastructure.Constants;
 using Belrador.Common.Instruments.Oven.Infrastructure.Enums;
 
 namespace Belrador.Common.Instruments.Oven.Infrastructure.Extensions
@@ -9,10 +10,10 @@ namespace Belrador.Common.Instruments.Oven.Infrastructure.Extensions
             switch (function)
                 {
                 case ModbusFunction.Read:
-                    return 0x03;
+                    return OvenConstants.MODBUS_READ_FUNCTION_CODE;
 
                 case ModbusFunction.Write:
-                    return 0x10;
+                    return OvenConstants.MODBUS_WRITE_FUNCTION_CODE;
                 }
 
             return 0x00;

@@ -1,3 +1,4 @@
+using Belrador.Common.Instruments.Oven.Infrastructure.Constants;
 using Belrador.Common.Instruments.Oven.Infrastructure.Enums;
 
 namespace Belrador.Common.Instruments.Oven.Infrastructure.Extensions
@@ -9,10 +10,10 @@ namespace Belrador.Common.Instruments.Oven.Infrastructure.Extensions
             switch (format)
                 {
                 case TemperatureFormat.Celsius:
-                    return 0x0F;
+                    return OvenConstants.CELSIUS_FORMAT;
 
                 case TemperatureFormat.Fahrenheit:
-                    return 0x1E;
+                    return OvenConstants.FAHRENHEIT_FORMAT;
                 }
 
             return 0x00;
