@@ -66,7 +66,7 @@ namespace ValleTor.Models.Methods
             // A TargetConcentration of 0 would yield infinity here, so the current factor is kept.
             if (channelMethod.TargetConcentration == 0.0) return;
 
-            channelMethod.DilutionFactor = (valueInPpt / channelMethod.TargetConcentration) / 1000.0;
+            channelMethod.DilutionFactor = (valueInPpt / channelMethod.TargetConcentration) / THOUSAND;
         }
 
         internal static void CalculateAndSetErrorRatio(ChannelMethodModel channelMethod)
@@ -103,7 +103,7 @@ namespace ValleTor.Models.Methods
 
                 case ConcentrationLevels.ppb:
 
-                    return concentration * 1.0E3;
+                    return concentration * THOUSAND;
             }
 
             return 0;

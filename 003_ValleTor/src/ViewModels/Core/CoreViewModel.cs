@@ -10,6 +10,7 @@ using Belrador.MVVM.ViewModels.Base;
 using ValleTor.Enums;
 using ValleTor.EnumConverters;
 using ValleTor.Models;
+using ValleTor.Constants;
 using ValleTor.Models.Channels;
 using ValleTor.Models.Configuration;
 using ValleTor.Models.Core;
@@ -1246,11 +1247,11 @@ namespace ValleTor.ViewModels.Core
         public bool GetIsDilutionEligibleForTopOff()
         {
             // The eligible range is 5.0 to 15.0 inclusive on the averaged pressure.
-            if (PressureAverage < 5.0) {
+            if (PressureAverage < E4700PressureConstants.MIN_TOP_OFF_PSIA) {
                 return false;
             }
 
-            if (PressureAverage > 15.0) {
+            if (PressureAverage > E4700PressureConstants.MAX_TOP_OFF_PSIA) {
                 return false;
             }
 

@@ -14,6 +14,7 @@ using Belrador.MVVM.ViewModels.Base;
 using Belrador.Common.SharedObjects;
 using Belrador.MVVM.ViewModels;
 using ValleTor.Enums;
+using ValleTor.Constants;
 using ValleTor.ViewModels.Configuration;
 using Prism;
 using System.Linq.Expressions;
@@ -431,7 +432,7 @@ namespace ValleTor.ViewModels.Methods
 		private void EnforceCurrentPsiaMaximum(double currentPsia)
 		{
 			// Outside top-off, the dilution must start at or below 1 psia.
-			if (currentPsia > 1)
+			if (currentPsia > E4700PressureConstants.MAX_START_PSIA)
 			{
 				this.DilutionErrorHandler.IsStartPsiaAboveMaxError = true;
 			}
@@ -443,11 +444,11 @@ namespace ValleTor.ViewModels.Methods
 		private void EnforceCurrentPsiaWithinTopOffRange(double currentPsia)
 		{
 			// Top-off accepts a start from 5 to 15 psia, inclusive at both ends.
-			if (currentPsia > 15)
+			if (currentPsia > E4700PressureConstants.MAX_TOP_OFF_PSIA)
 			{
 				DilutionErrorHandler.IsStartPsiaOutsideTopOffRangeError = true;
 			}
-			else if (currentPsia < 5)
+			else if (currentPsia < E4700PressureConstants.MIN_TOP_OFF_PSIA)
 			{
 				DilutionErrorHandler.IsStartPsiaOutsideTopOffRangeError = true;
 			}
@@ -458,7 +459,7 @@ namespace ValleTor.ViewModels.Methods
 		{
 			// An enabled standard channel below 0.47 psid is flagged. Disabled channels have
 			// their flag cleared when they are updated.
-			if(channel.TargetPsid < 0.47)
+			if(channel.TargetPsid < E4700PressureConstants.MIN_PSID)
 			{
 				channel.IsMinPsidError = true;
 			}
@@ -520,14 +521,14 @@ namespace ValleTor.ViewModels.Methods
 			// finalPsid is channel 7's TargetPsid, the final top-off pressure. A value below 1
 			// flags the dilution factor error, and this can only be judged after
 			// UpdateDilutionCalculations has set it.
-			if(finalPsid < 1)
+			if(finalPsid < E4700PressureConstants.MIN_FINAL_PSID_TARGET)
 				DilutionErrorHandler.IsDilutionFactorTooLowError = true;
 			else
 				DilutionErrorHandler.IsDilutionFactorTooLowError = false;
 		}
 		private void EnforceTargetFinalPsiaMaximum()
 		{
-			if (TargetFinalPsia > 50)
+			if (TargetFinalPsia > E4700PressureConstants.MAX_TARGET_FINAL_PSIA)
 			{
 				DilutionErrorHandler.IsMaxFinalPsiaError = true;
 			}
@@ -539,7 +540,7 @@ namespace ValleTor.ViewModels.Methods
 		}
 		private void EnforceTargetFinalPsiaMinimum()
 		{
-			if (TargetFinalPsia < 15)
+			if (TargetFinalPsia < E4700PressureConstants.MIN_TARGET_FINAL_PSIA)
 			{
 				DilutionErrorHandler.IsMinFinalPsiaError = true;
 			}
@@ -584,7 +585,7 @@ namespace ValleTor.ViewModels.Methods
 			// These defaults are 35 psia final and 14.7 psia current. The handler must exist
 			// before any calculation runs.
 			TargetFinalPsia = 35;
-			CurrentPsia = 14.7;
+			CurrentPsia = E4700PressureConstants.ATMOSPHERE_SEA_LEVEL;
 
 			this.FileLoaded += new FileLoadedHandler(MethodViewModel_FileLoaded);
 			this.FileSaved += new FileSavedHandler(MethodViewModel_FileSaved);
@@ -695,14 +696,14 @@ namespace ValleTor.ViewModels.Methods
 
 			// A start above 12 psia means channel 1 adds nothing and only holds the current
 			// pressure.
-			if (channel1.InitialPsia > 12)
+			if (channel1.InitialPsia > E4700PressureConstants.PRE_PRESSURIZE_PSIA_TARGET)
 			{
 				channel1.TargetPsid = 0;
 				channel1.TargetPsia = channel1.InitialPsia;
 			}
 			else
 			{
-				if (channel1.TargetPsia > 12)
+				if (channel1.TargetPsia > E4700PressureConstants.PRE_PRESSURIZE_PSIA_TARGET)
 					channel1.TargetPsid = 12;
 
 				double diluentPsiaTotal = GetTotalDiluentPsid(currentPsia);
@@ -715,9 +716,9 @@ namespace ValleTor.ViewModels.Methods
 
 				// Channel 1 never fills past 12 psia. In the example above, 5 + 13.5 = 18.5 is cut
 				// to a TargetPsid of 7 so that TargetPsia is 12.
-				if (channel1.TargetPsia > 12)
+				if (channel1.TargetPsia > E4700PressureConstants.PRE_PRESSURIZE_PSIA_TARGET)
 				{
-						channel1.TargetPsid = 12 - channel1.InitialPsia;
+						channel1.TargetPsid = E4700PressureConstants.PRE_PRESSURIZE_PSIA_TARGET - channel1.InitialPsia;
 						channel1.TargetPsia = channel1.InitialPsia + channel1.TargetPsid;
 				}
 			}

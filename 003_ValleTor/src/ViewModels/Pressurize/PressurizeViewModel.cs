@@ -1,4 +1,5 @@
 using ValleTor.Models.Pressurize;
+using ValleTor.Constants;
 using Belrador.MVVM.Commands;
 using System;
 using System.ComponentModel;
@@ -437,7 +438,7 @@ namespace ValleTor.ViewModels.Pressurize
             if (PressurizeErrorHandler.IsNoFactorChosenError)
             {
                 // The factor options still follow the initial pressure, so one can be chosen.
-                UpdateFactorOptions(PressurizeInitialPsia, IsPressurizeGlass ? 22 : 50);
+                UpdateFactorOptions(PressurizeInitialPsia, IsPressurizeGlass ? E4700PressureConstants.GLASS_MAX_PSIA : E4700PressureConstants.MAX_TARGET_PSIA);
                 return;
             }
             
@@ -451,12 +452,12 @@ namespace ValleTor.ViewModels.Pressurize
             
             // This limit only decides which factor options are enabled. An absolute value above it
             // is still written, and EnforceMaxTargetPsia or EnforceMaxGlassPsia then flag it.
-            double psia_max = 50;
+            double psia_max = E4700PressureConstants.MAX_TARGET_PSIA;
             double target_psia = 0;
 
             if (IsPressurizeGlass)
             {
-                psia_max = 22;
+                psia_max = E4700PressureConstants.GLASS_MAX_PSIA;
             }
             
             if (IsPressurizeFactor)
@@ -539,7 +540,7 @@ namespace ValleTor.ViewModels.Pressurize
 
         private void EnforceMaxGlassPsia()
         {
-            if (IsPressurizeGlass && PressurizeTargetPsia > 22)
+            if (IsPressurizeGlass && PressurizeTargetPsia > E4700PressureConstants.GLASS_MAX_PSIA)
             {
                 PressurizeErrorHandler.IsTargetPsiaAboveGlassMaxError = true;
             }
@@ -551,7 +552,7 @@ namespace ValleTor.ViewModels.Pressurize
 
         private void EnforceMaxTargetPsia()
         {
-            if (PressurizeTargetPsia > 50)
+            if (PressurizeTargetPsia > E4700PressureConstants.MAX_TARGET_PSIA)
             {
                 PressurizeErrorHandler.IsTargetPsiaAboveMaxError = true;
             }

@@ -1,5 +1,6 @@
 using Belrador.MVVM.Commands;
 using ValleTor.Models.Spike;
+using ValleTor.Constants;
 using ValleTor.ViewModels.Configuration;
 using Prism.Mvvm;
 using System;
@@ -534,7 +535,7 @@ namespace ValleTor.ViewModels.Spike
                 if (SpikeErrorHandler.IsNoFactorChosenError)
                 {
                     // The factor options still follow the initial pressure, so one can be chosen.
-                    UpdateFactorOptions(SpikeInitialPsia, IsSpikeGlass ? 22 : 50);
+                    UpdateFactorOptions(SpikeInitialPsia, IsSpikeGlass ? E4700PressureConstants.GLASS_MAX_PSIA : E4700PressureConstants.MAX_TARGET_PSIA);
                     return;
                 }
 
@@ -546,12 +547,12 @@ namespace ValleTor.ViewModels.Spike
 
                 // Ceiling used only to decide which factor options are enabled: 50 psia, or 22 for
                 // glass, matching EnforceMaxTargetPsia and EnforceMaxGlassPsia.
-                double psiaMax = 50;
+                double psiaMax = E4700PressureConstants.MAX_TARGET_PSIA;
                 double targetPsia = 0;
 
                 if (IsSpikeGlass)
                 {
-                    psiaMax = 22;
+                    psiaMax = E4700PressureConstants.GLASS_MAX_PSIA;
                 }
 
                 if (IsSpikeFactor)
@@ -650,7 +651,7 @@ namespace ValleTor.ViewModels.Spike
 
         private void EnforceMaxGlassPsia()
         {
-            if (IsSpikeGlass && SpikeTargetPsia > 22)
+            if (IsSpikeGlass && SpikeTargetPsia > E4700PressureConstants.GLASS_MAX_PSIA)
             {
                 SpikeErrorHandler.IsTargetPsiaAboveGlassMaxError = true;
             }
@@ -662,7 +663,7 @@ namespace ValleTor.ViewModels.Spike
 
         private void EnforceMaxTargetPsia()
         {
-            if (SpikeTargetPsia > 50)
+            if (SpikeTargetPsia > E4700PressureConstants.MAX_TARGET_PSIA)
             {
                 SpikeErrorHandler.IsTargetPsiaAboveMaxError = true;
             }

@@ -4,6 +4,7 @@ using Prism.Mvvm;
 
 using Belrador.MVVM.Commands;
 
+using ValleTor.Constants;
 using ValleTor.ViewModels.Core;
 using ValleTor.ViewModels.Instruments;
 namespace ValleTor.ViewModels.Wrappers
@@ -110,7 +111,7 @@ namespace ValleTor.ViewModels.Wrappers
 
         public double MinPsid
         {
-            get { return .47; }
+            get { return E4700PressureConstants.MIN_PSID; }
         }
 
         public string Pressure

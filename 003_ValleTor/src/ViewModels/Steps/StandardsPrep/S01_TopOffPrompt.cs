@@ -2,6 +2,7 @@ using System;
 using Belrador.Common.Models.Communications;
 using Belrador.MVVM.Commands;
 using ValleTor.Enums;
+using ValleTor.Constants;
 using ValleTor.Models.Instruments;
 using ValleTor.Models.Methods;
 using ValleTor.ViewModels.Steps.ViewModelBase;
@@ -93,7 +94,7 @@ namespace ValleTor.ViewModels.Steps.StandardsPrep
         if (_IsFirstLoop)
         {
           IsSkipVisible = true;
-          StatusMessage = string.Format("Top Off Mode: Pressure is between {0} and {1} psia", 5d, 15d);
+          StatusMessage = string.Format("Top Off Mode: Pressure is between {0} and {1} psia", E4700PressureConstants.MIN_TOP_OFF_PSIA, E4700PressureConstants.MAX_TOP_OFF_PSIA);
           _IsFirstLoop = false;
         }
       }
