@@ -1,6 +1,5 @@
 namespace Belrador.Common.Support.Lists
 {
-    using System;
     using System.Linq;
 
     public class DoubleRollingList : RollingList<double>
