@@ -22,7 +22,7 @@ namespace Belrador.MVVM.Models.Base
         bool _Disposed = false;
         /// <summary>
         /// Shared with WPF through EnableCollectionSynchronization. Bound views take this lock when
-        /// reading, but Add and Clear here do not take it.
+        /// reading, and Add and Clear take it when changing the collection.
         /// </summary>
         object _Lock = new object();
 
@@ -61,7 +61,7 @@ namespace Belrador.MVVM.Models.Base
             try
             {
                 // Contains uses Equals, so an item equal to an existing one is silently ignored.
-                if (!this.Contains(item)) base.Add(item);
+                lock (_Lock) if (!this.Contains(item)) base.Add(item);
             }
             catch(System.NotSupportedException)
             {
@@ -69,7 +69,7 @@ namespace Belrador.MVVM.Models.Base
                 // Application.Current is null outside a WPF app, so this path then throws.
                 System.Windows.Application.Current.Dispatcher.Invoke(new System.Action(() =>
                 {
-                    if (!this.Contains(item)) base.Add(item);
+                    lock (_Lock) if (!this.Contains(item)) base.Add(item);
                 }));                
             }
         }
@@ -78,16 +78,19 @@ namespace Belrador.MVVM.Models.Base
         {
             // Must run before base.Clear: Reset events carry no OldItems, so handlers would
             // otherwise never be detached.
-            UnsubscribeItemEvents();
             try
             {
-                base.Clear();
+                lock (_Lock)
+                {
+                    UnsubscribeItemEvents();
+                    base.Clear();
+                }
             }
             catch (System.NotSupportedException)
             {
                 System.Windows.Application.Current.Dispatcher.Invoke(new System.Action(() =>
                 {
-                    base.Clear();
+                    lock (_Lock) base.Clear();
                 }));
             }
         }
@@ -96,13 +99,13 @@ namespace Belrador.MVVM.Models.Base
         {
             if (e.OldItems != null)
             {
-                // The cast throws if T does not implement INotifyPropertyChanged.
-                foreach (INotifyPropertyChanged item in e.OldItems)
+                // Items that do not implement INotifyPropertyChanged have no handler to detach.
+                foreach (INotifyPropertyChanged item in e.OldItems.OfType<INotifyPropertyChanged>())
                     item.PropertyChanged -= Item_PropertyChanged;
             }
             if (e.NewItems != null)
             {
-                foreach (INotifyPropertyChanged item in e.NewItems)
+                foreach (INotifyPropertyChanged item in e.NewItems.OfType<INotifyPropertyChanged>())
                     item.PropertyChanged += Item_PropertyChanged;
             }
         }
@@ -124,10 +127,9 @@ namespace Belrador.MVVM.Models.Base
             {
                 while(iterator.MoveNext())
                 {
-                    // Throws InvalidCastException when T does not implement
-                    // INotifyPropertyChanged.
-                    INotifyPropertyChanged item = (INotifyPropertyChanged)iterator.Current;
-                    item.PropertyChanged -= Item_PropertyChanged;
+                    // Skips items when T does not implement INotifyPropertyChanged.
+                    INotifyPropertyChanged item = iterator.Current as INotifyPropertyChanged;
+                    if (item != null) item.PropertyChanged -= Item_PropertyChanged;
                 }
             }
         }
