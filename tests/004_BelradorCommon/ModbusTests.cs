@@ -1,6 +1,7 @@
 using System;
 using System.Reflection;
 using Belrador.Common.Instruments.Oven;
+using Belrador.Common.Instruments.Oven.Legacy;
 using Belrador.Common.ModBus;
 using Xunit;
 using ByteArray = Belrador.Common.EndianConvert.EndianConvert.ByteArray;
@@ -58,6 +59,17 @@ namespace Belrador.Tests.Common
 
             var joined = new ByteArray { Word1 = split.Word1, Word2 = split.Word2 };
             Assert.Equal(-1.2345f, joined.Float1);
+        }
+
+        // The port cannot open, so the writes fail, but the setpoint is kept in the controller's unit.
+        [Fact]
+        public void LegacyOvens_KeepTheCelsiusSetpointForACelsiusController()
+        {
+#pragma warning disable CS0618
+            var oven = new BelradorOven { SetPointC = 40f };
+#pragma warning restore CS0618
+            var f4t = new BelradorF4T { SetPointC = 40f };
+            Assert.Equal(new[] { 40f, 40f, 40f, 40f }, new[] { oven.SetPointF, oven.SetPointC, f4t.SetPointF, f4t.SetPointC });
         }
     }
 }

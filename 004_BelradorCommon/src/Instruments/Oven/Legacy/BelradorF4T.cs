@@ -144,10 +144,10 @@ namespace Belrador.Common.Instruments.Oven.Legacy
         public float ActualTemperatureF { get { return Temperature; } set { if (_ActualCurrentTemperatureF != value) { _ActualCurrentTemperatureF = value; OnPropertyChanged("ActualTemperatureF"); OnPropertyChanged("ActualTemperature"); } } }
 
         /// <summary>
-        /// This converts °F to °C, with SetPointF taken as Fahrenheit. For example, 212 gives 100.
-        /// Setting it converts back, so 100 gives 212.
+        /// The setpoint in °C. SetPointF holds it in the controller's unit, so for a Fahrenheit
+        /// controller this converts: 212 gives 100, and setting 100 gives 212.
         /// </summary>
-        public float SetPointC { get { return (1f / 1.8f) * (SetPointF - 32f); } set { SetPointF = (1.8f * value) + 32f; } }
+        public float SetPointC { get { return UnitCelsius ? SetPointF : (1f / 1.8f) * (SetPointF - 32f); } set { SetPointF = UnitCelsius ? value : (1.8f * value) + 32f; } }
         /// <summary>
         /// This passes the value straight through with no unit conversion.
         /// </summary>

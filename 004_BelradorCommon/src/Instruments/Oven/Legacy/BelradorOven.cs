@@ -181,10 +181,10 @@ namespace Belrador.Common.Instruments.Oven.Legacy
         public float ActualTemperatureF { get { return Temperature; } set { if (_ActualCurrentTemperatureF != value) { _ActualCurrentTemperatureF = value; OnPropertyChanged("ActualTemperatureF"); OnPropertyChanged("ActualTemperature"); } } }
 
         /// <summary>
-        /// This converts °F to °C, with SetPointF taken as Fahrenheit. For example, 32 gives 0 and
-        /// 98.6 gives 37.
+        /// The setpoint in °C. SetPointF holds it in the controller's unit, so for a Fahrenheit
+        /// controller this converts: 32 gives 0 and 98.6 gives 37.
         /// </summary>
-        public float SetPointC { get { return (1f / 1.8f) * (SetPointF - 32f); } set { SetPointF = (1.8f * value) + 32f; } }
+        public float SetPointC { get { return UnitCelsius ? SetPointF : (1f / 1.8f) * (SetPointF - 32f); } set { SetPointF = UnitCelsius ? value : (1.8f * value) + 32f; } }
 
         /// <summary>
         /// This starts true, so the first state 3 writes the initial SetPointVal of 0 to the
